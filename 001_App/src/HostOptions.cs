@@ -1,0 +1,70 @@
+using System.Net.Sockets;
+using System.Net;
+
+namespace App {
+    /// <summary>
+    /// CreateReader starts the listener on first use and keeps it for every later session until
+    /// StopListening clears it.
+    /// </summary>
+    internal class HostOptions : ContentSource {
+        internal TcpListener Listener;
+
+        private string hostName;
+        private int port;
+
+        public HostOptions() {
+
+        }
+
+        public override string ToString() {
+            return StringTable.ReadString(25010)
+                + HostName
+                + StringTable.ReadString(19561)
+                + Port
+                + StringTable.ReadString(25033)
+                ;
+        }
+
+        public string HostName {
+            set {
+                hostName = value;
+            }
+            get {
+                return hostName;
+            }
+        }
+
+        public int Port {
+            set {
+                port = value;
+            }
+            get {
+                return port;
+            }
+        }
+
+        /// <summary>
+        /// HostName must be an IP address literal, because IPAddress.Parse does no name lookup and
+        /// throws on anything else.
+        /// </summary>
+        internal override ContentReader CreateReader() {
+            if (Listener == null) {
+                IPAddress ipAddress = IPAddress.Parse(HostName);
+                Listener = new TcpListener(ipAddress, Port);
+                Listener.Start();
+            }
+            return new ClientSession(this);
+        }
+
+
+        /// <summary>
+        /// Clearing Listener lets a later CreateReader start a fresh listener.
+        /// </summary>
+        internal void StopListening() {
+            if (Listener != null) {
+                Listener.Stop();
+                Listener = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,578 @@
+using App;
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraVerticalGrid;
+using DevExpress.XtraVerticalGrid.Rows;
+using DevExpress.Utils;
+using DevExpress.XtraTab;
+using DevExpress.Data;
+using DevExpress.XtraEditors;
+using Microsoft.CSharp;
+using LogicNP.CryptoLicensing;
+using System.ComponentModel;
+using System.Resources;
+
+namespace App
+{
+    public partial class MainForm : XtraForm
+    {
+        void OnClosePageButtonClick(object sender, EventArgs e)
+        {
+            try
+            {
+                // If the event args are not ClosePageButtonEventArgs, args is null and the
+                // resulting exception is reported through the message box.
+                var args = e as DevExpress.XtraTab.ViewInfo.ClosePageButtonEventArgs;
+                RemoveTab(args.Page as XtraTabPage);
+            }
+            catch (Exception ex)
+            {
+                DialogResult rs = MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        void OnCloseOtherPagesClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            CloseOtherPages(documentTabs.SelectedTabPage);
+        }
+
+        /// <summary>
+        /// An exception from one RemoveTab stops the loop, leaving the pages below that index open,
+        /// and is shown in a single message box.
+        /// </summary>
+        private void CloseOtherPages(XtraTabPage theTab)
+        {
+            try
+            {
+                // Walks backwards because RemoveTab shrinks TabPages; a forward index would skip
+                // the page that slides into a removed slot.
+                for (int i = documentTabs.TabPages.Count - 1; i >= 0; i--)
+                {
+                    var tab = documentTabs.TabPages[i];
+                    // Compared by reference, so only the exact page passed in survives. If theTab
+                    // is null, every page is removed.
+                    if (!Object.ReferenceEquals(tab, theTab))
+                    {
+                        RemoveTab(tab);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult rs = MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        void OnPageLockItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                var button = e.Item as DevExpress.XtraBars.BarButtonItem;
+                SetPageLocked(documentTabs.SelectedTabPage, button.Down);
+            }
+            catch (Exception ex)
+            {
+                DialogResult rs = MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void SetPageLocked(XtraTabPage page, bool locked)
+        {
+            try
+            {
+                var theData = page.Tag as LogTreeView;
+                SetPageLocked(theData, locked);
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Nothing happens when the state is unchanged, which avoids a needless reload. Any failure
+        /// is swallowed, so a page whose Tag is not a LogTreeView is silently ignored.
+        /// </summary>
+        private void SetPageLocked(LogTreeView theData, bool locked)
+        {
+            try
+            {
+                if (theData.settings.Locked != locked)
+                {
+                    theData.settings.Locked = locked;
+                    // Reload runs before the tab details and count caption are refreshed, so both
+                    // reflect the logs loaded under the new lock state.
+                    theData.ReloadLogs();
+                    ShowTabDetails(theData);
+                    UpdateCountCaption(theData);
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private void SetPageHighlighted(XtraTabPage page, bool highlighted)
+        {
+            try
+            {
+                var theData = page.Tag as LogTreeView;
+                SetPageHighlighted(theData, highlighted);
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Highlighting only repaints the tree; unlike locking, it does not reload the logs.
+        /// </summary>
+        private void SetPageHighlighted(LogTreeView theData, bool highlighted)
+        {
+            try
+            {
+                if (theData.settings.Highlighted != highlighted)
+                {
+                    theData.settings.Highlighted = highlighted;
+                    theData.logTree.Refresh();
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        void OnShowGridLinesClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            activeTab.SetColumnVisibility(Options.Option1, gridLinesButton.Down);
+        }
+
+        void OnShowRowNumbersClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            activeTab.SetColumnVisibility(Options.Option2, rowNumbersButton.Down);
+        }
+
+        void OnShowFooterClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            activeTab.SetColumnVisibility(Options.Option7, footerButton.Down);
+        }
+
+        void OnShowGroupPanelClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            activeTab.SetColumnVisibility(Options.Option6, groupPanelButton.Down);
+        }
+
+        void OnShowFilterPanelClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            activeTab.SetColumnVisibility(Options.Option5, filterPanelButton.Down);
+        }
+
+        void OnShowHeadersClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            activeTab.SetColumnVisibility(Options.Option8, headersButton.Down);
+        }
+
+        void OnShowPreviewClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            activeTab.SetColumnVisibility(Options.Option9, previewButton.Down);
+        }
+
+        /// <summary>
+        /// Mirrors the active tab's ViewOptions bit flags onto the toggle buttons, including
+        /// Option3 and Option4, which no click handler shown here sets. If there is no active tab
+        /// the exception is swallowed and the buttons keep their previous state.
+        /// </summary>
+        private void RefreshViewOptionItems(object sender, CancelEventArgs e)
+        {
+            try
+            {
+                gridLinesButton.Down = (activeTab.settings.ViewOptions & Options.Option1) != 0;
+                rowNumbersButton.Down = (activeTab.settings.ViewOptions & Options.Option2) != 0;
+                option3Button.Down = (activeTab.settings.ViewOptions & Options.Option3) != 0;
+                option4Button.Down = (activeTab.settings.ViewOptions & Options.Option4) != 0;
+                filterPanelButton.Down = (activeTab.settings.ViewOptions & Options.Option5) != 0;
+                footerButton.Down = (activeTab.settings.ViewOptions & Options.Option7) != 0;
+                groupPanelButton.Down = (activeTab.settings.ViewOptions & Options.Option6) != 0;
+                headersButton.Down = (activeTab.settings.ViewOptions & Options.Option8) != 0;
+                previewButton.Down = (activeTab.settings.ViewOptions & Options.Option9) != 0;
+            }
+            catch
+            {
+            }
+        }
+
+        void OnLiveRefreshClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                // The connection is added or removed before the setting is stored. If that call
+                // throws, LiveRefreshEnabled keeps its old value and the error is shown.
+                if (liveRefreshButton.Down)
+                {
+                    AddPrimaryConnection();
+                }
+                else
+                {
+                    RemovePrimaryConnection();
+                }
+                dockingState.LiveRefreshEnabled = liveRefreshButton.Down;
+                MarkDirty();
+            }
+            catch (Exception ex)
+            {
+                DialogResult rs = MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        void OnAutoPreviewClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                // The hosts are connected or disconnected before AutoPreviewEnabled is stored, so
+                // a failed connect leaves the saved setting unchanged.
+                if (autoPreviewButton.Down)
+                {
+                    ConnectToHosts();
+                }
+                else
+                {
+                    DisconnectHosts();
+                }
+                dockingState.AutoPreviewEnabled = autoPreviewButton.Down;
+                MarkDirty();
+            }
+            catch (Exception ex)
+            {
+                DialogResult rs = MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        void OnEditOptionsClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                ConnectionSettingsForm dlg = new ConnectionSettingsForm(this);
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    FileOpenFlags changes = dockingState.CopyFrom(dlg.Options);
+
+                    // Bits 1 and 4 of the returned change flags mean the primary connection must
+                    // be rebuilt; it is always dropped first and only re-added when live refresh
+                    // is still enabled, so a disabled feature never ends up connected.
+                    if (((int)changes & 5) != 0)
+                    {
+                        RemovePrimaryConnection();
+                        if (dockingState.LiveRefreshEnabled)
+                        {
+                            AddPrimaryConnection();
+                        }
+                    }
+
+                    // Bits 2, 4 and 8 govern the host connections, so a change under bit 4
+                    // restarts both the primary connection and the hosts. Hosts reconnect only
+                    // when auto preview is enabled.
+                    if (((int)changes & 14) != 0)
+                    {
+                        DisconnectHosts();
+                        if (dockingState.AutoPreviewEnabled)
+                        {
+                            ConnectToHosts();
+                        }
+                    }
+
+                    // Any nonzero change set, including bits neither block above reacts to, still
+                    // marks the state dirty so the new options are saved.
+                    if ((int)changes != 0)
+                    {
+                        MarkDirty();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult rs = MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        void OnChoosePageClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            ShowPageSelector();
+        }
+
+        void OnAdvanceClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                LogTreeView theData = activeTab;
+                if (theData == null)
+                {
+                    return;
+                }
+
+                // When every page is processed, the user picks a new page instead of stepping, and
+                // the chosen filter then drives the search.
+                if (AllPagesProcessed())
+                {
+                    ShowPageSelector();
+                }
+                else
+                {
+                    activeTab.FindNext(settings);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        void OnRetreatClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                if (activeTab == null)
+                {
+                    return;
+                }
+
+                if (AllPagesProcessed())
+                {
+                    ShowPageSelector();
+                }
+                else
+                {
+                    activeTab.FindPrevious(settings);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// A missing filter counts as processed, which sends the user to the page selector. Returns
+        /// false only when at least one filter is negated; an empty filter list, or an exception
+        /// while scanning, yields true.
+        /// </summary>
+        private bool AllPagesProcessed()
+        {
+            try
+            {
+                LogFilter theFilter = settings;
+                if (theFilter == null)
+                {
+                    return true;
+                }
+
+                foreach (LogFilter2 item in settings.Filters)
+                {
+                    if (item.Negated)
+                    {
+                        return false;
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Unlike the handlers that call it, this method has no try/catch, so exceptions from the
+        /// dialog or the search propagate to the caller.
+        /// </summary>
+        internal void ShowPageSelector()
+        {
+            LogTreeView theData = activeTab;
+            if (theData == null)
+            {
+                return;
+            }
+
+            // Cancelling the dialog leaves settings untouched. On OK, settings is replaced before
+            // the search so FindNext and FindPrevious use the chosen page.
+            PageEditorForm dlg = new PageEditorForm(this);
+            DialogResult result = dlg.ShowDialog();
+            if (result != DialogResult.OK)
+            {
+                return;
+            }
+
+            settings = dlg.ChosenPage;
+
+            // Choice.None searches forward and Choice.First searches backward. Any other choice
+            // only stores the filter and performs no search.
+            if (dlg.Result == Choice.None)
+            {
+                activeTab.FindNext(settings);
+            }
+            else if (dlg.Result == Choice.First)
+            {
+                activeTab.FindPrevious(settings);
+            }
+        }
+
+        void OnPageHighlightItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                SetPageHighlighted(documentTabs.SelectedTabPage, highlightPageButton.Down);
+            }
+            catch (Exception ex)
+            {
+                DialogResult rs = MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        void OnToggleLeftPanelClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                DevExpress.XtraBars.Docking.DockPanel p = this.pageListDockPanel;
+                p.Visibility = leftPanelCheck.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+            }
+            catch
+            {
+            }
+        }
+
+        void OnToggleRightPanelClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                DevExpress.XtraBars.Docking.DockPanel p = this.rightDockPanel;
+                p.Visibility = rightPanelCheck.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+            }
+            catch
+            {
+            }
+        }
+
+        void OnToggleBottomPanelClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                DevExpress.XtraBars.Docking.DockPanel p = this.detailsDockPanel;
+                p.Visibility = bottomPanelCheck.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+            }
+            catch
+            {
+            }
+        }
+
+        void OnToggleTopPanelClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                DevExpress.XtraBars.Docking.DockPanel p = this.topDockPanel;
+                p.Visibility = topPanelCheck.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+            }
+            catch
+            {
+            }
+        }
+
+        private void SyncPanelCheckStates(object sender, EventArgs e)
+        {
+            try
+            {
+                // AutoHide counts as shown, so a panel collapsed to its tab still keeps its menu
+                // check.
+                leftPanelCheck.Checked = pageListDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || pageListDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
+                rightPanelCheck.Checked = rightDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || rightDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
+                bottomPanelCheck.Checked = detailsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || detailsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
+                topPanelCheck.Checked = topDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || topDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
+            }
+            catch
+            {
+            }
+        }
+
+        void OnCloseFormClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                Close();
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Derives the toggle states from whether the connection objects exist, not from the saved
+        /// settings, so the buttons show what is actually connected.
+        /// </summary>
+        void UpdateItemStates(object sender, EventArgs e)
+        {
+            try
+            {
+                autoPreviewButton.Down = hostConnections != null;
+                liveRefreshButton.Down = eventBus != null;
+            }
+            catch
+            {
+            }
+        }
+
+        void OnDocumentChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                UpdateMenuState(activeTab);
+            }
+            catch
+            {
+            }
+        }
+
+        void OnRunCommandClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                ReloadTabs();
+            }
+            catch (Exception ex)
+            {
+                DialogResult rs = MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        void AutoSizeFirstColumn(object sender, EventArgs e)
+        {
+            try
+            {
+                // -2 is the ListView width code for sizing the column to fit both its header and
+                // its contents.
+                pageListView.Columns[0].Width = -2;
+            }
+            catch
+            {
+            }
+        }
+
+        void OnEditSettingsClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            try
+            {
+                if (dockingState != null)
+                {
+                    SettingsForm dlg = new SettingsForm(this);
+                    DialogResult result = dlg.ShowDialog(this);
+                    if (result == DialogResult.OK)
+                    {
+                        // The host list is saved only on OK and only while dockingState exists.
+                        // Existing host connections are not restarted here.
+                        dockingState.HostList = Setting.Parse(dlg.HostList);
+                        MarkDirty();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(StringTable.ReadString(13499) + ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+    }
+}

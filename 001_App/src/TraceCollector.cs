@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace App
+{
+  /// <summary>
+  /// Assigns each registered entry a running number, records its field values in shared indexes,
+  /// and opens one view per distinct key that an enabled rule builds from an entry.
+  /// </summary>
+  internal class TraceCollector
+  {
+    internal MainForm Session;
+    internal uint SequenceCounter = 0;
+    internal List<LogEntry> Pending = new List<LogEntry>();
+    internal Dictionary<string, object> SeenKeys = new Dictionary<string, object>();
+
+    private LogFormatter formatter = new LogFormatter();
+    private StringBuilder sb = new StringBuilder();
+
+    internal TraceCollector(MainForm owner)
+    {
+      this.Session = owner;
+      // The indexes are static and shared by every instance, so building a new collector empties
+      // the indexes filled by any earlier one.
+      UrlIndex.Clear();
+      FileIndex.Clear();
+      TypeIndex.Clear();
+      ThreadIndex.Clear();
+      ProcessIndex.Clear();
+    }
+
+    internal static Dictionary<string, object> UrlIndex =
+      new Dictionary<string, object>();
+    internal static Dictionary<string, object> FileIndex =
+      new Dictionary<string, object>();
+    internal static Dictionary<string, object> TypeIndex =
+      new Dictionary<string, object>();
+    internal static Dictionary<int, object> ThreadIndex =
+      new Dictionary<int, object>();
+    internal static Dictionary<int, object> ProcessIndex =
+      new Dictionary<int, object>();
+
+    internal void FlushPending()
+    {
+      // When rules are disabled, pending entries are kept but no views are opened for them.
+      if (!this.Session.dockingState.IsEnabled)
+      {
+        return;
+      }
+      foreach (LogEntry evt in this.Pending)
+      {
+        this.Effect_EvtHandled(evt, true);
+      }
+    }
+
+    private void Effect_EvtHandled(LogEntry evt, bool be_lazy)
+    {
+      foreach (RuleSpec filter in this.Session.dockingState.Filters)
+      {
+        // Only rules with Negated set produce views; the others are passed over.
+        if (!filter.Negated)
+        {
+          continue;
+        }
+        Attributes policy = filter.Flags;
+        if (policy == 0)
+        {
+          continue;
+        }
+        // The builder is reused for each rule, so it is cleared before every key is built.
+        this.sb.Length = 0;
+        if ((filter.Flags & Attributes.Attribute1) != 0)
+        {
+          this.sb.Append(StringTable.ReadString(25376));
+          this.sb.Append(evt.source);
+        }
+        if ((filter.Flags & Attributes.Attribute2) != 0)
+        {
+          this.sb.Append(StringTable.ReadString(25381));
+          this.sb.Append(evt.category);
+        }
+        if ((filter.Flags & Attributes.Attribute3) != 0)
+        {
+          this.sb.Append(StringTable.ReadString(25386));
+          this.sb.Append(evt.context);
+        }
+        if ((filter.Flags & Attributes.Attribute5) != 0)
+        {
+          this.sb.Append(StringTable.ReadString(25391));
+          this.sb.Append(evt.sequence.ToString());
+        }
+        if ((filter.Flags & Attributes.Attribute4) != 0)
+        {
+          this.sb.Append(StringTable.ReadString(25396));
+          this.sb.Append(evt.depth.ToString());
+        }
+        if ((filter.Flags & Attributes.Attribute6) != 0)
+        {
+          this.sb.Append(StringTable.ReadString(25401));
+          this.sb.Append(evt.Level().ToString());
+        }
+        // The key is the concatenation of each selected prefix and field value, in the order of
+        // the checks above, so the same field values always give the same key.
+        string s = this.sb.ToString();
+        if (!string.IsNullOrEmpty(s))
+        {
+          // A key opens a view only once per collector; later entries with the same key are
+          // skipped.
+          if (this.SeenKeys.ContainsKey(s))
+          {
+            continue;
+          }
+
+          // The name comes from formatting the entry with the rule's template, and it is assigned
+          // after CopyFrom and the sub-filters so that neither can overwrite it.
+          formatter.formatTemplate = filter.Config.Name;
+          string origMessage = formatter.Format(evt);
+
+          LogConfig effect = new LogConfig();
+          effect.AddDefaultRule();
+          effect.Summary = s;
+          effect.CopyFrom(filter.Config);
+
+          MakeSubEffect_EvtHandled(filter, effect, evt);
+
+          effect.Name = origMessage;
+
+          LogTreeView teffect =
+            this.Session.AddDocument(effect, false);
+          // The key is recorded only after the view has been added, so if AddDocument throws, a
+          // later entry can try that key again.
+          this.SeenKeys[s] = null;
+          // A flush reloads the new view, while a live Register call leaves it unloaded.
+          if (be_lazy)
+            teffect.ReloadLogs();
+        }
+      }
+    }
+
+    private void MakeSubEffect_EvtHandled(RuleSpec
+      filter, LogConfig eff, LogEntry evt)
+    {
+      if (filter.UsesSource())
+      {
+        SessionFilter subeffect = (eff.Filter
+          .GetOrAdd(typeof(SessionFilter)) as SessionFilter);
+        subeffect.Negated = true;
+        subeffect.Patterns = new string[1] { evt.source };
+      }
+
+      if (filter.UsesCategory())
+      {
+        AppNameFilter subeffect2 = (eff.Filter
+          .GetOrAdd(typeof(AppNameFilter)) as AppNameFilter);
+        subeffect2.Negated = true;
+        subeffect2.Patterns = new string[1] { evt.category };
+      }
+
+      if (filter.UsesContext())
+      {
+        HostNameFilter subeffect3 = (eff.Filter
+          .GetOrAdd(typeof(HostNameFilter)) as HostNameFilter);
+        subeffect3.Negated = true;
+        subeffect3.Patterns = new string[1] { evt.context };
+      }
+
+      if (filter.UsesDepth())
+      {
+        ProcessFilter subeffect4 = (eff.Filter
+          .GetOrAdd(typeof(ProcessFilter)) as ProcessFilter);
+        subeffect4.Negated = true;
+        subeffect4.ProcessIDs = new int[1] { evt.depth };
+      }
+
+      if (filter.UsesSequence())
+      {
+        ThreadFilter subeffect5 = (eff.Filter
+          .GetOrAdd(typeof(ThreadFilter)) as ThreadFilter);
+        subeffect5.Negated = true;
+        subeffect5.ThreadIDs = new int[1] { evt.sequence };
+      }
+
+      if (filter.UsesLevel())
+      {
+        LevelFilter subeffect6 = (eff.Filter
+          .GetOrAdd(typeof(LevelFilter)) as LevelFilter);
+        subeffect6.Negated = true;
+        subeffect6.From = subeffect6.To = evt.level;
+      }
+    }
+
+    internal void Register(LogEntry evt)
+    {
+      // A Delete entry is neither numbered, kept nor indexed; it only makes the session reload its
+      // tabs.
+      if (evt.entryType == LogicNP.CryptoLogger.LogEntryType.Delete)
+      {
+        Session.ReloadTabs();
+        return;
+      }
+
+      // Numbering starts at 1 because the counter is incremented before it is assigned.
+      this.SequenceCounter++;
+      evt.checksum = this.SequenceCounter;
+      this.Pending.Add(evt);
+
+      UrlIndex[evt.source] = null;
+      FileIndex[evt.category] = null;
+      TypeIndex[evt.context] = null;
+      ProcessIndex[evt.depth] = null;
+      ThreadIndex[evt.sequence] = null;
+
+      if (Session.dockingState.IsEnabled)
+      {
+        Effect_EvtHandled(evt, false);
+      }
+    }
+  }
+}

@@ -1,0 +1,606 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.IO;
+using System.Windows.Browser;
+using App.Logging;
+
+namespace LogicNP.CryptoLogger
+{
+    /// <summary>
+    /// Sends log entries in binary form over a TCP connection to a log server.
+    /// </summary>
+    public sealed class TcpLogTarget : LogTarget
+    {
+        internal const int DefaultPort = 499;
+        internal SocketStream Transport;
+        internal string HostValue;
+        /// <summary>
+        /// Stored as object because it holds either an int or a string taken from XML settings;
+        /// Connect handles both.
+        /// </summary>
+        internal object PortValue = DefaultPort;
+        public TcpLogTarget()
+        {
+            // Routed through the override so the rule that this target is always asynchronous is
+            // applied from the start.
+            Async = true;
+            Transport = new SocketStream(this);
+        }
+        internal override string GetTargetName()
+        {
+            return StringTable.ReadString(5915) + HostName + StringTable.ReadString(5978) + Port + StringTable.ReadString(5221);
+        }
+        /// <summary>
+        /// The host of the log server. It cannot be changed once the target has started.
+        /// </summary>
+        public string HostName
+        {
+            get
+            {
+                return HostValue;
+            }
+            set
+            {
+                // Changes after start are rejected because the socket was created with the old
+                // endpoint; the error is reported and the old value kept.
+                if (IsStarted)
+                {
+                    OwningLogger.ReportError(new Exception(StringTable.ReadString(6001)));
+                    return;
+                }
+                HostValue = value;
+            }
+        }
+        /// <summary>
+        /// The port of the log server. It cannot be changed once the target has started.
+        /// </summary>
+        public object Port
+        {
+            get
+            {
+                return PortValue;
+            }
+            set
+            {
+                if (IsStarted)
+                {
+                    OwningLogger.ReportError(new Exception(StringTable.ReadString(6363)));
+                    return;
+                }
+                PortValue = value;
+            }
+        }
+        /// <summary>
+        /// Log entries are always sent asynchronously; setting this to false reports an error.
+        /// </summary>
+        public override bool Async
+        {
+            get
+            {
+                return base.Async;
+            }
+            set
+            {
+                // Only true is accepted; false is reported as an error and the setting stays as it
+                // was.
+                if (!value)
+                {
+                    OwningLogger.ReportError(new Exception(StringTable.ReadString(6717)));
+                    return;
+                }
+                base.Async = value;
+            }
+        }
+        protected internal override bool Open()
+        {
+            return Transport.Connect();
+        }
+        protected internal override void Close()
+        {
+            Transport.Close();
+        }
+        public override void WriteLogEntry(LogEntry le)
+        {
+            WriteLogEntryAsBinary(le, Transport);
+            // Each entry is flushed right after it is written.
+            Transport.Flush();
+        }
+        public override bool IsOpen
+        {
+            get
+            {
+                // A closed or never-opened target has a null socket and counts as not open.
+                if (Transport.ActiveSocket != null)
+                    return Transport.ActiveSocket.Connected;
+
+                return false;
+            }
+        }
+        public override void LoadSettings(XmlNode targetNode)
+        {
+            base.LoadSettings(targetNode);
+            // Both values are read into the fields, not through the properties, so loading
+            // settings skips the IsStarted check. Attributes that are missing keep the current
+            // values.
+            HostValue = targetNode.GetSetting(StringTable.ReadString(6828), HostValue);
+            PortValue = targetNode.GetSetting(StringTable.ReadString(6845), PortValue);
+        }
+    }
+}
+namespace App.Logging
+{
+    /// <summary>
+    /// A wait handle with nothing else behind it; the other IAsyncResult members throw, so callers
+    /// may only wait on AsyncWaitHandle.
+    /// </summary>
+    internal sealed class ManualAsyncResult : IAsyncResult
+    {
+        internal System.Threading.ManualResetEvent CompletedEvent;
+        internal ManualAsyncResult()
+        {
+            CompletedEvent = new System.Threading.ManualResetEvent(false);
+        }
+        object IAsyncResult.AsyncState
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+        }
+        System.Threading.WaitHandle IAsyncResult.AsyncWaitHandle
+        {
+            get
+            {
+                return CompletedEvent;
+            }
+        }
+        bool IAsyncResult.CompletedSynchronously
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+        }
+        bool IAsyncResult.IsCompleted
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+        }
+    }
+}
+namespace LogicNP.CryptoLogger
+{
+    public sealed class XmlNode
+    {
+        internal string Name;
+        internal List<XmlNode> Children;
+        internal Dictionary<string, string> Attributes;
+        internal XmlNode(System.Xml.XmlReader r)
+        {
+            Parse(r);
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        internal List<XmlNode> GetChildren()
+        {
+            if (Children == null)
+                Children = new List<XmlNode>();
+
+            return Children;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        internal XmlNode GetFirstChild()
+        {
+            if (Children == null || Children.Count < 1)
+                return null;
+
+            return Children[0];
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        internal XmlNode GetLastChild()
+        {
+            if (Children == null || Children.Count < 1)
+                return null;
+
+            return Children[Children.Count - 1];
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        internal Dictionary<string, string> GetAttributes()
+        {
+            if (Attributes == null)
+                Attributes = new Dictionary<string, string>();
+
+            return Attributes;
+        }
+        private void Parse(System.Xml.XmlReader r)
+        {
+            // The first Read moves to the root element of this reader, which is the element this
+            // node stands for.
+            bool b = r.Read();
+            Name = r.Name;
+            // Moves back to the element from an attribute before checking HasAttributes.
+            r.MoveToElement();
+            if (r.HasAttributes)
+            {
+                bool c = r.MoveToFirstAttribute();
+                // Attributes are keyed by local name; Dictionary.Add throws if the same local name
+                // appears twice, for example under two namespace prefixes.
+                GetAttributes().Add(r.LocalName, r.Value);
+                while (r.MoveToNextAttribute())
+                    GetAttributes().Add(r.LocalName, r.Value);
+            }
+
+            while (r.Read())
+            {
+                if (r.NodeType == System.Xml.XmlNodeType.Element)
+                    GetChildren().Add(new XmlNode(r.ReadSubtree()));
+            }
+        }
+        internal XmlNode FindChild(string name)
+        {
+            if (Children == null) return null;
+            foreach (XmlNode n in Children)
+            {
+                if (n.Name == name) return n;
+            }
+
+            return null;
+        }
+        internal List<XmlNode> FindChildren(string name)
+        {
+            List<XmlNode> l = new List<XmlNode>();
+            if (Children == null) return l;
+            foreach (XmlNode n in Children)
+            {
+                if (n.Name == name)
+                    l.Add(n);
+            }
+
+            return l;
+        }
+        internal int GetSetting(string name, int defaultValue)
+        {
+            int ret = defaultValue;
+            try
+            {
+                if (Attributes != null)
+                {
+                    string val;
+                    if (Attributes.TryGetValue(name, out val))
+                    {
+                        // A value that is missing or fails to parse leaves the default in place,
+                        // because the exception is swallowed.
+                        ret = int.Parse(val);
+                    }
+                }
+            }
+            catch { }
+
+            return ret;
+        }
+        internal long GetSetting(string name, long defaultValue)
+        {
+            long ret = defaultValue;
+            try
+            {
+                if (Attributes != null)
+                {
+                    string val;
+                    if (Attributes.TryGetValue(name, out val))
+                    {
+                        ret = long.Parse(val);
+                    }
+                }
+            }
+            catch { }
+
+            return ret;
+        }
+        internal bool GetSetting(string name, bool defaultValue)
+        {
+            bool ret = defaultValue;
+            try
+            {
+                if (Attributes != null)
+                {
+                    string val;
+                    if (Attributes.TryGetValue(name, out val))
+                    {
+                        ret = bool.Parse(val);
+                    }
+                }
+            }
+            catch { }
+
+            return ret;
+        }
+        internal string GetSetting(string name, string defaultValue)
+        {
+            string ret = defaultValue;
+            try
+            {
+                if (Attributes != null)
+                {
+                    string val;
+                    if (Attributes.TryGetValue(name, out val))
+                    {
+                        ret = val;
+                    }
+                }
+            }
+            catch { }
+
+            return ret;
+        }
+        internal string GetSetting(string name, object defaultValue)
+        {
+            // The default is converted to text first, so a null default throws here, outside the
+            // try block.
+            string ret = defaultValue.ToString();
+            try
+            {
+                if (Attributes != null)
+                {
+                    string val;
+                    if (Attributes.TryGetValue(name, out val))
+                    {
+                        ret = val;
+                    }
+                }
+            }
+            catch { }
+
+            return ret;
+        }
+        internal System.Windows.Media.Color GetSetting(string name, System.Windows.Media.Color defaultValue)
+        {
+            System.Windows.Media.Color ret = defaultValue;
+            try
+            {
+                if (Attributes != null)
+                {
+                    string val;
+                    if (Attributes.TryGetValue(name, out val))
+                    {
+                        // The value is read as hex ARGB with alpha in the top byte, e.g.
+                        // "80FF0000" gives A=0x80, R=0xFF, G=0, B=0.
+                        uint uVal = uint.Parse(val, System.Globalization.NumberStyles.HexNumber);
+                        ret = System.Windows.Media.Color.FromArgb(
+                            (byte)((uVal & 0xff000000) >> 24),
+                            (byte)((uVal & 0x00ff0000) >> 16),
+                            (byte)((uVal & 0x0000ff00) >> 8),
+                            (byte)((uVal & 0x000000ff))
+                        );
+                    }
+                }
+            }
+            catch { }
+
+            return ret;
+        }
+        internal T GetSetting<T>(string name, T defaultValue)
+        {
+            T ret = defaultValue;
+            try
+            {
+                if (Attributes != null)
+                {
+                    string val;
+                    if (Attributes.TryGetValue(name, out val))
+                    {
+                        // Enum names are matched without regard to case; an unknown name or a
+                        // non-enum T falls back to the default.
+                        ret = (T)System.Enum.Parse(typeof(T), val, true);
+                    }
+                }
+            }
+            catch { }
+
+            return ret;
+        }
+    }
+}
+namespace App.Logging
+{
+    /// <summary>
+    /// A write-only stream that sends each Write as one TCP send and waits for it to finish.
+    /// Reading and seeking are not supported.
+    /// </summary>
+    internal sealed class SocketStream : System.IO.Stream
+    {
+        internal System.Net.Sockets.Socket ActiveSocket;
+        private LogicNP.CryptoLogger.TcpLogTarget target;
+        private System.Net.EndPoint endPoint;
+        private bool connected;
+        internal SocketStream(LogicNP.CryptoLogger.TcpLogTarget target)
+        {
+            this.target = target;
+        }
+        private static System.Threading.ManualResetEvent signal
+            = new System.Threading.ManualResetEvent(false);
+        internal bool Connect()
+        {
+            // Reusing a live socket makes Connect safe to call again when the target is reopened.
+            if (ActiveSocket != null)
+                if (ActiveSocket.Connected)
+                    return true;
+
+            int port = 0;
+            // A port loaded from XML settings arrives as a string and may contain values that
+            // ResolveValue expands before int.Parse; a port set in code, including DefaultPort, is
+            // unboxed as an int directly.
+            if (target.PortValue is string)
+                port = int.Parse(target.OwningLogger.ResolveValue(target.Port as string));
+            else
+                port = (int)target.PortValue;
+
+            endPoint
+                = new System.Net.DnsEndPoint(
+                    target.OwningLogger.ResolveValue(target.HostValue),
+                    port);
+
+            ActiveSocket
+                = new System.Net.Sockets.Socket(
+                    System.Net.Sockets.AddressFamily.InterNetwork,
+                    System.Net.Sockets.SocketType.Stream,
+                    System.Net.Sockets.ProtocolType.Tcp);
+
+            System.Net.Sockets.SocketAsyncEventArgs args
+                = new System.Net.Sockets.SocketAsyncEventArgs();
+
+            args.RemoteEndPoint = endPoint;
+            args.Completed +=
+                new EventHandler<System.Net.Sockets.SocketAsyncEventArgs>(OnConnectCompleted);
+
+            // The event is reset before ConnectAsync starts so a set left over from an earlier
+            // connect or send cannot release the wait early. The event is static, so every
+            // instance in the process shares it and two targets connecting or sending at once can
+            // release each other.
+            bool resetted = signal.Reset();
+
+            ActiveSocket.ConnectAsync(args);
+
+            // Blocks the calling thread until OnConnectCompleted sets the event; the result is
+            // read from the connected field, which that handler sets before signalling.
+            // ConnectAsync's return value is ignored, so this relies on the Completed handler
+            // running in every case.
+            bool waited = signal.WaitOne();
+
+            return connected;
+        }
+        private void OnConnectCompleted(object sender, System.Net.Sockets.SocketAsyncEventArgs e)
+        {
+            try
+            {
+                // connected is written before the finally block sets the event, so Connect reads
+                // the result of this attempt.
+                connected = e.SocketError == System.Net.Sockets.SocketError.Success;
+                if (e.SocketError != System.Net.Sockets.SocketError.Success)
+                    if (e.ConnectByNameError != null)
+                        target.OwningLogger.ReportError(e.ConnectByNameError);
+                    else
+                        target.OwningLogger.ReportError(new System.Net.Sockets.SocketException((int)e.SocketError));
+            }
+            catch (Exception ex)
+            {
+                target.OwningLogger.ReportError(ex);
+            }
+            finally
+            {
+                // Set in finally so the waiting Connect always wakes up, even when reporting the
+                // error throws.
+                signal.Set();
+            }
+        }
+        public override void Close()
+        {
+            if (ActiveSocket != null)
+            {
+                try
+                {
+                    ActiveSocket.Close();
+                }
+                catch { }
+                ActiveSocket = null;
+            }
+        }
+        public override bool CanRead
+        {
+            get
+            {
+                return false;
+            }
+        }
+        public override bool CanSeek
+        {
+            get
+            {
+                return false;
+            }
+        }
+        public override bool CanWrite
+        {
+            get
+            {
+                return true;
+            }
+        }
+        /// <summary>
+        /// Flush has nothing to do, because Write returns only after its send has completed.
+        /// </summary>
+        public override void Flush()
+        {
+        }
+        public override long Length
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+        }
+        public override long Position
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+            set
+            {
+                throw new NotSupportedException();
+            }
+        }
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            throw new NotSupportedException();
+        }
+        public override long Seek(long offset, System.IO.SeekOrigin origin)
+        {
+            throw new NotSupportedException();
+        }
+        public override void SetLength(long value)
+        {
+            throw new NotSupportedException();
+        }
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            System.Net.Sockets.SocketAsyncEventArgs socketArgs
+                = new System.Net.Sockets.SocketAsyncEventArgs();
+
+            socketArgs.SetBuffer(buffer, offset, count);
+            socketArgs.UserToken = ActiveSocket;
+            socketArgs.RemoteEndPoint = endPoint;
+            socketArgs.Completed +=
+                new EventHandler<System.Net.Sockets.SocketAsyncEventArgs>(OnSendCompleted);
+
+            // Same reset-then-wait pattern as Connect: each write waits until OnSendCompleted
+            // signals, so writes go out one at a time and in order.
+            bool resetted = signal.Reset();
+
+            bool asyncOccuring
+                = ActiveSocket.SendAsync(socketArgs);
+
+            bool waited = signal.WaitOne();
+        }
+        private void OnSendCompleted(object sender, System.Net.Sockets.SocketAsyncEventArgs e)
+        {
+            try
+            {
+                if (e.SocketError != System.Net.Sockets.SocketError.Success)
+                {
+                    if (e.ConnectByNameError != null)
+                        throw e.ConnectByNameError;
+                    else
+                        throw new System.Net.Sockets.SocketException((int)e.SocketError);
+                }
+            }
+            finally
+            {
+                // Signals in finally so Write is released even though the block above throws on a
+                // failed send; that exception is raised on the completion callback, not in Write.
+                signal.Set();
+            }
+        }
+    }
+}
