@@ -22,7 +22,7 @@ namespace Logging
             foreach(var resourceName in assembly.GetManifestResourceNames()) {
                 if (assemblyName == resourceName) {
                     Stream stream = assembly.GetManifestResourceStream(assemblyName);
-                    byte[] ass = ResourceDecoder.DecryptResource(stream);
+                    byte[] ass = App.Logging.ComplementDecoder.Decode(stream);
                     // If no resource name matches, the field stays null and OnResourceResolve
                     // declines every request.
                     embeddedAssembly = Assembly.Load(ass);

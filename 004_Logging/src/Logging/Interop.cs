@@ -15,6 +15,8 @@ namespace Logging
 		Primary = 1,
 		Secondary = 2,
 		Tertiary = 4,
+		HasData = Primary,
+		HasTitle = Secondary,
 	}
 }
 

@@ -35,7 +35,7 @@ namespace Logging
 
 		private string ResolveData(string a)
 		{
-			return this.currentEntry.data.cca27b1cfaa2a20cb3deb6efed5c331ca(this.currentEntry, a);
+			return this.currentEntry.data.FormatWithPattern(this.currentEntry, a);
 		}
 		
 		private string ResolveAppName(string a)

@@ -49,7 +49,7 @@ namespace LogicNP.CryptoLogger {
 			base.LoadSettings (targetNode);
 			// The base settings are loaded first. The current field value is the fallback, so a
 			// missing "WriteToError" setting keeps whatever was set before loading.
-			fWriteToError = targetNode.GetSetting("WriteToError", fWriteToError);
+			fWriteToError = Logging.XmlSettings.ReadValue(targetNode, "WriteToError", fWriteToError);
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.IO;
+using System.Xml;
 using System.Windows.Browser;
 using App.Logging;
 
@@ -27,7 +28,7 @@ namespace LogicNP.CryptoLogger
             Async = true;
             Transport = new SocketStream(this);
         }
-        internal override string GetTargetName()
+        internal override string GetDisplayName()
         {
             return StringTable.ReadString(5915) + HostName + StringTable.ReadString(5978) + Port + StringTable.ReadString(5221);
         }
@@ -46,7 +47,7 @@ namespace LogicNP.CryptoLogger
                 // endpoint; the error is reported and the old value kept.
                 if (IsStarted)
                 {
-                    OwningLogger.ReportError(new Exception(StringTable.ReadString(6001)));
+                    OwnerLogger.OnError(new Exception(StringTable.ReadString(6001)));
                     return;
                 }
                 HostValue = value;
@@ -65,7 +66,7 @@ namespace LogicNP.CryptoLogger
             {
                 if (IsStarted)
                 {
-                    OwningLogger.ReportError(new Exception(StringTable.ReadString(6363)));
+                    OwnerLogger.OnError(new Exception(StringTable.ReadString(6363)));
                     return;
                 }
                 PortValue = value;
@@ -86,7 +87,7 @@ namespace LogicNP.CryptoLogger
                 // was.
                 if (!value)
                 {
-                    OwningLogger.ReportError(new Exception(StringTable.ReadString(6717)));
+                    OwnerLogger.OnError(new Exception(StringTable.ReadString(6717)));
                     return;
                 }
                 base.Async = value;
@@ -123,8 +124,8 @@ namespace LogicNP.CryptoLogger
             // Both values are read into the fields, not through the properties, so loading
             // settings skips the IsStarted check. Attributes that are missing keep the current
             // values.
-            HostValue = targetNode.GetSetting(StringTable.ReadString(6828), HostValue);
-            PortValue = targetNode.GetSetting(StringTable.ReadString(6845), PortValue);
+            HostValue = Logging.XmlSettings.ReadValue(targetNode, StringTable.ReadString(6828), HostValue);
+            PortValue = Logging.XmlSettings.ReadValue(targetNode, StringTable.ReadString(6845), PortValue);
         }
     }
 }
@@ -171,237 +172,6 @@ namespace App.Logging
         }
     }
 }
-namespace LogicNP.CryptoLogger
-{
-    public sealed class XmlNode
-    {
-        internal string Name;
-        internal List<XmlNode> Children;
-        internal Dictionary<string, string> Attributes;
-        internal XmlNode(System.Xml.XmlReader r)
-        {
-            Parse(r);
-        }
-        [System.Runtime.CompilerServices.SpecialName]
-        internal List<XmlNode> GetChildren()
-        {
-            if (Children == null)
-                Children = new List<XmlNode>();
-
-            return Children;
-        }
-        [System.Runtime.CompilerServices.SpecialName]
-        internal XmlNode GetFirstChild()
-        {
-            if (Children == null || Children.Count < 1)
-                return null;
-
-            return Children[0];
-        }
-        [System.Runtime.CompilerServices.SpecialName]
-        internal XmlNode GetLastChild()
-        {
-            if (Children == null || Children.Count < 1)
-                return null;
-
-            return Children[Children.Count - 1];
-        }
-        [System.Runtime.CompilerServices.SpecialName]
-        internal Dictionary<string, string> GetAttributes()
-        {
-            if (Attributes == null)
-                Attributes = new Dictionary<string, string>();
-
-            return Attributes;
-        }
-        private void Parse(System.Xml.XmlReader r)
-        {
-            // The first Read moves to the root element of this reader, which is the element this
-            // node stands for.
-            bool b = r.Read();
-            Name = r.Name;
-            // Moves back to the element from an attribute before checking HasAttributes.
-            r.MoveToElement();
-            if (r.HasAttributes)
-            {
-                bool c = r.MoveToFirstAttribute();
-                // Attributes are keyed by local name; Dictionary.Add throws if the same local name
-                // appears twice, for example under two namespace prefixes.
-                GetAttributes().Add(r.LocalName, r.Value);
-                while (r.MoveToNextAttribute())
-                    GetAttributes().Add(r.LocalName, r.Value);
-            }
-
-            while (r.Read())
-            {
-                if (r.NodeType == System.Xml.XmlNodeType.Element)
-                    GetChildren().Add(new XmlNode(r.ReadSubtree()));
-            }
-        }
-        internal XmlNode FindChild(string name)
-        {
-            if (Children == null) return null;
-            foreach (XmlNode n in Children)
-            {
-                if (n.Name == name) return n;
-            }
-
-            return null;
-        }
-        internal List<XmlNode> FindChildren(string name)
-        {
-            List<XmlNode> l = new List<XmlNode>();
-            if (Children == null) return l;
-            foreach (XmlNode n in Children)
-            {
-                if (n.Name == name)
-                    l.Add(n);
-            }
-
-            return l;
-        }
-        internal int GetSetting(string name, int defaultValue)
-        {
-            int ret = defaultValue;
-            try
-            {
-                if (Attributes != null)
-                {
-                    string val;
-                    if (Attributes.TryGetValue(name, out val))
-                    {
-                        // A value that is missing or fails to parse leaves the default in place,
-                        // because the exception is swallowed.
-                        ret = int.Parse(val);
-                    }
-                }
-            }
-            catch { }
-
-            return ret;
-        }
-        internal long GetSetting(string name, long defaultValue)
-        {
-            long ret = defaultValue;
-            try
-            {
-                if (Attributes != null)
-                {
-                    string val;
-                    if (Attributes.TryGetValue(name, out val))
-                    {
-                        ret = long.Parse(val);
-                    }
-                }
-            }
-            catch { }
-
-            return ret;
-        }
-        internal bool GetSetting(string name, bool defaultValue)
-        {
-            bool ret = defaultValue;
-            try
-            {
-                if (Attributes != null)
-                {
-                    string val;
-                    if (Attributes.TryGetValue(name, out val))
-                    {
-                        ret = bool.Parse(val);
-                    }
-                }
-            }
-            catch { }
-
-            return ret;
-        }
-        internal string GetSetting(string name, string defaultValue)
-        {
-            string ret = defaultValue;
-            try
-            {
-                if (Attributes != null)
-                {
-                    string val;
-                    if (Attributes.TryGetValue(name, out val))
-                    {
-                        ret = val;
-                    }
-                }
-            }
-            catch { }
-
-            return ret;
-        }
-        internal string GetSetting(string name, object defaultValue)
-        {
-            // The default is converted to text first, so a null default throws here, outside the
-            // try block.
-            string ret = defaultValue.ToString();
-            try
-            {
-                if (Attributes != null)
-                {
-                    string val;
-                    if (Attributes.TryGetValue(name, out val))
-                    {
-                        ret = val;
-                    }
-                }
-            }
-            catch { }
-
-            return ret;
-        }
-        internal System.Windows.Media.Color GetSetting(string name, System.Windows.Media.Color defaultValue)
-        {
-            System.Windows.Media.Color ret = defaultValue;
-            try
-            {
-                if (Attributes != null)
-                {
-                    string val;
-                    if (Attributes.TryGetValue(name, out val))
-                    {
-                        // The value is read as hex ARGB with alpha in the top byte, e.g.
-                        // "80FF0000" gives A=0x80, R=0xFF, G=0, B=0.
-                        uint uVal = uint.Parse(val, System.Globalization.NumberStyles.HexNumber);
-                        ret = System.Windows.Media.Color.FromArgb(
-                            (byte)((uVal & 0xff000000) >> 24),
-                            (byte)((uVal & 0x00ff0000) >> 16),
-                            (byte)((uVal & 0x0000ff00) >> 8),
-                            (byte)((uVal & 0x000000ff))
-                        );
-                    }
-                }
-            }
-            catch { }
-
-            return ret;
-        }
-        internal T GetSetting<T>(string name, T defaultValue)
-        {
-            T ret = defaultValue;
-            try
-            {
-                if (Attributes != null)
-                {
-                    string val;
-                    if (Attributes.TryGetValue(name, out val))
-                    {
-                        // Enum names are matched without regard to case; an unknown name or a
-                        // non-enum T falls back to the default.
-                        ret = (T)System.Enum.Parse(typeof(T), val, true);
-                    }
-                }
-            }
-            catch { }
-
-            return ret;
-        }
-    }
-}
 namespace App.Logging
 {
     /// <summary>
@@ -432,13 +202,13 @@ namespace App.Logging
             // ResolveValue expands before int.Parse; a port set in code, including DefaultPort, is
             // unboxed as an int directly.
             if (target.PortValue is string)
-                port = int.Parse(target.OwningLogger.ResolveValue(target.Port as string));
+                port = int.Parse(target.OwnerLogger.ExpandPlaceHolders(target.Port as string));
             else
                 port = (int)target.PortValue;
 
             endPoint
                 = new System.Net.DnsEndPoint(
-                    target.OwningLogger.ResolveValue(target.HostValue),
+                    target.OwnerLogger.ExpandPlaceHolders(target.HostValue),
                     port);
 
             ActiveSocket
@@ -479,13 +249,13 @@ namespace App.Logging
                 connected = e.SocketError == System.Net.Sockets.SocketError.Success;
                 if (e.SocketError != System.Net.Sockets.SocketError.Success)
                     if (e.ConnectByNameError != null)
-                        target.OwningLogger.ReportError(e.ConnectByNameError);
+                        target.OwnerLogger.OnError(e.ConnectByNameError);
                     else
-                        target.OwningLogger.ReportError(new System.Net.Sockets.SocketException((int)e.SocketError));
+                        target.OwnerLogger.OnError(new System.Net.Sockets.SocketException((int)e.SocketError));
             }
             catch (Exception ex)
             {
-                target.OwningLogger.ReportError(ex);
+                target.OwnerLogger.OnError(ex);
             }
             finally
             {

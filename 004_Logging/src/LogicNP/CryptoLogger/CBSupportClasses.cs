@@ -15,7 +15,7 @@ namespace LogicNP.CryptoLogger
 	/// </summary>
 	public class LogFilter
 	{
-		private MatchMode m_mode = MatchMode.Accept;
+		private MatchMode m_mode = MatchMode.Normal;
 
 		/// <summary>
 		/// Creates an instances of a log filter.
@@ -48,7 +48,7 @@ namespace LogicNP.CryptoLogger
 		{
 			bool matched = IsMatch(le);
 
-			if(m_mode == MatchMode.Accept)
+			if(m_mode == MatchMode.Normal)
 				return matched;
 			else
 				return !matched;

@@ -67,7 +67,7 @@ namespace LogicNP.CryptoLogger
             {
                 if (IsStarted)
                 {
-                    Helpers.ReportError(new Exception(StringPool.ReadPooledString(8745)));
+                    OwnerLogger.OnError(new Exception(StringPool.ReadPooledString(8745)));
                     return;
                 }
                 BaseFileNameValue = value;
@@ -89,7 +89,7 @@ namespace LogicNP.CryptoLogger
             {
                 if (IsStarted)
                 {
-                    Helpers.ReportError(new Exception(StringPool.ReadPooledString(9107)));
+                    OwnerLogger.OnError(new Exception(StringPool.ReadPooledString(9107)));
                     return;
                 }
                 AppendMode = value;
@@ -113,7 +113,7 @@ namespace LogicNP.CryptoLogger
             {
                 if (IsStarted)
                 {
-                    Helpers.ReportError(new Exception(StringPool.ReadPooledString(9465)));
+                    OwnerLogger.OnError(new Exception(StringPool.ReadPooledString(9465)));
                     return;
                 }
                 MaxFileSizeValue = value;
@@ -134,7 +134,7 @@ namespace LogicNP.CryptoLogger
             {
                 if (IsStarted)
                 {
-                    Helpers.ReportError(new Exception(StringPool.ReadPooledString(9833)));
+                    OwnerLogger.OnError(new Exception(StringPool.ReadPooledString(9833)));
                     return;
                 }
                 RotationValue = value;
@@ -199,7 +199,7 @@ namespace LogicNP.CryptoLogger
             else
                 fileName = fileName.Substring(0, fileName.Length - Extension.Length);
                 
-            fileName = Helpers.ExpandValue(fileName);
+            fileName = OwnerLogger.ExpandPlaceHolders(fileName);
             if (RotationValue != LogFileRotation.None)
             {
                 DateTime logFileTime = DateTime.UtcNow;
@@ -238,7 +238,7 @@ namespace LogicNP.CryptoLogger
             {
                 if (IsStarted)
                 {
-                    Helpers.ReportError(new Exception(StringPool.ReadPooledString(10322)));
+                    OwnerLogger.OnError(new Exception(StringPool.ReadPooledString(10322)));
                     return;
                 }
                 PasswordValue = value;
@@ -274,7 +274,7 @@ namespace LogicNP.CryptoLogger
                 currFileName = EvaluateCurrFilename();
 
             byte[] key = null;
-            string password = Helpers.ExpandValue(PasswordValue);
+            string password = OwnerLogger.ExpandPlaceHolders(PasswordValue);
             FileMode mode = (AppendMode && string.IsNullOrEmpty(password)) ? FileMode.Append : FileMode.Create;
             RawStream = new FileStream(currFileName, mode, FileAccess.Write, FileShare.Read);
             if (!string.IsNullOrEmpty(password))
@@ -443,7 +443,7 @@ namespace LogicNP.CryptoLogger
             {
                 if (IsStarted)
                 {
-                    Helpers.ReportError(new Exception(StringPool.ReadPooledString(5235)));
+                    OwnerLogger.OnError(new Exception(StringPool.ReadPooledString(5235)));
                     return;
                 }
                 FormatValue = value;

@@ -46,7 +46,7 @@ namespace LogicNP.CryptoLogger
             {
                 switch (_patternType)
                 {
-                    case PatternType.Exact:
+                    case PatternType.ExactMatch:
                         _matchers[i] = new ComparingTextMatcher(_ignoreCase, _patterns[i]);
                         break;
 
@@ -54,7 +54,7 @@ namespace LogicNP.CryptoLogger
                         _matchers[i] = new ContainsMatcher(_ignoreCase, _patterns[i]);
                         break;
 
-                    case PatternType.RegEx:
+                    case PatternType.Regex:
                         // A malformed regular expression throws here, so setting a pattern, type
                         // or case option can fail.
                         _matchers[i] = new RegexMatcher(_ignoreCase, _patterns[i]);

@@ -167,7 +167,7 @@ namespace LogicNP.CryptoLogger
 		/// <summary>
 		/// - Async: Whether or not to write log entries asynchronously. Default is false.
 		/// </summary>
-		public bool Async
+		public virtual bool Async
 		{
 			get { return AsyncEnabled; }
 			set

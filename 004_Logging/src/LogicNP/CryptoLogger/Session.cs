@@ -88,7 +88,7 @@ namespace LogicNP.CryptoLogger
             try
             {
                 if (!this.IsLoggingEnabled(level)) return;
-                LogEntry le = new LogEntry(title, level, LogEntryType.TableData, td == null ? LogEntryData.Default : td);
+                LogEntry le = new LogEntry(title, level, LogEntryType.Table, td == null ? LogEntryData.Default : td);
                 this.WriteEntry(le);
             }
             catch (Exception x)
@@ -2048,7 +2048,7 @@ namespace LogicNP.CryptoLogger
             if (!this.IsLoggingEnabled(level)) return;
             try
             {
-                this.WriteEntry(title, level, LogEntryType.StackTrace, new StringEntryData(stackTrace == null ? "Stack Trace: NULL" : stackTrace.ToString()));
+                this.WriteEntry(title, level, LogEntryType.Text, new StringEntryData(stackTrace == null ? "Stack Trace: NULL" : stackTrace.ToString()));
             }
             catch (Exception x)
             {

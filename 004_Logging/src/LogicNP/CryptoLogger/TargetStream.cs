@@ -5,17 +5,6 @@ namespace LogicNP.CryptoLogger {
     using Logging;
 
     // Summary:
-    //     Defines the strings written to a stream log target.
-    public enum OutputFormat {
-        // Summary:
-        //     Write as binary. Small, faster. Cannot be viewed using a text editor.
-        Binary = 0,
-        //
-        // Summary:
-        //     Write as text. Use more disk space. Slower. Can be viewed using a text editor.
-        Text = 1,
-    }
-    // Summary:
     //     Writes the log entries to a Stream.
     public sealed class StreamLogTarget : LogTarget {
         private Stream _stream;
