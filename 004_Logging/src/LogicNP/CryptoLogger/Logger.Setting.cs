@@ -90,7 +90,7 @@ namespace LogicNP.CryptoLogger
             sessions.Clear();
             foreach(XmlNode node in doc.SelectNodes("//Sessions/Session"))
             {
-                string sessionName = XmlSettings.ReadValue(node, "Key", (string)null);
+                string sessionName = XmlSettings.ReadValue(node, "Name", (string)null);
                 if(sessionName != null)
                 {
                     Session session = GetSession(sessionName);
@@ -106,7 +106,7 @@ namespace LogicNP.CryptoLogger
             Targets.Clear();
             foreach(XmlNode node in doc.SelectNodes("//Targets/Target"))
             {
-                string typeName = XmlSettings.ReadValue(node, "TypeName", (string)null);
+                string typeName = XmlSettings.ReadValue(node, "LogTargetType", (string)null);
                 if(typeName != null)
                 {
                     // Type names that cannot be resolved are skipped.
@@ -134,17 +134,17 @@ namespace LogicNP.CryptoLogger
 
         internal static LogFilter CreateFilter(XmlNode node)
         {
-            string typeName = XmlSettings.ReadValue(node, "TypeName", (string)null);
+            string typeName = XmlSettings.ReadValue(node, StringPool.ReadPooledString(4292), (string)null);
             if(typeName != null)
             {
 				Type type = null;
-				// A name with no comma is treated as a short name in this assembly's Filters
+				// A name with no comma is treated as a short name in this assembly's
 				// namespace. For example, "LevelFilter" becomes
-				// "LogicNP.CryptoLogger.Filters.LevelFilter". Any other name is resolved as an
+				// "LogicNP.CryptoLogger.LevelFilter". Any other name is resolved as an
 				// assembly-qualified type.
 				if(typeName.IndexOf(',') == -1)
 				{
-					typeName = typeof(Logger).Namespace + ".Filters." + typeName;
+					typeName = typeof(Logger).Namespace + "." + typeName;
 					type = Assembly.GetExecutingAssembly().GetType(typeName, false);
 				}
 				else
