@@ -51,5 +51,13 @@ namespace LogicNP.CryptoLogger {
 			// missing "WriteToError" setting keeps whatever was set before loading.
 			fWriteToError = Logging.XmlSettings.ReadValue(targetNode, "WriteToError", fWriteToError);
 		}
+
+		/// <summary>
+		/// Saves log target specific settings to the XML node.
+		/// </summary>
+		public override void SaveSettings (XmlNode targetNode) {
+			base.SaveSettings (targetNode);
+			Logging.XmlSettings.SetAttribute(targetNode, "WriteToError", fWriteToError);
+		}
 	}
 }
