@@ -77,7 +77,7 @@ namespace App
         private object syncRoot;
         private LogManager logManager;
         public CryptoLoggerTraceListener(LogManager manager)
-            : this(manager, manager.GetDefaultLogger())
+            : this(manager, manager.DefaultLogger)
         {
         }
 
@@ -127,7 +127,7 @@ namespace App
         public override void WriteLine(string message)
         {
             // Uncategorised output uses the default logger's name as its category.
-            WriteLine(message, logger.Name());
+            WriteLine(message, logger.Name);
         }
 
         public override void WriteLine(string message, string category)
@@ -344,7 +344,7 @@ namespace App
         {
             // Formatting of the payload is delegated to the entry's data object, which also
             // receives the whole entry.
-            return currentEntry.data.FormatData(currentEntry, format);
+            return currentEntry.logEntryValue.FormatValue(currentEntry, format);
         }
 
         private string GetCategory(string format)

@@ -7,6 +7,14 @@ namespace App
     {
         internal string Value = string.Empty;
 
+        /// <summary>
+        /// The project file to open at start, as the form reads the parsed value.
+        /// </summary>
+        internal string DocumentPath
+        {
+            get { return Value; }
+        }
+
         public ConfigParser()
         {
         }

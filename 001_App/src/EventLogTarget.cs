@@ -78,7 +78,7 @@ namespace App
                 {
                     str = str.Substring(0, 0x7d00);
                 }
-                EventLogEntryType entryType = this.ToEventLogEntryType(entry.Level());
+                EventLogEntryType entryType = this.ToEventLogEntryType(entry.Level);
                 EventLog.WriteEntry(this.sourceName, str, entryType);
             }
             catch (Exception)

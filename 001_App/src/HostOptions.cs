@@ -6,8 +6,14 @@ namespace App {
     /// CreateReader starts the listener on first use and keeps it for every later session until
     /// StopListening clears it.
     /// </summary>
-    internal class HostOptions : ContentSource {
-        internal TcpListener Listener;
+    internal class HostOptions : TcpLogReceiver {
+        /// <summary>
+        /// The receiver's listener, so the sessions' socket streams accept on it.
+        /// </summary>
+        internal TcpListener Listener {
+            get { return listener; }
+            set { listener = value; }
+        }
 
         private string hostName;
         private int port;

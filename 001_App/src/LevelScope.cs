@@ -16,7 +16,7 @@ namespace App
 		{
 			this.logger = logger;
 			// Read before the set below, or the level restored on Dispose would be the new one.
-			previousLevel = logger.MinimumLevel();	//	get current log level
+			previousLevel = logger.MinimumLevel;	//	get current log level
 			this.logger.SetMinimumLevel(level);	//	set new log level
 		}
 

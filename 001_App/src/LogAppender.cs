@@ -5,6 +5,8 @@ using System.Xml;
 
 using LogicNP.CryptoLogger;
 
+using ErrorSink = App.LogManager;
+
 namespace App
 {
 	/// <summary>
@@ -460,7 +462,7 @@ namespace App
 				{
 					// After a write exception, hasFailed takes the value of CanWrite, so an
 					// appender whose CanWrite is true stays open.
-					SetFailed(CanWrite);
+					SetFailed(CanWrite());
 					errorHandler.HandleError(LoggerException.WrapLoggerError(this, ex));
 				}
 			}
@@ -470,9 +472,9 @@ namespace App
 			}
 		}
 
-		public virtual bool CanWrite
+		public virtual bool CanWrite()
 		{
-			get { return true; }
+			return true;
 		}
 
 		private void SetFailed(bool value)

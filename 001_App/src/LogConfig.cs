@@ -25,6 +25,11 @@ namespace App
         internal bool ReportEnabled = true;
         internal string Summary = string.Empty;
 
+        // The names the view menu reads these settings under.
+        internal bool Locked { get { return FilterEnabled; } set { FilterEnabled = value; } }
+        internal bool Highlighted { get { return LoggingEnabled; } set { LoggingEnabled = value; } }
+        internal Options ViewOptions { get { return Channels; } }
+
         /// <summary>
         /// Rules are checked in list order and a later enabled match overwrites the colour of an
         /// earlier one, so the last matching rule wins. Returns false and leaves b untouched when
@@ -191,7 +196,7 @@ namespace App
                 {
                     if (!b.ContainsKey(c.GetRecord().message))
                     {
-                        b[c.GetRecord().message] = c.GetRecord().value.ToString();
+                        b[c.GetRecord().message] = c.GetRecord().logEntryValue.ToString();
                     }
                 }
             }

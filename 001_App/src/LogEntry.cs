@@ -34,7 +34,8 @@ public class LogEntry {
   /// <param name="entryType">The type of this log entry.</param>
   /// <param name="val">The value of this log entry.</param>
   internal LogEntry(string message, LogEntryLevel level, LogEntryType entryType, LogEntryData val) {
-    this.logEntryValue = val;
+    // Entries logged without a value (messages, leave and reset markers) carry the empty value.
+    this.logEntryValue = val ?? LogEntryData.Empty;
     this.entryType = entryType;
     this.level = level;
     this.message = message;
@@ -113,6 +114,20 @@ public class LogEntry {
   public override string ToString() {
     return logEntryValue.ToNamedString(this);
   }
+
+  // The names the viewer's UI reads these fields under.
+  public string SessionName { get {return source;} }
+  public string AppName { get {return category;} }
+  public string HostName { get {return context;} }
+  public int ThreadId { get {return sequence;} }
+  public int ProcessId { get {return depth;} }
+  public uint Id { get {return checksum;} }
+  public LogEntryType LogEntryType { get {return entryType;} }
+  public DateTime LogicalTimeTicks { get {return timestamp;} }
+  public LogEntryData Data { get {return logEntryValue;} }
+  public LogEntryData StringData { get {return logEntryValue;} }
+  public LogEntryData Logger { get {return logEntryValue;} }
+  public LogEntryLevel GetLevel() { return level; }
   
   /// <summary>
   /// Approximate byte count: strings count two bytes per char, e.g. a 10-char message adds 20;

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 
+using ErrorSink = App.LogManager;
+
 namespace App
 {
     /// <summary>

@@ -348,6 +348,21 @@ namespace App {
 			} catch { } // do not raise exception when error handler code fails
 		}
 
+		// The names the loggers, appenders and filters use for these members (as ErrorSink).
+		internal object SyncRoot { get { return syncRoot; } }
+		internal bool EnabledStore { get { return EnabledValue; } }
+		internal LogEntryLevel MinimumLevelStore { get { return LevelValue; } }
+		internal string DefaultProcessText { get { return ResolvedName; } }
+		internal string Category { get { return ResolvedName; } }
+		internal void Dispatch(LogEntry entry) { Write(entry); }
+		internal void StopAll() { ShutdownAppenders(); }
+		internal void HandleError(Exception exception) { RaiseError(exception); }
+		internal void Report(Exception exception) { RaiseError(exception); }
+		internal void ReportError(Exception exception) { RaiseError(exception); }
+		internal void ThrowException(Exception exception) { RaiseError(exception); }
+		internal string ExpandProperties(string value) { return ExpandVariables(value); }
+		internal static LogFilter2 FilterFactory(XmlNode node) { return CreateFilter(node); }
+
 		internal static object CreateTypeInstance(string value) {
 			if (value != null) {
 				Type wType = null;

@@ -9,6 +9,8 @@ using System.Xml;
 using System.Drawing;
 using LogicNP.CryptoLogger;
 
+using ErrorSink = App.LogManager;
+
 namespace App {
 	/// <summary>
 	/// Logs entries for one named category. Each public call checks IsEnabled first, then builds an
@@ -45,6 +47,10 @@ namespace App {
 		public LogEntryLevel MinimumLevel {
 			get { return MinimumLevelStore; }
 			set { MinimumLevelStore = value; }
+		}
+
+		public void SetMinimumLevel(LogEntryLevel level) {
+			MinimumLevelStore = level;
 		}
 
 		public string Name {
@@ -806,7 +812,7 @@ namespace App {
 				return;
 			}
 			try {															// a bool value tells null and not null apart
-				LogEntry entry = new LogEntry(s, level, LogEntryType.Null, new BoolData(o != null));
+				LogEntry entry = new LogEntry(s, level, LogEntryType.Assigned, new BoolData(o != null));
 				Emit(entry);
 			}
 			catch (Exception ex) {
@@ -823,7 +829,7 @@ namespace App {
 				return;
 			}
 			try {															// a bool value tells null and not null apart
-				LogEntry entry = new LogEntry(String.Format(s, list), level, LogEntryType.Null, new BoolData(o != null));
+				LogEntry entry = new LogEntry(String.Format(s, list), level, LogEntryType.Assigned, new BoolData(o != null));
 				Emit(entry);
 			}
 			catch (Exception ex) {
@@ -1314,7 +1320,7 @@ namespace App {
 			}
 			try {
 				string text = (trace == null) ? StringTable.ReadString(33390) : trace.ToString();
-				EmitEntry(s, level, LogEntryType.StackTrace, new TextData(text));
+				EmitEntry(s, level, LogEntryType.Text, new TextData(text));
 			}
 			catch (Exception ex) {
 				LogInternalError(StringTable.ReadString(33491) + ex.Message);

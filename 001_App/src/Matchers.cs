@@ -11,6 +11,8 @@ using System.ComponentModel.Design;
 
 using LogicNP.CryptoLogger;
 
+using ErrorSink = App.LogManager;
+
 namespace App {
         /// <summary>
         /// Matches log entries whose type is one of a set of types.

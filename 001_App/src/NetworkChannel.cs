@@ -66,16 +66,13 @@ namespace App
             this.connection.Flush();
         }
 
-        public override bool CanWrite
+        public override bool CanWrite()
         {
-            get
+            if (this.connection.Client != null)
             {
-                if (this.connection.Client != null)
-                {
-                    return this.connection.Client.Connected;
-                }
-                return false;
+                return this.connection.Client.Connected;
             }
+            return false;
         }
 
         public override void SaveToXml(XmlNode node)
@@ -94,7 +91,7 @@ namespace App
             base.LoadFromXml(node);
 
             this.key = LogHelper.ReadAttribute(node, "Host", this.key);
-            this._oPort = LogHelper.ReadAttribute<object>(node, "Port", this._oPort);
+            this._oPort = LogHelper.ReadAttribute(node, "Port", this._oPort.ToString());
         }
     }
 }

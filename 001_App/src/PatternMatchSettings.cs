@@ -23,7 +23,7 @@ namespace App
 		/// reflect the current mode and case setting.
 		/// </summary>
 		private TextFilterBase[] matchPatterns = new TextFilterBase[0];
-		private MatchMode patternType = MatchMode.Contains;
+		private MatchMode patternType = App.MatchMode.Contains;
 		private bool ignoreCase = true;
 
 		/// <summary>
@@ -69,11 +69,11 @@ namespace App
 				// Only Exact, Contains and RegularExpression are tested explicitly. Every other
 				// MatchMode value, including any added later, falls through to the wildcard
 				// matcher.
-				if (patternType == MatchMode.Exact)
+				if (patternType == App.MatchMode.ExactMatch)
 					matchPatterns[i] = new TextEqualsFilter(ignoreCase, patterns[i]);
-				else if (patternType == MatchMode.Contains)
+				else if (patternType == App.MatchMode.Contains)
 					matchPatterns[i] = new TextContainsFilter(ignoreCase, patterns[i]);
-				else if (patternType == MatchMode.RegularExpression)
+				else if (patternType == App.MatchMode.Regex)
 					matchPatterns[i] = new TextRegexFilter(ignoreCase, patterns[i]);
 				else
 					matchPatterns[i] = new TextWildcardFilter(ignoreCase, patterns[i]);

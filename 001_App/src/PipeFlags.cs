@@ -15,6 +15,9 @@ namespace App
 		None = 0x00,
 		Read = 0X01,
 		Write = 0x02,
+		// The entry flags, the same bits the library's writer sets.
+		ValueNonNull = Read,
+		TextNonNull = Write,
 		Message = 0x04
 	}
 }

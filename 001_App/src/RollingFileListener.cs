@@ -27,6 +27,11 @@ namespace App {
 		internal string TagPrefix = string.Empty;
 
 		/// <summary>
+		/// The manager this listener reports errors to and expands variables with.
+		/// </summary>
+		internal LogManager Diagnostics2 { get { return errorHandler; } }
+
+		/// <summary>
 		/// Binary files start with one of these GUIDs, so a reader can tell plain from encrypted
 		/// output.
 		/// </summary>

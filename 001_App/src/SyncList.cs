@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
+using ErrorSink = App.LogManager;
+
 namespace App
 {
     /// <summary>

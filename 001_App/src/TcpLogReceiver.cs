@@ -5,6 +5,13 @@ namespace App {
 
         internal TcpListener listener;
 
+        /// <summary>
+        /// The stop event, under the name the policy connections wait on.
+        /// </summary>
+        internal System.Threading.ManualResetEvent canceledEvent {
+            get { return stopEvent; }
+        }
+
         public TcpLogReceiver() {
         }
 

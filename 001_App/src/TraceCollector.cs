@@ -41,6 +41,11 @@ namespace App
     internal static Dictionary<int, object> ProcessIndex =
       new Dictionary<int, object>();
 
+    internal void UpdateView()
+    {
+      FlushPending();
+    }
+
     internal void FlushPending()
     {
       // When rules are disabled, pending entries are kept but no views are opened for them.
@@ -98,7 +103,7 @@ namespace App
         if ((filter.Flags & Attributes.Attribute6) != 0)
         {
           this.sb.Append(StringTable.ReadString(25401));
-          this.sb.Append(evt.Level().ToString());
+          this.sb.Append(evt.Level.ToString());
         }
         // The key is the concatenation of each selected prefix and field value, in the order of
         // the checks above, so the same field values always give the same key.
@@ -194,7 +199,7 @@ namespace App
     {
       // A Delete entry is neither numbered, kept nor indexed; it only makes the session reload its
       // tabs.
-      if (evt.entryType == LogicNP.CryptoLogger.LogEntryType.Delete)
+      if (evt.entryType == LogicNP.CryptoLogger.LogEntryType.ResetConsole)
       {
         Session.ReloadTabs();
         return;

@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+
+namespace App
+{
+    /// <summary>
+    /// The client end of the viewer's named pipe, written by a StorageItem. The pipe is named from
+    /// the item's server (label) and pipe name (location) the same way the viewer names the pipes
+    /// it serves.
+    /// </summary>
+    internal class NativeStream : Stream
+    {
+        internal IntPtr handle = NativePipe.InvalidHandleValue;
+        private StorageItem owner;
+
+        internal NativeStream(StorageItem owner)
+        {
+            this.owner = owner;
+        }
+
+        /// <summary>
+        /// False while no viewer serves the pipe; the appender then tries again later.
+        /// </summary>
+        internal bool OnInitialize()
+        {
+            if (handle == NativePipe.InvalidHandleValue)
+            {
+                string name = StringTable.ReadString(22293) + owner.label + StringTable.ReadString(22298) + owner.location;
+                handle = NativePipe.CreateFile(name, NativePipe.GenericWrite, 0, IntPtr.Zero, NativePipe.OpenExisting, 0, IntPtr.Zero);
+            }
+            return handle != NativePipe.InvalidHandleValue;
+        }
+
+        public override void Close()
+        {
+            if (handle != NativePipe.InvalidHandleValue)
+            {
+                bool closed = NativePipe.CloseHandle(handle);
+                handle = NativePipe.InvalidHandleValue;
+            }
+        }
+
+        public override bool CanRead
+        {
+            get { return false; }
+        }
+
+        public override bool CanSeek
+        {
+            get { return false; }
+        }
+
+        public override bool CanWrite
+        {
+            get { return true; }
+        }
+
+        public override void Flush()
+        {
+        }
+
+        public override long Length
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        public override long Position
+        {
+            get { throw new NotSupportedException(); }
+            set { throw new NotSupportedException(); }
+        }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override long Seek(long offset, SeekOrigin origin)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void SetLength(long value)
+        {
+            throw new NotSupportedException();
+        }
+
+        unsafe public override void Write(byte[] buffer, int offset, int count)
+        {
+            int written;
+            fixed (byte* bytes = buffer)
+            {
+                if (NativePipe.WriteFile(handle, bytes + offset, count, out written, IntPtr.Zero) == 0)
+                    throw new Exception(NativePipe.GetErrorMessage(Marshal.GetLastWin32Error()));
+            }
+        }
+    }
+}
