@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Console")]
     public class OutputTests
     {
         sealed class ListTarget : LogTarget

@@ -127,6 +127,12 @@ namespace LogicNP.CryptoLogger
             HostValue = Logging.XmlSettings.ReadValue(targetNode, StringTable.ReadString(6828), HostValue);
             PortValue = Logging.XmlSettings.ReadValue(targetNode, StringTable.ReadString(6845), PortValue);
         }
+        public override void SaveSettings(XmlNode targetNode)
+        {
+            base.SaveSettings(targetNode);
+            Logging.XmlSettings.SetAttribute(targetNode, StringTable.ReadString(6828), HostValue);
+            Logging.XmlSettings.SetAttribute(targetNode, StringTable.ReadString(6845), PortValue);
+        }
     }
 }
 namespace App.Logging
@@ -184,11 +190,12 @@ namespace App.Logging
         private LogicNP.CryptoLogger.TcpLogTarget target;
         private System.Net.EndPoint endPoint;
         private bool connected;
+        private Exception sendError;
         internal SocketStream(LogicNP.CryptoLogger.TcpLogTarget target)
         {
             this.target = target;
         }
-        private static System.Threading.ManualResetEvent signal
+        private System.Threading.ManualResetEvent signal
             = new System.Threading.ManualResetEvent(false);
         internal bool Connect()
         {
@@ -225,17 +232,17 @@ namespace App.Logging
                 new EventHandler<System.Net.Sockets.SocketAsyncEventArgs>(OnConnectCompleted);
 
             // The event is reset before ConnectAsync starts so a set left over from an earlier
-            // connect or send cannot release the wait early. The event is static, so every
-            // instance in the process shares it and two targets connecting or sending at once can
-            // release each other.
+            // connect or send cannot release the wait early. Each instance has its own event, so
+            // two targets connecting or sending at once cannot release each other.
             bool resetted = signal.Reset();
 
-            ActiveSocket.ConnectAsync(args);
+            if (!ActiveSocket.ConnectAsync(args))
+                OnConnectCompleted(ActiveSocket, args);
 
             // Blocks the calling thread until OnConnectCompleted sets the event; the result is
             // read from the connected field, which that handler sets before signalling.
-            // ConnectAsync's return value is ignored, so this relies on the Completed handler
-            // running in every case.
+            // A ConnectAsync that completes synchronously raises no Completed event, so the handler
+            // is then called directly.
             bool waited = signal.WaitOne();
 
             return connected;
@@ -347,11 +354,14 @@ namespace App.Logging
             // Same reset-then-wait pattern as Connect: each write waits until OnSendCompleted
             // signals, so writes go out one at a time and in order.
             bool resetted = signal.Reset();
+            sendError = null;
 
             bool asyncOccuring
                 = ActiveSocket.SendAsync(socketArgs);
 
             bool waited = signal.WaitOne();
+            if (sendError != null)
+                throw sendError;
         }
         private void OnSendCompleted(object sender, System.Net.Sockets.SocketAsyncEventArgs e)
         {
@@ -365,10 +375,14 @@ namespace App.Logging
                         throw new System.Net.Sockets.SocketException((int)e.SocketError);
                 }
             }
+            catch (Exception ex)
+            {
+                sendError = ex;
+            }
             finally
             {
                 // Signals in finally so Write is released even though the block above throws on a
-                // failed send; that exception is raised on the completion callback, not in Write.
+                // failed send; that exception is kept and thrown by Write.
                 signal.Set();
             }
         }
