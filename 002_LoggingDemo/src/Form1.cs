@@ -45,12 +45,12 @@ namespace LoggingDemo
             // Clearing first means repeated calls never duplicate entries. Items are boxed
             // LogEntryLevel values, so the handlers can cast SelectedItem straight back.
             cmb.Items.Clear();
-            cmb.Items.Add(LogEntryLevel.Critical);
+            cmb.Items.Add(LogEntryLevel.Fatal);
             cmb.Items.Add(LogEntryLevel.Warning);
-            cmb.Items.Add(LogEntryLevel.Info);
+            cmb.Items.Add(LogEntryLevel.Normal);
             cmb.Items.Add(LogEntryLevel.Debug);
-            cmb.Items.Add(LogEntryLevel.Trace);
-            cmb.Items.Add(LogEntryLevel.Off);
+            cmb.Items.Add(LogEntryLevel.Detailed);
+            cmb.Items.Add(LogEntryLevel.Error);
 
             cmb.SelectedItem = selected;
         }
