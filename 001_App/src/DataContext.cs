@@ -25,5 +25,13 @@ namespace App {
         public void SetData( object data ) {
             this.data = data;
         }
+
+        // The names the settings viewer's value handler calls these under.
+        internal string GetValue() { return GetData() as string; }
+        internal void SetResult( object data ) { SetData( data ); }
+    }
+
+    internal static class DisplayText {
+        internal static string ToDisplayText( this string s ) { return LogHelper.OrPlaceholderIfEmpty( s ); }
     }
 }

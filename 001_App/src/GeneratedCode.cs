@@ -290,6 +290,11 @@ namespace App {
         internal bool restoreEnabled = true;
         internal bool saveEnabled = true;
 
+        // The auto-scroll item's flag, under the names the view and the menus read it by.
+        internal bool AutoScroll { get { return restoreEnabled; } set { restoreEnabled = value; } }
+        internal bool IsActive { get { return restoreEnabled; } }
+        internal bool ShowHiddenItems { set { restoreEnabled = value; } }
+
         internal LayoutPersister(MainForm form) {
             mainForm = form;
         }

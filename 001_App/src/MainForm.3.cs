@@ -304,13 +304,13 @@ namespace App
                 // Only one view is hosted in listPanel at a time. The previous one is detached and
                 // hidden but stays cached in levelHandlers.
                 if (activeView != null) {
-                    listPanel.Controls.Remove(activeView.HostControl());
-                    activeView.HostControl().Visible = false;
+                    listPanel.Controls.Remove(activeView.HostControl);
+                    activeView.HostControl.Visible = false;
                 }
                 activeView = view;
-                listPanel.Controls.Add(view.HostControl());
-                view.HostControl().Dock = DockStyle.Fill;
-                view.HostControl().Visible = true;
+                listPanel.Controls.Add(view.HostControl);
+                view.HostControl.Dock = DockStyle.Fill;
+                view.HostControl.Visible = true;
                 view.ShowItem(entry);
             } catch {
             }

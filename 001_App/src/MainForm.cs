@@ -25,22 +25,22 @@ namespace App
 		private ControlContainer detailsContainer;
 		private Panel listPanel;
 		private ListView pageListView;
-		private ColumnHeader pageNameColumn;
-		private DockPanel dockPanel1;
-		private DockPanel dockPanel2;
-		private ControlContainer dockPanel2Container;
-		private DockPanel dockPanel3;
-		private DockPanel dockPanel4;
-		private ControlContainer dockPanel4Container;
+		private ColumnHeader pageListColumn;
+		private DockPanel rightDockPanel;
+		private DockPanel tabsDockPanel;
+		private ControlContainer tabsContainer;
+		private DockPanel leftDockPanel;
+		private DockPanel propertiesDockPanel;
+		private ControlContainer propertiesContainer;
 		private XtraTabControl mainTabControl;
 		private XtraTabPage mainTabPage;
 		private ListView mainTabListView;
-		private ColumnHeader mainNameColumn;
-		private ColumnHeader mainValueColumn;
+		private ColumnHeader mainTabFirstColumn;
+		private ColumnHeader mainTabSecondColumn;
 		private XtraTabPage secondaryTabPage;
 		private ListView detailsList;
-		private ColumnHeader detailsNameColumn;
-		private ColumnHeader detailsValueColumn;
+		private ColumnHeader detailsFirstColumn;
+		private ColumnHeader detailsSecondColumn;
 		private XtraTabControl documentTabs;
 		private BarSubItem fileMenuItem;
 		private BarButtonItem newItem;
@@ -53,87 +53,130 @@ namespace App
 		private BarButtonItem renameItem;
 		private BarButtonItem refreshItem;
 		private PopupMenu contextMenu;
-		private BarStaticItem barStaticItem1;
-		private BarButtonItem barButtonItem1;
-		private BarButtonItem barButtonItem2;
-		private BarButtonItem barButtonItem3;
-		private BarButtonItem barButtonItem4;
-		private BarButtonItem barButtonItem5;
-		private BarButtonItem barButtonItem6;
-		private BarButtonItem barButtonItem7;
-		private BarButtonItem barButtonItem8;
-		private BarButtonItem barButtonItem9;
-		private BarButtonItem barButtonItem10;
-		private BarButtonItem barButtonItem11;
+		private BarStaticItem extraStatusItem;
+		private BarButtonItem closeItem;
+		private BarButtonItem renamePageItem;
+		private BarButtonItem addCriteriaItem;
+		private BarButtonItem removeItem;
+		private BarButtonItem closeOtherPagesItem;
+		private BarButtonItem pageLockItem;
+		private BarButtonItem pageHighlightItem;
+		private BarButtonItem editSettingsItem;
+		private BarButtonItem closeAllTabsItem;
+		private BarButtonItem choosePageItem;
+		private BarButtonItem advanceItem;
 		internal PopupMenu pageContextMenu;
 		internal BarManager barManager;
-		private BarButtonItem barButtonItem12;
-		private BarButtonItem barButtonItem13;
-		private BarSubItem barSubItem1;
-		private BarButtonItem barButtonItem14;
-		private BarButtonItem barButtonItem15;
-		private BarButtonItem barButtonItem16;
-		private BarSubItem barSubItem2;
-		private BarButtonItem barButtonItem17;
-		private BarButtonItem barButtonItem18;
-		private BarButtonItem barButtonItem19;
+		private BarButtonItem retreatItem;
+		private BarButtonItem editOptionsItem;
+		private BarSubItem pageMenuItem;
+		private BarButtonItem liveRefreshItem;
+		private BarButtonItem autoPreviewItem;
+		private BarButtonItem runCommandItem;
+		private BarSubItem navigateMenuItem;
+		private BarButtonItem restoreLayoutItem;
+		private BarButtonItem readmeItem;
+		private BarButtonItem purchaseItem;
 		private BarStaticItem statusItem;
-		private BarButtonItem barButtonItem20;
-		private BarSubItem barSubItem3;
-		private BarCheckItem barCheckItem1;
-		private BarCheckItem barCheckItem2;
-		private BarCheckItem barCheckItem3;
-		private BarCheckItem barCheckItem4;
+		private BarButtonItem evaluationInfoItem;
+		private BarSubItem settingsMenuItem;
+		private BarCheckItem startupOptionItem;
+		private BarCheckItem showHiddenItemsItem;
+		private BarCheckItem toggleLeftPanelItem;
+		private BarCheckItem toggleRightPanelItem;
 		internal DockManager DockManager;
 		private DevExpress.Utils.ImageCollection imageCollection;
 		internal DevExpress.Utils.ImageCollection sharedImages;
-		private BarSubItem barSubItem4;
-		private BarButtonItem barButtonItem21;
-		private BarButtonItem barButtonItem22;
-		private BarButtonItem barButtonItem23;
-		private BarButtonItem barButtonItem24;
-		private BarButtonItem barButtonItem25;
-		private BarButtonItem barButtonItem26;
-		private BarButtonItem barButtonItem27;
-		private BarSubItem barSubItem5;
-		private BarButtonItem barButtonItem28;
+		private BarSubItem viewMenuItem;
+		private BarButtonItem supportPageItem;
+		private BarButtonItem feedbackPageItem;
+		private BarButtonItem aboutItem;
+		private BarButtonItem showGridLinesItem;
+		private BarButtonItem showRowNumbersItem;
+		private BarButtonItem showFooterItem;
+		private BarButtonItem showGroupPanelItem;
+		private BarSubItem helpMenuItem;
+		private BarButtonItem showFilterPanelItem;
 		private ListView propertiesList;
 		private ColumnHeader propertyNameColumn;
 		private ColumnHeader propertyValueColumn;
-		private BarButtonItem barButtonItem29;
-		private BarDockControl barDockControl1;
-		private BarDockControl barDockControl2;
-		private BarDockControl barDockControl3;
-		private BarDockControl barDockControl4;
-		private DevExpress.XtraBars.Bar bar1;
-		private DevExpress.XtraBars.Bar bar2;
-		private BarButtonItem barButtonItem30;
-		private BarButtonItem barButtonItem31;
-		internal PopupMenu popupMenu1;
-		private BarButtonItem barButtonItem32;
-		private BarButtonItem barButtonItem33;
-		private BarSubItem barSubItem6;
-		private BarButtonItem barButtonItem34;
-		private BarButtonItem barButtonItem35;
-		private BarButtonItem barButtonItem36;
-		private BarButtonItem barButtonItem37;
-		private BarButtonItem barButtonItem38;
-		internal PopupMenu popupMenu2;
-		private BarCheckItem barCheckItem5;
-		private BarButtonItem barButtonItem39;
-		private BarButtonItem barButtonItem40;
-		private BarSubItem barSubItem7;
-		private BarListItem barListItem1;
-		private BarListItem barListItem2;
-		private BarEditItem barEditItem1;
+		private BarButtonItem showHeadersItem;
+		private BarDockControl barDockControlTop;
+		private BarDockControl barDockControlBottom;
+		private BarDockControl barDockControlLeft;
+		private BarDockControl barDockControlRight;
+		private DevExpress.XtraBars.Bar mainMenuBar;
+		private DevExpress.XtraBars.Bar statusBar;
+		private BarButtonItem showPreviewItem;
+		private BarButtonItem extraButtonItem1;
+		internal PopupMenu copyContextMenu;
+		private BarButtonItem extraButtonItem2;
+		private BarButtonItem firstOptionItem;
+		private BarSubItem addCriteriaMenuItem;
+		private BarButtonItem secondOptionItem;
+		private BarButtonItem copySelectedTextItem;
+		private BarButtonItem bestFitColumnsItem;
+		private BarButtonItem addNameCriteriaItem;
+		private BarButtonItem addFileMaskCriteriaItem;
+		internal PopupMenu listContextMenu;
+		private BarCheckItem toggleBottomPanelItem;
+		private BarButtonItem addExtensionCriteriaItem;
+		private BarButtonItem addThreadCriteriaItem;
+		private BarSubItem extraSubItem;
+		private BarListItem firstListItem;
+		private BarListItem secondListItem;
+		private BarEditItem criteriaEditItem;
 		private DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox criteriaComboBox;
-		private BarCheckItem barCheckItem6;
-		private BarButtonItem barButtonItem41;
-		internal BarButtonItem barButtonItem42;
-		private BarButtonItem barButtonItem43;
+		private BarCheckItem toggleTopPanelItem;
+		private BarButtonItem addProcessCriteriaItem;
+		internal BarButtonItem addDateCriteriaItem;
+		private BarButtonItem extraButtonItem3;
 		internal DevExpress.Utils.ImageCollection toolImages;
-		private BarButtonItem barButtonItem44;
+		private BarButtonItem copyTextItem;
 		private System.Windows.Forms.ImageList imageList;
+		// The names the handlers and the log view use for the components above.
+		internal BarButtonItem gridLinesButton { get { return showGridLinesItem; } }
+		internal BarButtonItem rowNumbersButton { get { return showRowNumbersItem; } }
+		internal BarButtonItem footerButton { get { return showFooterItem; } }
+		internal BarButtonItem groupPanelButton { get { return showGroupPanelItem; } }
+		internal BarButtonItem filterPanelButton { get { return showFilterPanelItem; } }
+		internal BarButtonItem headersButton { get { return showHeadersItem; } }
+		internal BarButtonItem previewButton { get { return showPreviewItem; } }
+		internal BarButtonItem option3Button { get { return firstOptionItem; } }
+		internal BarButtonItem firstOptionButton { get { return firstOptionItem; } }
+		internal BarButtonItem option4Button { get { return secondOptionItem; } }
+		internal BarButtonItem secondOptionButton { get { return secondOptionItem; } }
+		internal BarButtonItem liveRefreshButton { get { return liveRefreshItem; } }
+		internal BarButtonItem autoPreviewButton { get { return autoPreviewItem; } }
+		internal BarButtonItem highlightPageButton { get { return pageHighlightItem; } }
+		internal BarCheckItem leftPanelCheck { get { return toggleLeftPanelItem; } }
+		internal BarCheckItem rightPanelCheck { get { return toggleRightPanelItem; } }
+		internal BarCheckItem bottomPanelCheck { get { return toggleBottomPanelItem; } }
+		internal BarCheckItem topPanelCheck { get { return toggleTopPanelItem; } }
+		internal DockPanel topDockPanel { get { return tabsDockPanel; } }
+		internal PopupMenu copyPopupMenu { get { return copyContextMenu; } }
+		internal BarEditItem tabSelectorEdit { get { return criteriaEditItem; } }
+		internal BarSubItem addCriteriaMenu { get { return addCriteriaMenuItem; } }
+		internal BarButtonItem sessionCriteriaButton { get { return addNameCriteriaItem; } }
+		internal BarButtonItem appNameCriteriaButton { get { return addFileMaskCriteriaItem; } }
+		internal BarButtonItem hostNameCriteriaButton { get { return addExtensionCriteriaItem; } }
+		internal BarButtonItem threadCriteriaButton { get { return addThreadCriteriaItem; } }
+		internal BarButtonItem processCriteriaButton { get { return addProcessCriteriaItem; } }
+		internal BarButtonItem levelCriteriaButton { get { return addDateCriteriaItem; } }
+		internal BarCheckItem showHiddenItemsButton { get { return showHiddenItemsItem; } }
+		internal BarCheckItem storeCheckItem { get { return showHiddenItemsItem; } }
+		internal BarCheckItem startupOptionButton { get { return startupOptionItem; } }
+		internal BarCheckItem enabledCheckItem { get { return startupOptionItem; } }
+		internal BarButtonItem renameTabItem { get { return renamePageItem; } }
+		internal BarButtonItem reloadTabItem { get { return addCriteriaItem; } }
+		internal BarButtonItem filterTabItem { get { return pageLockItem; } }
+		internal BarButtonItem loggingTabItem { get { return pageHighlightItem; } }
+		internal BarButtonItem reportTabItem { get { return removeItem; } }
+		internal BarButtonItem removeTabItem { get { return closeOtherPagesItem; } }
+		internal BarButtonItem openFileItem { get { return openItem; } }
+		internal BarButtonItem exitItem { get { return closeItem; } }
+		internal BarButtonItem copyToClipboardButton { get { return copySelectedTextItem; } }
+		internal PopupMenu copyToClipboardMenu { get { return listContextMenu; } }
 		internal LogEntryCallback stateHandler;
 		internal MainForm.ErrorReportHandler pageCache;
 		private bool isLoading;

@@ -132,9 +132,10 @@ namespace App
         }
 
 #region Interface Implementations
-		System.Windows.Forms.Control IViewHost.HostControl()
+		System.Windows.Forms.Control IViewHost.HostControl { get
 		{
 			return this;
+		}
 		}
 #endregion
 

@@ -124,8 +124,9 @@ namespace App
             }
         }
 
-        Control IViewHost.HostControl() {
+        Control IViewHost.HostControl { get {
             return this;
+        }
         }
     }
 }

@@ -1,0 +1,60 @@
+extern alias viewer;
+using System.IO;
+using System.Reflection;
+using viewer::App;
+using Xunit;
+using EntryLevel = viewer::LogicNP.CryptoLogger.LogEntryLevel;
+using EntryType = viewer::LogicNP.CryptoLogger.LogEntryType;
+
+namespace Tests
+{
+    // The viewer stops at its licence check in OnFormLoad (the licensing stand-in refuses), so these
+    // tests build MainForm and run the steps of OnFormLoad that follow the check.
+    public class ViewerTests
+    {
+        static object Call(MainForm form, string method, params object[] args)
+        {
+            return typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+        }
+
+        internal static MainForm Open()
+        {
+            MainForm form = new MainForm();
+            form.DockManager.ForceInitialize();
+            form.DockManager.SaveLayoutToStream(new MemoryStream());
+            form.SetStatus(string.Empty);
+            form.DockManager.DockingOptions.ShowCaptionImage = true;
+            Call(form, "CreateDocument", StringTable.ReadString(12494));
+            return form;
+        }
+
+        internal static void Close(MainForm form)
+        {
+            Call(form, "StopAllConnections");
+            form.Dispose();
+        }
+
+        [Fact]
+        public void AddedEntryShowsInTheActiveView()
+        {
+            MainForm form = Open();
+            try
+            {
+                LogEntry entry = new LogEntry("hello viewer", EntryLevel.Warning, EntryType.Message, null);
+                entry.source = "session-1";
+                entry.category = "app";
+                entry.context = "host";
+                form.AddLogEntry(entry);
+                Call(form, "OnIdle", null, System.EventArgs.Empty);
+
+                var nodes = form.activeTab.logTree.Nodes;
+                Assert.Equal("hello viewer", Assert.Single(nodes).GetValue(1).ToString());
+                Assert.Equal("session-1", nodes[0].GetValue(6));
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+    }
+}
