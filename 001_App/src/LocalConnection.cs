@@ -74,7 +74,11 @@ namespace App{
 		internal void HandleClient(object state){
 			TcpLogConnection connection = state as TcpLogConnection;
 			// The handshake result is not used; the connection is closed either way.
-			connection.IsAvailable();
+			try{
+				connection.IsAvailable();
+			}
+			catch{
+			}
 			connection.Close();
 		}
 	}

@@ -116,6 +116,7 @@ namespace App {
                 } catch {
                 }
 
+                threadStream.Close();
             } catch {
             }
         }
