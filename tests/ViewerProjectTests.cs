@@ -1,0 +1,215 @@
+extern alias viewer;
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking;
+using viewer::App;
+using Xunit;
+
+namespace Tests
+{
+    // The project file, the layout, the connection and host-list dialogs and the About box, driven
+    // through MainForm's menu items behind its licence check (see ViewerTests).
+    public class ViewerProjectTests
+    {
+        static object Get(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        static object Call(MainForm form, string method, params object[] args)
+        {
+            return typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+        }
+
+        // Clicks a bar item (a check item flips its Checked state, then raises CheckedChanged).
+        static void Click(MainForm form, string item)
+        {
+            typeof(BarItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get(form, item), null);
+        }
+
+        // Answers the next window whose type has this name, from the modal loop that shows it; after
+        // ten seconds whatever modal window is open is cancelled, so a test cannot hang.
+        static void Answer(string typeName, Action<Form> answer)
+        {
+            int ticks = 0;
+            Timer timer = new Timer { Interval = 20 };
+            timer.Tick += delegate
+            {
+                bool late = ++ticks > 500;
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open.Visible && (open.GetType().Name == typeName || (late && open.Modal)))
+                    {
+                        timer.Dispose();
+                        if (open.GetType().Name == typeName) answer(open); else open.DialogResult = DialogResult.Cancel;
+                        return;
+                    }
+                }
+                if (late)
+                    timer.Dispose();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void ProjectSavedThenOpenedGivesBackItsViewsAndSettings()
+        {
+            string path = Path.GetTempFileName();
+            MainForm form = ViewerTests.Open();
+            try
+            {
+                SettingsFile first = form.dockingState;
+                Click(form, "copyItem");
+                SettingsFile project = form.dockingState;
+                Assert.NotSame(first, project);
+                project.Format = "pipe-2";
+                project.Description = "127.0.0.1#127.0.0.2";
+                project.LiveRefreshEnabled = false;
+                project.IsEnabled = false;
+                form.AddDocument(new LogConfig { Name = "errors", Locked = false }, false);
+                project.Filters.Add(new RuleSpec { Negated = true, Flags = Attributes.Attribute2 });
+                form.MarkDirty();
+                // Save As past its file dialog (whose filter is a token Mono refuses), then Save.
+                Assert.True((bool)Call(form, "SaveDocumentTo", path));
+                project.PageSize = 4600;
+                form.MarkDirty();
+                Click(form, "deleteItem");
+                Assert.False(form.isBusy);
+
+                Call(form, "OpenDocument", path);
+                SettingsFile opened = form.dockingState;
+                Assert.NotSame(project, opened);
+                Assert.Equal(new object[] { "pipe-2", 4600, "127.0.0.1#127.0.0.2", false, false },
+                    new object[] { opened.Format, opened.PageSize, opened.Description, opened.ShowNumbers, opened.IsEnabled });
+                Assert.Equal(new[] { project.sections[0].Name, "errors" }, opened.sections.ConvertAll(c => c.Name));
+                Assert.False(opened.sections[1].Locked);
+                Assert.Single(opened.typeFilters);
+                Assert.Equal(Attributes.Attribute2, Assert.Single(opened.Filters).Flags);
+                Assert.Equal(2, form.loadedPages.Count);
+                Assert.StartsWith(Path.GetFileNameWithoutExtension(path), form.Text);
+            }
+            finally
+            {
+                ViewerTests.Close(form);
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void PanelsToggleAndRestoreAndExitAsksThenSavesTheLayout()
+        {
+            string home = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+            MainForm form = ViewerTests.Open();
+            try
+            {
+                // Shown without its Load handler, which would stop at the licence check.
+                typeof(Form).GetEvent("Load").RemoveEventHandler(form, Delegate.CreateDelegate(typeof(EventHandler), form, typeof(MainForm).GetMethod("OnFormLoad", BindingFlags.NonPublic | BindingFlags.Instance)));
+                form.Show();
+                form.DockManager.SaveLayoutToStream((Stream)Get(form, "layoutStream"));
+                DockPanel left = (DockPanel)Get(form, "pageListDockPanel");
+                Action openViewMenu = () => ((EventHandler)Get(Get(form, "viewMenuItem"), "Popup"))(null, EventArgs.Empty);
+                openViewMenu();
+                Click(form, "toggleLeftPanelItem");
+                Assert.Equal(DockVisibility.Hidden, left.Visibility);
+                Click(form, "restoreLayoutItem");
+                Assert.Equal(DockVisibility.Visible, left.Visibility);
+                openViewMenu();
+                Click(form, "toggleLeftPanelItem");
+                MemoryStream layout = new MemoryStream();
+                form.DockManager.SaveLayoutToStream(layout);
+
+                form.MarkDirty();
+                Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Cancel);
+                Click(form, "closeItem");
+                Assert.False(form.IsDisposed);
+                Assert.False(Directory.Exists(home));
+                Answer("MessageBoxForm", box => box.DialogResult = DialogResult.No);
+                Click(form, "closeItem");
+                Assert.True(form.IsDisposed);
+                string file = Assert.Single(Directory.GetFiles(home, "*", SearchOption.AllDirectories));
+                Assert.Contains(Convert.ToBase64String(layout.ToArray()), File.ReadAllText(file));
+            }
+            finally
+            {
+                ViewerTests.Close(form);
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+                if (Directory.Exists(home))
+                    Directory.Delete(home, true);
+            }
+        }
+
+        [Fact]
+        public void ConnectionOptionsAndHostListAreApplied()
+        {
+            MainForm form = ViewerTests.Open();
+            try
+            {
+                object pipe = Get(form, "eventBus");
+                Answer("ConnectionSettingsForm", dialog =>
+                {
+                    ((ConnectionSettingsForm)dialog).Options.Format = "pipe-3";
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                Click(form, "editOptionsItem");
+                Assert.Equal("pipe-3", form.dockingState.Format);
+                object restarted = Get(form, "eventBus");
+                Assert.NotSame(pipe, restarted);
+                Assert.Equal("pipe-3", ((ServerOptions)Get(restarted, "options")).GetPipeName());
+                Assert.True(form.isBusy);
+
+                Answer("SettingsForm", dialog =>
+                {
+                    ((SettingsForm.HostProperties)Get(dialog, "hosts")).Hosts = " 127.0.0.1 # 10.0.0.2";
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                Click(form, "editSettingsItem");
+                Assert.Equal("127.0.0.1#10.0.0.2", form.dockingState.Description);
+            }
+            finally
+            {
+                ViewerTests.Close(form);
+            }
+        }
+
+        // Which connections the options dialog restarts: the pipe on 1, the hosts on 2 or 8.
+        [Fact]
+        public void CopyFromFlagsEachChangedConnectionSetting()
+        {
+            SettingsFile project = new SettingsFile(null);
+            SettingsFile edited = new SettingsFile(null);
+            Assert.Equal(FileOpenFlags.None, project.CopyFrom(edited));
+            edited.Format = "pipe-4";
+            Assert.Equal(FileOpenFlags.ReadOnly, project.CopyFrom(edited));
+            edited.PageSize = 4900;
+            edited.Description = "127.0.0.1";
+            Assert.Equal(FileOpenFlags.WriteOnly | FileOpenFlags.Truncate, project.CopyFrom(edited));
+            Assert.Equal(new object[] { "pipe-4", 4900, "127.0.0.1" }, new object[] { project.Format, project.PageSize, project.Description });
+        }
+
+        [Fact]
+        public void AboutShowsTheProductTag()
+        {
+            MainForm form = ViewerTests.Open();
+            string caption = null;
+            try
+            {
+                Answer("LicenseInfoForm", about =>
+                {
+                    caption = about.Text;
+                    about.DialogResult = DialogResult.OK;
+                });
+                Click(form, "aboutItem");
+                Assert.Equal(LogHelper.GetProductTag(), caption);
+            }
+            finally
+            {
+                ViewerTests.Close(form);
+            }
+        }
+    }
+}
