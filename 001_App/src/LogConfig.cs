@@ -101,6 +101,7 @@ namespace App
         {
             this.Reset();
             this.AddEntries(a);
+            this.ProcessedCount = a.SequenceCounter;
         }
 
         /// <summary>

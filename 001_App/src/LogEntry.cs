@@ -42,10 +42,10 @@ public class LogEntry {
   }
 
   /// <summary>
-  /// Relies on enum order: every LogEntryType declared between Assert and Bool counts as simple.
+  /// Relies on enum order: every LogEntryType declared between String and Bool counts as simple.
   /// </summary>
   internal bool IsSimpleType() {
-    return entryType >= LogEntryType.Assert && entryType <= LogEntryType.Bool;
+    return entryType >= LogEntryType.String && entryType <= LogEntryType.Bool;
   }
 
   /// <summary>
