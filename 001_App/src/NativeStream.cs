@@ -9,7 +9,7 @@ namespace App
     /// the item's server (label) and pipe name (location) the same way the viewer names the pipes
     /// it serves.
     /// </summary>
-    internal class NativeStream : Stream
+    internal class NativeStream : WriteOnlyStream
     {
         internal IntPtr handle = NativePipe.InvalidHandleValue;
         private StorageItem owner;
@@ -39,51 +39,6 @@ namespace App
                 bool closed = NativePipe.CloseHandle(handle);
                 handle = NativePipe.InvalidHandleValue;
             }
-        }
-
-        public override bool CanRead
-        {
-            get { return false; }
-        }
-
-        public override bool CanSeek
-        {
-            get { return false; }
-        }
-
-        public override bool CanWrite
-        {
-            get { return true; }
-        }
-
-        public override void Flush()
-        {
-        }
-
-        public override long Length
-        {
-            get { throw new NotSupportedException(); }
-        }
-
-        public override long Position
-        {
-            get { throw new NotSupportedException(); }
-            set { throw new NotSupportedException(); }
-        }
-
-        public override int Read(byte[] buffer, int offset, int count)
-        {
-            throw new NotSupportedException();
-        }
-
-        public override long Seek(long offset, SeekOrigin origin)
-        {
-            throw new NotSupportedException();
-        }
-
-        public override void SetLength(long value)
-        {
-            throw new NotSupportedException();
         }
 
         unsafe public override void Write(byte[] buffer, int offset, int count)

@@ -8,7 +8,7 @@ namespace App
     /// The connection a NetworkChannel writes its entries through: a TCP client to the host and
     /// port the channel names. Writes are sent at once, so Flush has nothing to do.
     /// </summary>
-    internal sealed class TcpTransport : Stream
+    internal sealed class TcpTransport : WriteOnlyStream
     {
         internal Socket Client;
         private NetworkChannel channel;
@@ -41,51 +41,6 @@ namespace App
                 Client.Close();
                 Client = null;
             }
-        }
-
-        public override bool CanRead
-        {
-            get { return false; }
-        }
-
-        public override bool CanSeek
-        {
-            get { return false; }
-        }
-
-        public override bool CanWrite
-        {
-            get { return true; }
-        }
-
-        public override void Flush()
-        {
-        }
-
-        public override long Length
-        {
-            get { throw new NotSupportedException(); }
-        }
-
-        public override long Position
-        {
-            get { throw new NotSupportedException(); }
-            set { throw new NotSupportedException(); }
-        }
-
-        public override int Read(byte[] buffer, int offset, int count)
-        {
-            throw new NotSupportedException();
-        }
-
-        public override long Seek(long offset, SeekOrigin origin)
-        {
-            throw new NotSupportedException();
-        }
-
-        public override void SetLength(long value)
-        {
-            throw new NotSupportedException();
         }
 
         public override void Write(byte[] buffer, int offset, int count)
