@@ -10,26 +10,12 @@ using Xunit;
 
 namespace Tests
 {
+    using static ViewerTests;
+
     // The project file, the layout, the connection and host-list dialogs and the About box, driven
     // through MainForm's menu items behind its licence check (see ViewerTests).
     public class ViewerProjectTests
     {
-        static object Get(object target, string field)
-        {
-            return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
-        }
-
-        static object Call(MainForm form, string method, params object[] args)
-        {
-            return typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
-        }
-
-        // Clicks a bar item (a check item flips its Checked state, then raises CheckedChanged).
-        static void Click(MainForm form, string item)
-        {
-            typeof(BarItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get(form, item), null);
-        }
-
         // Answers the next window whose type has this name, from the modal loop that shows it; after
         // ten seconds whatever modal window is open is cancelled, so a test cannot hang.
         static void Answer(string typeName, Action<Form> answer)
@@ -110,9 +96,9 @@ namespace Tests
                 // Shown without its Load handler, which would stop at the licence check.
                 typeof(Form).GetEvent("Load").RemoveEventHandler(form, Delegate.CreateDelegate(typeof(EventHandler), form, typeof(MainForm).GetMethod("OnFormLoad", BindingFlags.NonPublic | BindingFlags.Instance)));
                 form.Show();
-                form.DockManager.SaveLayoutToStream((Stream)Get(form, "layoutStream"));
-                DockPanel left = (DockPanel)Get(form, "pageListDockPanel");
-                Action openViewMenu = () => ((EventHandler)Get(Get(form, "viewMenuItem"), "Popup"))(null, EventArgs.Empty);
+                form.DockManager.SaveLayoutToStream((Stream)Get<object>(form, "layoutStream"));
+                DockPanel left = (DockPanel)Get<object>(form, "pageListDockPanel");
+                Action openViewMenu = () => ((EventHandler)Get<object>(Get<object>(form, "viewMenuItem"), "Popup"))(null, EventArgs.Empty);
                 openViewMenu();
                 Click(form, "toggleLeftPanelItem");
                 Assert.Equal(DockVisibility.Hidden, left.Visibility);
@@ -149,7 +135,7 @@ namespace Tests
             MainForm form = ViewerTests.Open();
             try
             {
-                object pipe = Get(form, "eventBus");
+                object pipe = Get<object>(form, "eventBus");
                 Answer("ConnectionSettingsForm", dialog =>
                 {
                     ((ConnectionSettingsForm)dialog).Options.Format = "pipe-3";
@@ -157,14 +143,14 @@ namespace Tests
                 });
                 Click(form, "editOptionsItem");
                 Assert.Equal("pipe-3", form.dockingState.Format);
-                object restarted = Get(form, "eventBus");
+                object restarted = Get<object>(form, "eventBus");
                 Assert.NotSame(pipe, restarted);
-                Assert.Equal("pipe-3", ((ServerOptions)Get(restarted, "options")).GetPipeName());
+                Assert.Equal("pipe-3", ((ServerOptions)Get<object>(restarted, "options")).GetPipeName());
                 Assert.True(form.isBusy);
 
                 Answer("SettingsForm", dialog =>
                 {
-                    ((SettingsForm.HostProperties)Get(dialog, "hosts")).Hosts = " 127.0.0.1 # 10.0.0.2";
+                    ((SettingsForm.HostProperties)Get<object>(dialog, "hosts")).Hosts = " 127.0.0.1 # 10.0.0.2";
                     dialog.DialogResult = DialogResult.OK;
                 });
                 Click(form, "editSettingsItem");

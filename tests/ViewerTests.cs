@@ -12,9 +12,21 @@ namespace Tests
     // tests build MainForm and run the steps of OnFormLoad that follow the check.
     public class ViewerTests
     {
-        static object Call(MainForm form, string method, params object[] args)
+        internal static object Call(object target, string method, params object[] args)
         {
-            return typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        internal static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        // Clicks a bar item as the stand-in's menu item passes a click on (a check item flips its
+        // Checked state, then raises CheckedChanged).
+        internal static void Click(MainForm form, string item)
+        {
+            typeof(DevExpress.XtraBars.BarItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<object>(form, item), null);
         }
 
         internal static MainForm Open()

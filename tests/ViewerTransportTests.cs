@@ -15,14 +15,11 @@ using Xunit;
 
 namespace Tests
 {
+    using static ViewerTests;
+
     // Entries reaching the viewer: TCP hosts, the local pipe, log files, through its TraceListener.
     public class ViewerTransportTests
     {
-        static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
-        }
-
         static void Click(BarItem item)
         {
             Call(item, "OnClick");

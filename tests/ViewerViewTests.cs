@@ -11,26 +11,12 @@ using Xunit;
 
 namespace Tests
 {
+    using static ViewerTests;
+
     // The viewer's views, find, entry details and copying, driven through its menus behind the licence check.
     public class ViewerViewTests
     {
         const int Message = 0, Enter = 1, Leave = 2, Text = 4, Int = 6, Buffer = 18, Properties = 23, Bitmap = 26, Icon = 27, List = 30, Table = 31;
-
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static object Call(object o, string method, params object[] args)
-        {
-            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-        }
-
-        // A click on a bar or menu item, as the stand-in's menu item passes it on.
-        static void Click(MainForm form, string item)
-        {
-            typeof(BarItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<BarItem>(form, item), null);
-        }
 
         static void Set<T>(ref T field, int value)
         {
