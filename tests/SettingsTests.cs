@@ -18,6 +18,7 @@ namespace Tests
             logger.GetSession("worker").Level = LogEntryLevel.Error;
             logger.Targets.Add(new ConsoleLogTarget { WriteToError = true, TextPattern = "pattern", Async = true });
             logger.Targets.Add(new TcpLogTarget { HostName = "localhost", Port = 4567 });
+            logger.Targets.Add(new FileLogTarget { BaseFileName = "saved.log", Password = "secret" });
             logger.Filters.Add(new LevelFilter { From = LogEntryLevel.Normal, To = LogEntryLevel.Error, MatchMode = MatchMode.Invert });
             logger.Filters.Add(new AndFilter { Filter1 = new ThreadIDFilter { ThreadIDs = new[] { 3, 4 } }, Filter2 = new TitleFilter { Patterns = new[] { "a", "b" } } });
             logger.SaveSettings(path);
@@ -32,7 +33,7 @@ namespace Tests
             Assert.Equal("saved-app", loaded.AppName);
             Assert.Equal(LogEntryLevel.Warning, loaded.Level);
             Assert.Equal(LogEntryLevel.Error, loaded.GetSession("worker").Level);
-            Assert.Equal(3, loaded.Targets.Count);
+            Assert.Equal(4, loaded.Targets.Count);
             Assert.IsType<PipeLogTarget>(loaded.Targets[0]);
             var console = Assert.IsType<ConsoleLogTarget>(loaded.Targets[1]);
             Assert.True(console.WriteToError);
@@ -41,6 +42,9 @@ namespace Tests
             var tcp = Assert.IsType<TcpLogTarget>(loaded.Targets[2]);
             Assert.Equal("localhost", tcp.HostName);
             Assert.Equal("4567", tcp.Port.ToString());
+            var file = Assert.IsType<FileLogTarget>(loaded.Targets[3]);
+            Assert.Equal("saved.log", file.BaseFileName);
+            Assert.Equal("secret", file.Password);
             LogFilter[] filters = loaded.Filters.Cast<LogFilter>().ToArray();
             var level = Assert.IsType<LevelFilter>(filters[0]);
             Assert.Equal(LogEntryLevel.Normal, level.From);
