@@ -187,12 +187,17 @@ namespace Tests
             s.LogConditional(true, "logged");
             s.LogSeparator();
             s.ResetConsole();
+            var ended = new System.Threading.Thread(() => { });
+            ended.Start();
+            ended.Join();
+            s.LogThread("ended", ended);
 
             LogEntry[] entries = ReadEntries(ms);
-            Assert.Equal("Properties Properties Properties Text Exception Assert Assigned Conditional Separator ResetConsole", Types(entries));
+            Assert.Equal("Properties Properties Properties Text Exception Assert Assigned Conditional Separator ResetConsole Properties", Types(entries));
             Assert.Equal("boom", entries[4].Title);
             Assert.Equal("fails", entries[5].Title);
             Assert.Equal("logged", entries[7].Title);
+            Assert.Equal("ended", entries[10].Title);
         }
 
         [Fact]

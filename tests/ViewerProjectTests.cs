@@ -93,9 +93,7 @@ namespace Tests
             MainForm form = ViewerTests.Open();
             try
             {
-                // Shown without its Load handler, which would stop at the licence check.
-                typeof(Form).GetEvent("Load").RemoveEventHandler(form, Delegate.CreateDelegate(typeof(EventHandler), form, typeof(MainForm).GetMethod("OnFormLoad", BindingFlags.NonPublic | BindingFlags.Instance)));
-                form.Show();
+                ViewerTests.Show(form);
                 form.DockManager.SaveLayoutToStream((Stream)Get<object>(form, "layoutStream"));
                 DockPanel left = (DockPanel)Get<object>(form, "pageListDockPanel");
                 Action openViewMenu = () => ((EventHandler)Get<object>(Get<object>(form, "viewMenuItem"), "Popup"))(null, EventArgs.Empty);

@@ -40,6 +40,13 @@ namespace Tests
             return form;
         }
 
+        // Shown without its Load handler, which would stop at the licence check.
+        internal static void Show(MainForm form)
+        {
+            typeof(System.Windows.Forms.Form).GetEvent("Load").RemoveEventHandler(form, System.Delegate.CreateDelegate(typeof(System.EventHandler), form, typeof(MainForm).GetMethod("OnFormLoad", BindingFlags.NonPublic | BindingFlags.Instance)));
+            form.Show();
+        }
+
         internal static void Close(MainForm form)
         {
             Call(form, "StopAllConnections");

@@ -90,6 +90,16 @@ namespace Tests
             return port;
         }
 
+        // Sends one entry through the library's TcpLogTarget to the viewer's host port on 127.0.0.1.
+        static void FromTheLibrary(int port, string title)
+        {
+            var library = new LogicNP.CryptoLogger.Logger();
+            library.Targets.Clear();
+            library.Targets.Add(new LogicNP.CryptoLogger.TcpLogTarget { HostName = "127.0.0.1", Port = port });
+            library.MainSession.LogMessage(LogicNP.CryptoLogger.LogEntryLevel.Error, title);
+            library.Dispose();
+        }
+
         [Fact]
         public void HostEntriesFromTheLibraryAndTheViewerShow()
         {
@@ -103,11 +113,7 @@ namespace Tests
                 Click(form.autoPreviewButton);
                 Connect(form.dockingState.PageSize).Close();
 
-                var library = new LogicNP.CryptoLogger.Logger();
-                library.Targets.Clear();
-                library.Targets.Add(new LogicNP.CryptoLogger.TcpLogTarget { HostName = "127.0.0.1", Port = form.dockingState.PageSize });
-                library.MainSession.LogMessage(LogicNP.CryptoLogger.LogEntryLevel.Error, "from the library");
-                library.Dispose();
+                FromTheLibrary(form.dockingState.PageSize, "from the library");
 
                 var manager = new LogManager();
                 manager.Appenders.Clear();
@@ -129,6 +135,44 @@ namespace Tests
                         Click(form.autoPreviewButton);
                         Assert.Equal(-1, waiting.GetStream().ReadByte());
                     }
+            }
+            finally
+            {
+                ViewerTests.Close(form);
+            }
+        }
+
+        [Fact]
+        public void HostsTurnedOffAsAClientConnectsKeepTheViewerRunning()
+        {
+            MainForm form = ViewerTests.Open();
+            try
+            {
+                IntPtr handle = form.Handle;
+                form.dockingState.Description = "127.0.0.1";
+                form.dockingState.PageSize = FreePort();
+                for (int i = 0; i < 40; i++)
+                {
+                    Click(form.autoPreviewButton);
+                    Connect(form.dockingState.PageSize).Close();
+                    Thread.Sleep(i % 8);
+                    Click(form.autoPreviewButton);
+                }
+                Click(form.autoPreviewButton);
+                FromTheLibrary(form.dockingState.PageSize, "after");
+                Assert.Equal(new[] { "after" }, Shown(form, 1));
+
+                // The test host outlives a session thread's unhandled exception, so the session whose
+                // accept ends after the listener is cleared is also run here: it ends like any other.
+                var options = new HostOptions { HostName = "127.0.0.1", Port = FreePort() };
+                ContentReader session = options.CreateReader();
+                IAsyncResult accepted = session.Open();
+                using (Connect(options.Port))
+                {
+                    accepted.AsyncWaitHandle.WaitOne();
+                    options.StopListening();
+                    new HostConnection(form, options).HandleSession(session);
+                }
             }
             finally
             {
@@ -232,15 +276,13 @@ namespace Tests
                 FileSource.CachedPassword = null;
                 var answers = new Queue<Action<Form>>(new Action<Form>[] {
                     d => Choose(d, Directory.GetFiles(dir)),
-                    d => d.DialogResult = DialogResult.OK,     // the library's file is refused
-                    d => d.DialogResult = DialogResult.Yes,    // go on with the next file
                     d => Type(d, "wrong"),
                     d => d.DialogResult = DialogResult.Yes,    // the wrong password: try again
                     d => Type(d, "pw") });
                 using (Answer(answers))
                     Click((BarItem)typeof(MainForm).GetField("newItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));   // File > Open (Ctrl+O)
                 Assert.Empty(answers);
-                Assert.Equal(new[] { "in a file", "in a file" }, Shown(form, 2));
+                Assert.Equal(new[] { "from the library", "in a file", "in a file" }, Shown(form, 3));
             }
             finally
             {

@@ -258,8 +258,16 @@ namespace Tests
                 Click(form, "bestFitColumnsItem");
                 Assert.NotEqual(width, view.logTree.Columns[1].Width);
 
+                // Cleared with the log list focused, as a click on a row leaves it: a new view is built.
+                ViewerTests.Show(form);
+                view.logTree.Focus();
+                Assert.True(view.logTree.ContainsFocus);
                 Click(form, "runCommandItem");
+                Assert.Single(Names(form));
+                Assert.Same(form.activeTab, Assert.Single(form.loadedPages));
                 Assert.Empty(form.activeTab.logTree.Nodes);
+                Add(form, "after clearing", "s1");
+                Assert.Equal(new[] { "after clearing" }, Messages(form.activeTab));
             }
             finally
             {

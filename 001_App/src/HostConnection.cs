@@ -71,11 +71,13 @@ namespace App {
         internal override void Close() {
             bool signaled = options.stopEvent.Set();
 
+            // Run is joined first: until it ends it may add and start a session thread, and
+            // joining a thread while it starts crashes Mono.
+            WorkerThread.Join();
+
             foreach ( Thread thread in sessionThreads ) {
                 thread.Join();
             }
-
-            WorkerThread.Join();
 
             options.stopEvent.Close();
         }
@@ -86,9 +88,9 @@ namespace App {
         /// </summary>
         internal void HandleSession( object state ) {
             ContentReader reader = state as ContentReader;
-            reader.IsAvailable();
 
             try {
+                reader.IsAvailable();
                 for ( ;;) {
                     LogEntry entry = new LogEntry();
                     reader.ReadContent( entry );

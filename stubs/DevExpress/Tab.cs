@@ -91,6 +91,9 @@ namespace DevExpress.XtraTab
 
         internal void Clear()
         {
+            // Focus inside a page moves to this control once the page is gone, and Mono's TabControl
+            // then reads a selected page that no longer exists; so it moves here first.
+            if (ContainsFocus) Focus();
             base.TabPages.Clear();
             CheckSelection();
         }

@@ -27,12 +27,12 @@ def entry(text):  # length prefix as both readers read it: 0..127 in one byte, e
     assert len(data) < 0x4000
     return (bytes([len(data)]) if len(data) < 0x80 else bytes([0x80 | len(data) >> 8, len(data) & 0xFF])) + data
 
-def make(dirs, out, flag):
+def make(dirs, out, flag, same={}):
     reads, guids = scan(dirs)
     table = bytearray()
     for i, n in enumerate(reads):
         room = reads[i + 1] - n if i + 1 < len(reads) else 1 << 20
-        text = full = '%032d' % n if n in guids else 's%d' % n  # a GUID in the "N" form: n in its last digits
+        text = full = '%032d' % same.get(n, n) if n in guids else 's%d' % n  # a GUID in the "N" form: n in its last digits
         if n in guids and len(entry(text)) > room:
             print('%s: no room for the GUID at %d' % (out, n))
         while len(entry(text)) > room:
@@ -45,4 +45,6 @@ def make(dirs, out, flag):
     print('%s: %d indices, %d GUIDs %s' % (out, len(reads), len(guids), sorted(guids)))
 
 make(['003_LogicNP/src', '004_Logging/src'], '004_Logging/src/Logging/StringTable.bin', 0)  # no bit 4: not inverted
-make(['001_App/src'], '001_App/src/StringTable.bin', 3)  # bit 1: no DES, bit 2: no inflate
+# The viewer's log-file header markers (29534 plain, 29607 encrypted) check the markers the library's
+# FileLogTarget writes (10793, 10866): one value read by two programs, so both tables hold one GUID.
+make(['001_App/src'], '001_App/src/StringTable.bin', 3, {29534: 10793, 29607: 10866})  # bit 1: no DES, bit 2: no inflate

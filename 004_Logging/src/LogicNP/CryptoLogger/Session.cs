@@ -2166,12 +2166,12 @@ namespace LogicNP.CryptoLogger
                     pd.StartCategory("Thread:");
                     pd.AddProperty("Name", thread.Name);
                     pd.AddProperty("ThreadState", thread.ThreadState.ToString());
-                    pd.AddProperty("ApartmentState", thread.ApartmentState.ToString());
                     pd.AddProperty("IsAlive", thread.IsAlive.ToString());
-                    // Priority and IsBackground are read only for a live thread, because reading
-                    // them from a dead thread throws.
+                    // ApartmentState, Priority and IsBackground are read only for a live thread,
+                    // because reading them from a dead thread throws.
                     if (thread.IsAlive)
                     {
+                        pd.AddProperty("ApartmentState", thread.ApartmentState.ToString());
                         pd.AddProperty("Priority", thread.Priority.ToString());
                         pd.AddProperty("IsBackground", thread.IsBackground.ToString());
                     }
