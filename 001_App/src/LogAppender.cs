@@ -271,7 +271,8 @@ namespace App
 			{
 				// The event stays signaled until the Reset below. Entries enqueued after the drain
 				// ends simply set it again.
-				wakeEvent.WaitOne();
+				// A stop whose Set that Reset has cleared is seen here without waiting.
+				if (!stopRequested) wakeEvent.WaitOne();
 				if (stopRequested)
 				{
 					// On stop, the rest of the queue is drained under one lock. If the appender is

@@ -265,7 +265,8 @@ namespace LogicNP.CryptoLogger
 		{
 			while ( true )
 			{
-				EntryReady.WaitOne();
+				// A stop whose Set the drain's Reset below has cleared is seen here without waiting.
+				if ( !StopRequested ) EntryReady.WaitOne();
 				// On stop, the remaining entries are written or dropped under the lock, depending
 				// on AsyncFlushOnClose, and then the thread ends.
 				if ( StopRequested )
