@@ -99,7 +99,10 @@ namespace Tests
                 Action openViewMenu = () => ((EventHandler)Get<object>(Get<object>(form, "viewMenuItem"), "Popup"))(null, EventArgs.Empty);
                 openViewMenu();
                 Click(form, "toggleLeftPanelItem");
+                Click(form, "toggleRightPanelItem");
                 Assert.Equal(DockVisibility.Hidden, left.Visibility);
+                Assert.Equal(DockVisibility.Hidden, ((DockPanel)Get<object>(form, "propertiesDockPanel")).Visibility);
+                Assert.Equal(DockVisibility.Visible, ((DockPanel)Get<object>(form, "detailsDockPanel")).Visibility);
                 Click(form, "restoreLayoutItem");
                 Assert.Equal(DockVisibility.Visible, left.Visibility);
                 openViewMenu();

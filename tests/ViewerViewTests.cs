@@ -120,9 +120,18 @@ namespace Tests
                 Assert.Equal(3, Names(form).Length);
                 Assert.StartsWith("renamed", Names(form)[2]);
 
+                // The last view is closed with its log list focused, as a click on a row leaves it.
+                ViewerTests.Show(form);
+                Tabs(form).SelectedTabPage = Tabs(form).TabPages[2];
+                string last = Names(form)[2];
+                form.activeTab.logTree.Focus();
+                Assert.True(form.activeTab.logTree.ContainsFocus);
                 Click(form, "removeItem");
                 Assert.Equal(2, Names(form).Length);
-                Assert.DoesNotContain("renamed", Names(form));
+                Assert.DoesNotContain(last, Names(form));
+                Assert.NotNull(Tabs(form).SelectedTabPage);
+                form.activeTab.logTree.Focus();
+                Tabs(form).Refresh();
 
                 Click(form, "closeOtherPagesItem");
                 Assert.Single(Names(form));

@@ -441,7 +441,7 @@ namespace App
         {
             try
             {
-                DevExpress.XtraBars.Docking.DockPanel p = this.rightDockPanel;
+                DevExpress.XtraBars.Docking.DockPanel p = this.propertiesDockPanel;
                 p.Visibility = rightPanelCheck.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
             }
             catch
@@ -480,7 +480,7 @@ namespace App
                 // AutoHide counts as shown, so a panel collapsed to its tab still keeps its menu
                 // check.
                 leftPanelCheck.Checked = pageListDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || pageListDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
-                rightPanelCheck.Checked = rightDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || rightDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
+                rightPanelCheck.Checked = propertiesDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || propertiesDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
                 bottomPanelCheck.Checked = detailsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || detailsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
                 topPanelCheck.Checked = topDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || topDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
             }

@@ -85,6 +85,8 @@ namespace DevExpress.XtraTab
 
         internal void Remove(XtraTabPage page)
         {
+            // As in Clear: focus inside the page leaves it before the page goes.
+            if (page.ContainsFocus) Focus();
             base.TabPages.Remove(page);
             CheckSelection();
         }
