@@ -1,9 +1,7 @@
 extern alias viewer;
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
-using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
 using viewer::App;
 using Xunit;
@@ -16,30 +14,6 @@ namespace Tests
     // through MainForm's menu items behind its licence check (see ViewerTests).
     public class ViewerProjectTests
     {
-        // Answers the next window whose type has this name, from the modal loop that shows it; after
-        // ten seconds whatever modal window is open is cancelled, so a test cannot hang.
-        static void Answer(string typeName, Action<Form> answer)
-        {
-            int ticks = 0;
-            Timer timer = new Timer { Interval = 20 };
-            timer.Tick += delegate
-            {
-                bool late = ++ticks > 500;
-                foreach (Form open in Application.OpenForms)
-                {
-                    if (open.Visible && (open.GetType().Name == typeName || (late && open.Modal)))
-                    {
-                        timer.Dispose();
-                        if (open.GetType().Name == typeName) answer(open); else open.DialogResult = DialogResult.Cancel;
-                        return;
-                    }
-                }
-                if (late)
-                    timer.Dispose();
-            };
-            timer.Start();
-        }
-
         [Fact]
         public void ProjectSavedThenOpenedGivesBackItsViewsAndSettings()
         {

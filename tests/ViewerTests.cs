@@ -1,6 +1,7 @@
 extern alias viewer;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using viewer::App;
 using Xunit;
 using EntryLevel = viewer::LogicNP.CryptoLogger.LogEntryLevel;
@@ -24,9 +25,38 @@ namespace Tests
 
         // Clicks a bar item as the stand-in's menu item passes a click on (a check item flips its
         // Checked state, then raises CheckedChanged).
+        internal static void Click(DevExpress.XtraBars.BarItem item)
+        {
+            typeof(DevExpress.XtraBars.BarItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, null);
+        }
+
         internal static void Click(MainForm form, string item)
         {
-            typeof(DevExpress.XtraBars.BarItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<object>(form, item), null);
+            Click(Get<DevExpress.XtraBars.BarItem>(form, item));
+        }
+
+        // Answers the next window whose type has this name, from the modal loop that shows it; after
+        // ten seconds whatever modal window is open is cancelled, so a test cannot hang.
+        internal static void Answer(string typeName, System.Action<Form> answer)
+        {
+            int ticks = 0;
+            Timer timer = new Timer { Interval = 20 };
+            timer.Tick += delegate
+            {
+                bool late = ++ticks > 500;
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open.Visible && (open.GetType().Name == typeName || (late && open.Modal)))
+                    {
+                        timer.Dispose();
+                        if (open.GetType().Name == typeName) answer(open); else open.DialogResult = DialogResult.Cancel;
+                        return;
+                    }
+                }
+                if (late)
+                    timer.Dispose();
+            };
+            timer.Start();
         }
 
         internal static MainForm Open()

@@ -6,10 +6,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using DevExpress.XtraBars;
 using viewer::App;
 using Xunit;
 
@@ -20,11 +18,6 @@ namespace Tests
     // Entries reaching the viewer: TCP hosts, the local pipe, log files, through its TraceListener.
     public class ViewerTransportTests
     {
-        static void Click(BarItem item)
-        {
-            Call(item, "OnClick");
-        }
-
         // Runs the form's message loop (entries arrive by BeginInvoke, so the tests give the form
         // the handle it has when shown) and its idle refresh until the active view shows the
         // titles, or tries * 20 ms pass; returns the titles shown.
@@ -280,7 +273,7 @@ namespace Tests
                     d => d.DialogResult = DialogResult.Yes,    // the wrong password: try again
                     d => Type(d, "pw") });
                 using (Answer(answers))
-                    Click((BarItem)typeof(MainForm).GetField("newItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));   // File > Open (Ctrl+O)
+                    Click(form, "newItem");   // File > Open (Ctrl+O)
                 Assert.Empty(answers);
                 Assert.Equal(new[] { "from the library", "in a file", "in a file" }, Shown(form, 3));
             }

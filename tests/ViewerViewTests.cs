@@ -68,28 +68,14 @@ namespace Tests
             return view.logTree.Nodes.Select(n => n.GetValue(1).ToString()).ToArray();
         }
 
-        // Answers the next dialog of type T once it is shown: edit runs on it, then its button with that text is
-        // clicked. Any other window still open after five seconds is closed, so the test fails instead of hanging.
+        // Answers the next dialog of type T once it is shown: edit runs on it, then its button with that text is clicked.
         static void Answer<T>(string button, Action<T> edit = null) where T : Form
         {
-            Timer timer = new Timer { Interval = 20 };
-            int ticks = 0;
-            timer.Tick += delegate
+            ViewerTests.Answer(typeof(T).Name, dialog =>
             {
-                Form[] open = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
-                T dialog = open.OfType<T>().FirstOrDefault();
-                if (dialog == null && ++ticks < 250) return;
-                timer.Dispose();
-                if (dialog == null)
-                {
-                    foreach (Form f in open) f.Close();
-                    return;
-                }
-                if (edit != null) edit(dialog);
-                Control[] all = dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).ToArray();
-                all.OfType<Button>().First(b => b.Text == button).PerformClick();
-            };
-            timer.Start();
+                if (edit != null) edit((T)dialog);
+                dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<Button>().First(b => b.Text == button).PerformClick();
+            });
         }
 
         static object Edited(Form dialog)
