@@ -308,8 +308,12 @@ namespace Tests
                 Trace.Unindent();
                 Trace.Listeners.Remove(listener);
             }
+            var ended = new Thread(() => { });
+            ended.Start();
+            ended.Join();
+            manager.DefaultLogger.LogThread(viewer::LogicNP.CryptoLogger.LogEntryLevel.Warning, "ended", ended);
             manager.Dispose();
-            Assert.Equal(new[] { "    traced Debug", "    failed Error" }, new StreamReader(new MemoryStream(ms.ToArray())).ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+            Assert.Equal(new[] { "    traced Debug", "    failed Error", "ended Warning" }, new StreamReader(new MemoryStream(ms.ToArray())).ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
         }
     }
 }

@@ -1637,11 +1637,11 @@ namespace App {
 					obj.AppendField(StringTable.ReadString(33728));
 					obj.AppendPair("Name", t.Name);
 					obj.AppendPair("ThreadState", t.ThreadState.ToString());
-					obj.AppendPair("ApartmentState", t.ApartmentState.ToString());
 					obj.AppendPair("IsAlive", t.IsAlive.ToString());
-					// Priority and IsBackground are read only for a live thread, because reading
-					// them on a thread that has ended throws.
+					// ApartmentState, Priority and IsBackground are read only for a live thread,
+					// because reading them on a thread that has ended throws.
 					if (t.IsAlive) {
+						obj.AppendPair("ApartmentState", t.ApartmentState.ToString());
 						obj.AppendPair("Priority", t.Priority.ToString());
 						obj.AppendPair("IsBackground", t.IsBackground.ToString());
 					}
