@@ -1,6 +1,6 @@
 // Stand-in for the browser plug-in host that BrowserConsoleLogTarget calls: not a browser, just
-// the page window, its script console and the host's UI dispatcher. The console writes what it is
-// given to standard output.
+// the page window, its script console and the host's UI dispatcher. The console's log method writes
+// what it is given to standard output.
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
@@ -9,8 +9,11 @@ namespace System.Windows.Browser
 {
     public class ScriptObject
     {
-        public virtual object InvokeSelf(params object[] args)
+        // Calls the script method of that name; the host's only method is the console's "log".
+        public virtual object Invoke(string name, params object[] args)
         {
+            if (name != "log")
+                throw new InvalidOperationException(name + " is not a function");
             Console.Out.WriteLine(string.Join(" ", args));
             Console.Out.Flush();
             return null;

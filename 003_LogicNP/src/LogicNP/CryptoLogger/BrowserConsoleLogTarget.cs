@@ -58,7 +58,7 @@ namespace LogicNP.CryptoLogger {
 			try {
 				CheckConsole ();
 				if (fConsole != null) {
-					fConsole.InvokeSelf (FormatLogEntryAsText(le));
+					fConsole.Invoke ("log", FormatLogEntryAsText(le));
 				}
 			}
 			catch {

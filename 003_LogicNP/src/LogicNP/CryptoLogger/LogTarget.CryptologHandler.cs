@@ -358,6 +358,10 @@ namespace App.Logging
 
             bool asyncOccuring
                 = ActiveSocket.SendAsync(socketArgs);
+            // A send that completes synchronously raises no Completed event either, so the
+            // handler is then called directly, as in Connect.
+            if (!asyncOccuring)
+                OnSendCompleted(ActiveSocket, socketArgs);
 
             bool waited = signal.WaitOne();
             if (sendError != null)
