@@ -109,6 +109,12 @@ namespace Tests
             Assert.Equal(new[] { "1", "-2", "3", "-4", "5", "True", "x", "7", when.ToString(), "text" }, entries.Select(e => e.data.ToString()));
         }
 
+        class TrickleStream : MemoryStream
+        {
+            public TrickleStream(byte[] bytes) : base(bytes) { }
+            public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 1)); }
+        }
+
         [Fact]
         public void BuffersImagesAndTextFromValuesFilesAndStreams()
         {
@@ -126,11 +132,16 @@ namespace Tests
             s.LogTextFromFile("text", file);
             s.LogTextFromStream("stream text", new MemoryStream(System.Text.Encoding.UTF8.GetBytes("stream text")));
             File.Delete(file);
+            // A stream giving one byte per Read, and a stream read on from its middle.
+            s.LogBufferFromStream("trickle", new TrickleStream(new byte[] { 4, 3, 2 }));
+            s.LogBufferFromStream("rest", new MemoryStream(new byte[] { 1, 2, 3 }) { Position = 1 });
 
             LogEntry[] entries = ReadEntries(ms);
-            Assert.Equal("Buffer Buffer Buffer Bitmap Icon Text Text", Types(entries));
+            Assert.Equal("Buffer Buffer Buffer Bitmap Icon Text Text Buffer Buffer", Types(entries));
             Assert.Equal(new byte[] { 1, 2 }, entries[0].data.ToBytes());
             Assert.Equal(new byte[] { 9, 8, 7 }, entries[1].data.ToBytes());
+            Assert.Equal(new byte[] { 4, 3, 2 }, entries[7].data.ToBytes());
+            Assert.Equal(new byte[] { 2, 3 }, entries[8].data.ToBytes());
             using (var bitmap = new Bitmap(new MemoryStream(entries[3].data.ToBytes())))
                 Assert.Equal(new Size(3, 2), bitmap.Size);
             Assert.Equal("file text", System.Text.Encoding.UTF8.GetString(entries[5].data.ToBytes()).TrimStart('\uFEFF'));

@@ -21,6 +21,8 @@ namespace Tests
             logger.Targets.Add(new FileLogTarget { BaseFileName = "saved.log", Password = "secret" });
             logger.Filters.Add(new LevelFilter { From = LogEntryLevel.Normal, To = LogEntryLevel.Error, MatchMode = MatchMode.Invert });
             logger.Filters.Add(new AndFilter { Filter1 = new ThreadIDFilter { ThreadIDs = new[] { 3, 4 } }, Filter2 = new TitleFilter { Patterns = new[] { "a", "b" } } });
+            logger.Filters.Add(new AndFilter { Filter1 = new LevelFilter() });
+            logger.Filters.Add(new OrFilter { Filter2 = new TitleFilter { Patterns = new[] { "c" } } });
             logger.SaveSettings(path);
 
             var loaded = new Logger();
@@ -52,6 +54,13 @@ namespace Tests
             var and = Assert.IsType<AndFilter>(filters[1]);
             Assert.Equal(new[] { 3, 4 }, Assert.IsType<ThreadIDFilter>(and.Filter1).ThreadIDs);
             Assert.Equal(new[] { "a", "b" }, Assert.IsType<TitleFilter>(and.Filter2).Patterns);
+            // An unset subfilter saves, loads back and clones as unset.
+            and = Assert.IsType<AndFilter>(filters[2].Clone());
+            Assert.IsType<LevelFilter>(and.Filter1);
+            Assert.Null(and.Filter2);
+            var or = Assert.IsType<OrFilter>(filters[3].Clone());
+            Assert.Null(or.Filter1);
+            Assert.Equal(new[] { "c" }, Assert.IsType<TitleFilter>(or.Filter2).Patterns);
         }
 
         [Fact]

@@ -11,10 +11,12 @@ namespace Logging {
         internal BinaryEntryData() { }
         internal BinaryEntryData(MemoryStream stream) { value = stream.ToArray(); }
         internal BinaryEntryData(Stream stream) {
-            value = new byte[stream.Length];
-            // A single Read may return fewer bytes than requested, and the count is discarded, so
-            // the tail can stay zero; the stream must be positioned at its start.
-            int ignored = stream.Read(value, 0, value.Length);
+            value = new byte[stream.Length - stream.Position];
+            // Holds the bytes from the stream's current position to its end. A single Read may
+            // return fewer bytes than requested, so Read is called until the array is full.
+            int read = 0, count;
+            while (read < value.Length && (count = stream.Read(value, read, value.Length - read)) > 0)
+                read += count;
         }
         internal BinaryEntryData(byte[] bytes) { FromBytes(bytes); }
 

@@ -498,13 +498,15 @@ namespace LogicNP.CryptoLogger
 		{
 			base.SaveSettings(filterNode);
 
-			// Both subfilters must be set before saving, since each is written into its own child
-			// node.
+			// Each subfilter is written into its own child node; an unset one leaves its node empty,
+			// which loads back as unset.
 			XmlNode filterNode1 = XmlSettings.AddChildNode(filterNode, StringPool.ReadPooledString(8242));
-			m_filter1.SaveSettings(filterNode1);
+			if(m_filter1 != null)
+				m_filter1.SaveSettings(filterNode1);
 
 			XmlNode filterNode2 = XmlSettings.AddChildNode(filterNode, StringPool.ReadPooledString(8257));
-			m_filter2.SaveSettings(filterNode2);
+			if(m_filter2 != null)
+				m_filter2.SaveSettings(filterNode2);
 		}
 
 		/// <summary>
@@ -531,9 +533,9 @@ namespace LogicNP.CryptoLogger
 			base.CopyFrom (l);
 			AndFilter tf = l as AndFilter;
 
-			// Deep-copies both subfilters, so the source must have both set.
-			m_filter1 = tf.m_filter1.Clone();
-			m_filter2 = tf.m_filter2.Clone();
+			// Deep-copies both subfilters; an unset one stays unset.
+			m_filter1 = tf.m_filter1 == null ? null : tf.m_filter1.Clone();
+			m_filter2 = tf.m_filter2 == null ? null : tf.m_filter2.Clone();
 		}
 	}
 
@@ -607,10 +609,12 @@ namespace LogicNP.CryptoLogger
 			base.SaveSettings(filterNode);
 
 			XmlNode filterNode1 = XmlSettings.AddChildNode(filterNode, StringPool.ReadPooledString(8242));
-			m_filter1.SaveSettings(filterNode1);
+			if(m_filter1 != null)
+				m_filter1.SaveSettings(filterNode1);
 
 			XmlNode filterNode2 = XmlSettings.AddChildNode(filterNode, StringPool.ReadPooledString(8257));
-			m_filter2.SaveSettings(filterNode2);
+			if(m_filter2 != null)
+				m_filter2.SaveSettings(filterNode2);
 		}
 
 		/// <summary>
@@ -636,8 +640,8 @@ namespace LogicNP.CryptoLogger
 			base.CopyFrom (l);
 			OrFilter tf = l as OrFilter;
 
-			m_filter1 = tf.m_filter1.Clone();
-			m_filter2 = tf.m_filter2.Clone();
+			m_filter1 = tf.m_filter1 == null ? null : tf.m_filter1.Clone();
+			m_filter2 = tf.m_filter2 == null ? null : tf.m_filter2.Clone();
 		}
 	}
 	#endregion
