@@ -79,8 +79,6 @@ namespace LogicNP.CryptoLogger {
                 size += appName.Length * 2;
             if (!string.IsNullOrEmpty(hostName))
                 size += hostName.Length * 2;
-            if (!string.IsNullOrEmpty(sessionName))
-                size += sessionName.Length * 2;
 
             return size;
         }

@@ -618,9 +618,10 @@ namespace LogicNP.CryptoLogger
 					return;
 				}
 				ReconnectIntervalValue = value;
-				// Setting the interval also makes it effective, even when Reconnect is currently
-				// false.
-				CurrentReconnectInterval = ReconnectIntervalValue;
+				// The interval takes effect at once only while Reconnect is on; otherwise the Reconnect
+				// setter applies it when it switches reconnecting back on.
+				if ( ReconnectEnabled )
+					CurrentReconnectInterval = ReconnectIntervalValue;
 			}
 		}
 

@@ -2098,8 +2098,8 @@ namespace LogicNP.CryptoLogger
         }
 
         /// <summary>
-        /// Builds "name (id" or "(id". No closing parenthesis is added here. For example, a thread
-        /// named "Worker" with id 7 gives "Worker (7".
+        /// Builds "name (id)" or "(id)". For example, a thread named "Worker" with id 7 gives
+        /// "Worker (7)".
         /// </summary>
         internal string GetThreadName(Thread thread)
         {
@@ -2113,7 +2113,7 @@ namespace LogicNP.CryptoLogger
                     name = "(" + tid;
                 else
     	            name = name + " (" + tid;
-                return name;
+                return name + ")";
             }
             catch
             {

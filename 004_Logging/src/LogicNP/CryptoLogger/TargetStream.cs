@@ -23,7 +23,7 @@ namespace LogicNP.CryptoLogger {
             } else {
                 s += "NULL";
             }
-            return s + ",format=";
+            return s + ",format=" + outputFormat;
         }
 
         // Summary:
