@@ -109,7 +109,8 @@ namespace Tests
             Assert.Equal(new[] { "1", "-2", "3", "-4", "5", "True", "x", "7", when.ToString(), "text" }, entries.Select(e => e.data.ToString()));
         }
 
-        class TrickleStream : MemoryStream
+        // Gives one byte per Read, as a pipe or network stream may.
+        internal class TrickleStream : MemoryStream
         {
             public TrickleStream(byte[] bytes) : base(bytes) { }
             public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 1)); }

@@ -1,5 +1,6 @@
 extern alias viewer;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Docking;
@@ -88,6 +89,11 @@ namespace Tests
                 Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Cancel);
                 Click(form, "closeItem");
                 Assert.False(form.IsDisposed);
+                // Yes saves first; a Save As that fails (Mono refuses its filter token) keeps the form open too.
+                using (ViewerTransportTests.Answer(new Queue<Action<Form>>(new Action<Form>[] { box => box.DialogResult = DialogResult.Yes, box => box.DialogResult = DialogResult.OK })))
+                    Click(form, "closeItem");
+                Assert.False(form.IsDisposed);
+                Assert.True(form.isBusy);
                 Assert.False(Directory.Exists(home));
                 Answer("MessageBoxForm", box => box.DialogResult = DialogResult.No);
                 Click(form, "closeItem");

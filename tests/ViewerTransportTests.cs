@@ -65,11 +65,15 @@ namespace Tests
             }
         }
 
-        static string Policy(string request)
+        // Sends the request (split: in two halves, 100 ms apart) and reads the answer.
+        static string Policy(string request, bool split = false)
         {
             using (TcpClient client = Connect(943))
             {
-                client.GetStream().Write(System.Text.Encoding.UTF8.GetBytes(request), 0, request.Length);
+                int half = split ? request.Length / 2 : 0;
+                client.GetStream().Write(System.Text.Encoding.UTF8.GetBytes(request), 0, half);
+                Thread.Sleep(split ? 100 : 0);
+                client.GetStream().Write(System.Text.Encoding.UTF8.GetBytes(request), half, request.Length - half);
                 return new StreamReader(client.GetStream()).ReadToEnd();
             }
         }
@@ -124,6 +128,7 @@ namespace Tests
                     using (TcpClient waiting = Connect(943))
                     {
                         Assert.Equal(ImageResources.clientaccesspolicy, Policy(StringTable.ReadString(24715)));
+                        Assert.Equal(ImageResources.clientaccesspolicy, Policy(StringTable.ReadString(24715), true));
                         Assert.Equal("", Policy(StringTable.ReadString(24715).ToUpper().Replace('S', 'x')));
                         Click(form.autoPreviewButton);
                         Assert.Equal(-1, waiting.GetStream().ReadByte());
@@ -166,6 +171,16 @@ namespace Tests
                     options.StopListening();
                     new HostConnection(form, options).HandleSession(session);
                 }
+
+                // A start that fails on a port in use is tried again once the port is free.
+                var busy = new TcpListener(IPAddress.Loopback, options.Port);
+                busy.Start();
+                Assert.Throws<SocketException>(() => options.CreateReader());
+                busy.Stop();
+                accepted = options.CreateReader().Open();
+                using (Connect(options.Port))
+                    Assert.True(accepted.AsyncWaitHandle.WaitOne(10000));
+                options.StopListening();
             }
             finally
             {
@@ -204,7 +219,7 @@ namespace Tests
         }
 
         // Answers the dialogs the form shows, in turn, from a timer that runs in their modal loops.
-        static System.Windows.Forms.Timer Answer(Queue<Action<Form>> answers)
+        internal static System.Windows.Forms.Timer Answer(Queue<Action<Form>> answers)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             Form answered = null;
@@ -276,6 +291,9 @@ namespace Tests
                     Click(form, "newItem");   // File > Open (Ctrl+O)
                 Assert.Empty(answers);
                 Assert.Equal(new[] { "from the library", "in a file", "in a file" }, Shown(form, 3));
+                // Each file is closed once it is read.
+                foreach (string read in Directory.GetFiles(dir))
+                    new FileStream(read, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
             }
             finally
             {
@@ -312,8 +330,15 @@ namespace Tests
             ended.Start();
             ended.Join();
             manager.DefaultLogger.LogThread(viewer::LogicNP.CryptoLogger.LogEntryLevel.Warning, "ended", ended);
+            var written = new List<LogEntry>();
+            manager.EntryWritten += written.Add;
+            manager.DefaultLogger.LogSystemInfo(viewer::LogicNP.CryptoLogger.LogEntryLevel.Error);
+            manager.DefaultLogger.LogBufferStream(viewer::LogicNP.CryptoLogger.LogEntryLevel.Error, "rest", new LoggerTests.TrickleStream(new byte[] { 4, 3, 2 }) { Position = 1 });
             manager.Dispose();
-            Assert.Equal(new[] { "    traced Debug", "    failed Error", "ended Warning" }, new StreamReader(new MemoryStream(ms.ToArray())).ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+            Assert.Equal(new[] { "    traced Debug", "    failed Error", "ended Warning", "Operating System Error", "rest Error" }, new StreamReader(new MemoryStream(ms.ToArray())).ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+            // The working set is the process's memory in bytes; a stream is read in full from its position.
+            Assert.Matches("Working Set" + LogHelper.EscapeSource + "[0-9]+" + LogHelper.EscapeSource, System.Text.Encoding.UTF8.GetString(written[0].logEntryValue.ToBytes()));
+            Assert.Equal(new byte[] { 3, 2 }, written[1].logEntryValue.ToBytes());
         }
     }
 }

@@ -1,8 +1,12 @@
 extern alias viewer;
 using System;
+using System.ComponentModel;
+using System.Drawing.Design;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using System.Xml;
 using viewer::App;
 using DevExpress.XtraBars;
 using DevExpress.XtraTab;
@@ -424,6 +428,56 @@ namespace Tests
             thread.MatchMode = PolarityMode.Invert;
             Assert.True(keeps("web-1", 8));
             Assert.False(keeps("web-1", 7));
+        }
+
+        [Fact]
+        public void AndAndOrFiltersWithAnUnsetInnerFilterSaveAndClone()
+        {
+            Func<LogFilter2, LogFilter2[]> inner = f => f is AndFilter a ? new[] { a.Filter1, a.Filter2 } : new[] { ((OrFilter)f).Filter1, ((OrFilter)f).Filter2 };
+            foreach (LogFilter2 filter in new LogFilter2[] { new AndFilter { Filter1 = new LevelFilter() }, new OrFilter { Filter2 = new LevelFilter() } })
+            {
+                XmlNode node = new XmlDocument().CreateElement("filter");
+                filter.SaveToXml(node);
+                LogFilter2 copy = filter.Clone();
+                // The unset filter's element stays empty; the copy has a copy of the set filter and the same unset one.
+                Assert.Equal(inner(filter).Select(f => f != null), node.ChildNodes.Cast<XmlNode>().Select(n => n.Attributes.Count > 0));
+                Assert.Equal(inner(filter).Select(f => f != null), inner(copy).Select(f => f != null));
+                Assert.DoesNotContain(inner(filter).First(f => f != null), inner(copy));
+            }
+        }
+
+        // The property grid's side of a drop-down editor: the drop-down runs pick on the control it shows.
+        class DropDown : IWindowsFormsEditorService, ITypeDescriptorContext
+        {
+            internal Action<Control> Pick;
+            public void DropDownControl(Control control) { Pick(control); }
+            public void CloseDropDown() { }
+            public DialogResult ShowDialog(Form dialog) { return DialogResult.None; }
+            public object GetService(Type type) { return this; }
+            public object Instance { get; set; }
+            public IContainer Container { get { return null; } }
+            public PropertyDescriptor PropertyDescriptor { get { return null; } }
+            public bool OnComponentChanging() { return true; }
+            public void OnComponentChanged() { }
+        }
+
+        [Fact]
+        public void ThreadIdEditorKeepsThePickedIdsOnlyWhenOkClosesIt()
+        {
+            ThreadFilter thread = new ThreadFilter { ThreadIDs = new[] { 3 } };
+            UITypeEditor editor = (UITypeEditor)TypeDescriptor.GetProperties(thread)["ThreadIDs"].GetEditor(typeof(UITypeEditor));
+            foreach (string button in new[] { "sbOK_Click", "sbCancel_Click", null })
+            {
+                DropDown dropDown = new DropDown { Instance = thread };
+                dropDown.Pick = picker =>
+                {
+                    Get<TextBox>(picker, "tbId").Text = "7";
+                    Call(picker, "sbAdd_Click", null, EventArgs.Empty);
+                    if (button != null) Call(picker, button, null, EventArgs.Empty);
+                };
+                // OK keeps the added id; Cancel, or closing the drop-down without a button, keeps the old ids.
+                Assert.Equal(button == "sbOK_Click" ? new[] { 3, 7 } : new[] { 3 }, editor.EditValue(dropDown, dropDown, thread.ThreadIDs));
+            }
         }
 
         [Fact]

@@ -28,6 +28,7 @@ namespace App
                     {
                         System.IO.Stream stream = executingAssembly.GetManifestResourceStream(assemblyName);
                         byte[] rawAssembly = PayloadDecoder.DecodePayload(stream);
+                        stream.Close();
                         embeddedAssembly = System.Reflection.Assembly.Load(rawAssembly);
                         break;
                     }
@@ -202,13 +203,14 @@ namespace App
                                     string resourceName = resourceNames[j];
                                     if (resourceName == entries[i + 1])
                                     {
-                                        System.IO.Stream resourceStream = executingAssembly.GetManifestResourceStream(resourceName);
-                                        byte[] data = PayloadDecoder.DecodePayload(resourceStream);
-                                        using (System.IO.FileStream fileStream = new System.IO.FileStream(targetPath, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+                                        using (System.IO.Stream resourceStream = executingAssembly.GetManifestResourceStream(resourceName))
                                         {
-                                            fileStream.Write(data, 0, data.Length);
+                                            byte[] data = PayloadDecoder.DecodePayload(resourceStream);
+                                            using (System.IO.FileStream fileStream = new System.IO.FileStream(targetPath, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+                                            {
+                                                fileStream.Write(data, 0, data.Length);
+                                            }
                                         }
-                                        resourceStream.Close();
                                     }
                                 }
                             }
@@ -233,6 +235,7 @@ namespace App
             System.Reflection.Assembly assembly = null;
             string requestedName = args.Name;
             string assemblyResource = string.Empty;
+            string assemblyKey = null;
             foreach (string key in resourceMap.Keys)
             {
                 // This is a prefix match, so a short requested name such as "Foo" also matches a
@@ -245,6 +248,7 @@ namespace App
                         return assembly;
                     }
                     assemblyResource = resourceMap[key] as string;
+                    assemblyKey = key;
                     break;
                 }
             }
@@ -263,6 +267,7 @@ namespace App
                 {
                     System.IO.Stream resourceStream = executingAssembly.GetManifestResourceStream(resourceName);
                     byte[] rawAssembly = PayloadDecoder.DecodePayload(resourceStream);
+                    resourceStream.Close();
                     byte[] rawSymbols = null;
                     try
                     {
@@ -278,6 +283,7 @@ namespace App
                             {
                                 System.IO.Stream symbolStream = executingAssembly.GetManifestResourceStream(symbolResourceName);
                                 rawSymbols = PayloadDecoder.DecodePayload(symbolStream);
+                                symbolStream.Close();
                             }
                         }
                     }
@@ -299,9 +305,8 @@ namespace App
                     {
                         assembly = System.Reflection.Assembly.Load(rawAssembly);
                     }
-                    // The cache is keyed by the requested name, while the lookup above reads it by
-                    // map key.
-                    loadedAssemblies[requestedName] = assembly;
+                    // The cache is keyed by the map key that matched, as the lookup above reads it.
+                    loadedAssemblies[assemblyKey] = assembly;
                     return assembly;
                 }
             }

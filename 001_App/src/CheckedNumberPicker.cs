@@ -222,6 +222,7 @@ namespace App
         {
             try
             {
+                Confirmed = true;
                 service.CloseDropDown();
             }
             catch
@@ -233,7 +234,6 @@ namespace App
         {
             try
             {
-                Confirmed = true;
                 service.CloseDropDown();
             }
             catch

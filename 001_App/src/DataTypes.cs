@@ -185,12 +185,14 @@ namespace App {
 		internal BytesField(MemoryStream stream) { value = stream.ToArray(); }
 
 		/// <summary>
-		/// This fills the array from the stream's current position with one Read call. The stream
-		/// must support Length.
+		/// This fills the array with the bytes from the stream's current position to its end,
+		/// calling Read until it is full. The stream must support Length.
 		/// </summary>
 		internal BytesField(Stream stream) {
-			value = new byte[stream.Length];
-			int count = stream.Read(value, 0, value.Length);
+			value = new byte[stream.Length - stream.Position];
+			int count = 0, read;
+			while (count < value.Length && (read = stream.Read(value, count, value.Length - count)) > 0)
+				count += read;
 		}
 
 		internal BytesField(byte[] bytes) { SetBytes(bytes); }

@@ -40,6 +40,7 @@ namespace App
                 }
                 else
                 {
+                    this.fileStream.Close();
                     throw new Exception(string.Format("Logfile '{0}' is corrypt", this.source.FileName));
                 }
 

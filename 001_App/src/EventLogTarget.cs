@@ -15,7 +15,7 @@ namespace App
         private const string LocalMachineName = ".";
         private string sourceName;
         private string logName = "CryptoLogs";
-        private string machineName = "Application";
+        private string machineName = LocalMachineName;
 
         public EventLogTarget()
         {

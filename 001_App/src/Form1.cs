@@ -48,8 +48,10 @@ namespace App
 
 			// Needed for Adobe Socket Policy support.
 			int n = SocketStream.Read(handshakeBytesRecv, 0, handshakeBytesRecv.Length);
-			// A first read shorter than the expected request rejects the client; no second read is
-			// attempted.
+			// A request split over several segments is read on until it is whole; a client that
+			// closes before sending all of it is rejected.
+			for (int r = n; r > 0 && n < handshakeBytesRecv.Length; n += r)
+				r = SocketStream.Read(handshakeBytesRecv, n, handshakeBytesRecv.Length - n);
 			if (n < handshakeBytesRecv.Length) return false;
 			string recv = System.Text.Encoding.UTF8.GetString(handshakeBytesRecv, 
 				0, handshakeBytesRecv.Length);

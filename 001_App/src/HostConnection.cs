@@ -54,6 +54,7 @@ namespace App {
 
                 options.StopListening();
             } catch ( Exception ex ) {
+                options.StopListening();
                 // Errors go to the UI thread through BeginInvoke, which does not wait for the
                 // report to be shown.
                 MainForm form = Form;

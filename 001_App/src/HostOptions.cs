@@ -56,8 +56,10 @@ namespace App {
         internal override ContentReader CreateReader() {
             if (Listener == null) {
                 IPAddress ipAddress = IPAddress.Parse(HostName);
-                Listener = new TcpListener(ipAddress, Port);
-                Listener.Start();
+                // Kept only once started, so a start that fails (a port in use) is tried again.
+                TcpListener listener = new TcpListener(ipAddress, Port);
+                listener.Start();
+                Listener = listener;
             }
             return new ClientSession(this);
         }

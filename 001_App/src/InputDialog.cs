@@ -80,23 +80,24 @@ namespace App {
                 if (null == defaultText) {
                     defaultText = string.Empty;
                 }
-                InputDialog dialog = new InputDialog();
-                dialog.Text = title;
-                dialog.textBox1.Text = defaultText;
-                // OK starts disabled when the default text is empty and empty input is not
-                // allowed; TextChanged keeps it in step afterwards.
-                dialog.buttonOK.Enabled = ((defaultText.Length > 0) ? true : allowEmpty);
-                // Stored so the TextChanged handler can apply the same rule.
-                dialog.allowEmpty = allowEmpty;
-                DialogResult en = dialog.ShowDialog();
-                if (DialogResult.OK == en) {
-                    // Checked again so an empty string is returned only when empty input is
-                    // allowed.
-                    if (dialog.allowEmpty || 0 != dialog.textBox1.Text.Length) {
-                        return dialog.textBox1.Text;
-                    }
-                    else {
-                        return null;
+                using (InputDialog dialog = new InputDialog()) {
+                    dialog.Text = title;
+                    dialog.textBox1.Text = defaultText;
+                    // OK starts disabled when the default text is empty and empty input is not
+                    // allowed; TextChanged keeps it in step afterwards.
+                    dialog.buttonOK.Enabled = ((defaultText.Length > 0) ? true : allowEmpty);
+                    // Stored so the TextChanged handler can apply the same rule.
+                    dialog.allowEmpty = allowEmpty;
+                    DialogResult en = dialog.ShowDialog();
+                    if (DialogResult.OK == en) {
+                        // Checked again so an empty string is returned only when empty input is
+                        // allowed.
+                        if (dialog.allowEmpty || 0 != dialog.textBox1.Text.Length) {
+                            return dialog.textBox1.Text;
+                        }
+                        else {
+                            return null;
+                        }
                     }
                 }
             }

@@ -59,9 +59,9 @@ namespace App
 					editorService.DropDownControl(picker);	//	this will "block" the call util the DropDownManager is closed
 
 					//	OK pressed --> set value, else return the old value
-					if (!picker.Confirmed)
+					if (picker.Confirmed)
 					{
-						// Returned only when Confirmed is false; otherwise the old value is
+						// Returned only when Confirmed is true; otherwise the old value is
 						// returned below.
 						return picker.SelectedNumbers.ToArray(); 
 					} 	//	if

@@ -47,12 +47,13 @@ namespace App{
 							break;
 					}
 				}
-				// Reached only after cancellation; an exception skips it and is reported to the
-				// form instead.
+				// Reached after cancellation; an exception stops listening below and is reported to
+				// the form.
 				receiver.StopListening();
 			}
 			catch (Exception exp){
 				// Error happens
+				receiver.StopListening();
 				host.BeginInvoke(host.pageCache, new object[] { exp, StringTable.ReadString(24820) + receiver.ToString() });
 			}
 		}
@@ -63,11 +64,13 @@ namespace App{
 			// The event is set first so the accept wait and any blocked Read or Write return. It
 			// is closed only after every thread waiting on it has ended.
 			receiver.canceledEvent.Set();
+			// The accept thread is joined first: until it ends it may add and start a client
+			// thread.
+			listenerThread.Join();
 			foreach (Thread client in clientHandlerThreads){
 				// Join client thread
 				client.Join();
 			}
-			listenerThread.Join();
 			receiver.canceledEvent.Close();
 		}
 

@@ -536,8 +536,8 @@ namespace App
 					return;
 				}
 				isTimed = value;
-				// The interval is copied here. LoadFromXml sets isTimed and flushInterval directly
-				// and does not refresh activeInterval.
+				// The interval is copied here; LoadFromXml sets isTimed and flushInterval directly
+				// and then refreshes activeInterval the same way.
 				if (isTimed)
 					activeInterval = flushInterval;
 				else
@@ -567,9 +567,9 @@ namespace App
 					return;
 				}
 				flushInterval = value;
-				// This applies even when IsTimed is false, so it replaces the MaxInterval set
-				// there.
-				activeInterval = flushInterval;
+				// Applies only while IsTimed is true, so it keeps the MaxInterval set there.
+				if (isTimed)
+					activeInterval = flushInterval;
 			}
 		}
 
@@ -630,6 +630,7 @@ namespace App
 			minLevel = LogHelper.ReadAttribute<LogEntryLevel>(node, StringTable.ReadString(4551), minLevel);
 			isTimed = LogHelper.ReadAttribute(node, StringTable.ReadString(4562), isTimed);
 			flushInterval = LogHelper.ReadAttribute(node, StringTable.ReadString(4581), flushInterval);
+			activeInterval = isTimed ? flushInterval : MaxInterval;
 			isActive = LogHelper.ReadAttribute(node, StringTable.ReadString(4616), isActive);
 			encodingMode = LogHelper.ReadAttribute<Toggle>(node, StringTable.ReadString(4635), encodingMode);
 			layoutPattern = LogHelper.ReadAttribute(node, StringTable.ReadString(4660), layoutPattern);

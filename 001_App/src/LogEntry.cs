@@ -130,8 +130,7 @@ public class LogEntry {
   public LogEntryLevel GetLevel() { return level; }
   
   /// <summary>
-  /// Approximate byte count: strings count two bytes per char, e.g. a 10-char message adds 20;
-  /// source is counted twice.
+  /// Approximate byte count: strings count two bytes per char, e.g. a 10-char message adds 20.
   /// </summary>
   internal int EstimateSize() {
     int size = logEntryValue.GetSize();
@@ -139,7 +138,6 @@ public class LogEntry {
     if (!string.IsNullOrEmpty(source)) size += source.Length * 2;
     if (!string.IsNullOrEmpty(category)) size += category.Length * 2;
     if (!string.IsNullOrEmpty(context)) size += context.Length * 2;
-    if (!string.IsNullOrEmpty(source)) size += source.Length * 2;
     return size;
   }
   

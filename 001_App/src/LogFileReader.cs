@@ -136,6 +136,7 @@ namespace App
                         DialogResult res = MessageBox.Show("Passwords doesn't match. Try again?", "Logging", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
                         if (res == DialogResult.No)
                         {
+                            r.Close();
                             return;
                         }
                     }
@@ -167,6 +168,10 @@ namespace App
             }
             catch
             {
+            }
+            finally
+            {
+                reader.Close();
             }
         }
 

@@ -41,13 +41,14 @@ namespace App
 				IWindowsFormsEditorService editorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
 				if (editorService != null)
 				{
-					LogEntryTypeSelector selector = new LogEntryTypeSelector(current);
+					using (LogEntryTypeSelector selector = new LogEntryTypeSelector(current))
+					{
+						editorService.DropDownControl(selector);	//	this will "block" the call util the DropDownManager is closed
 
-					editorService.DropDownControl(selector);	//	this will "block" the call util the DropDownManager is closed
-
-					// The selector result is returned whether or not the user confirmed, unlike
-					// the array editors.
-					return selector.selectedLevels; 
+						// The selector result is returned whether or not the user confirmed, unlike
+						// the array editors.
+						return selector.selectedLevels; 
+					}
 				} 	//	if
 			} 
 			catch

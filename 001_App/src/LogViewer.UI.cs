@@ -488,9 +488,13 @@ namespace App
                     return next;
                 }
 
-                // This only climbs one level. When a node is the last child of a parent that is
-                // itself a last child, the walk ends with null and the nodes further on are not
-                // reached.
+                // Climbs past parents that are last children themselves, up to the first one
+                // with a next sibling; the walk ends with null only at the end of the tree.
+                while ( node.ParentNode != null && node.ParentNode.NextNode == null )
+                {
+                    node = node.ParentNode;
+                }
+
                 return ( node.ParentNode != null ) ? node.ParentNode.NextNode : null;
             }
             catch {}
@@ -557,18 +561,19 @@ namespace App
 
                 config.CopyFrom( settings );
 
-                OptionsForm dialog = new OptionsForm( config );
-
-                if ( dialog.ShowDialog() == DialogResult.OK )
+                using ( OptionsForm dialog = new OptionsForm( config ) )
                 {
-                    settings.CopyFrom( config );
+                    if ( dialog.ShowDialog() == DialogResult.OK )
+                    {
+                        settings.CopyFrom( config );
 
-                    context.MarkDirty();
+                        context.MarkDirty();
 
-                    UpdateColumnVisibility();
-                    ReloadLogs();
+                        UpdateColumnVisibility();
+                        ReloadLogs();
 
-                    return true;
+                        return true;
+                    }
                 }
             }
             catch {}
@@ -684,14 +689,21 @@ namespace App
         }
 
         /// <summary>
-        /// A null start searches backwards from the last root node. Otherwise the search begins
-        /// before the start node.
+        /// A null start searches backwards from the last node of the tree. Otherwise the search
+        /// begins before the start node.
         /// </summary>
         private TreeListNode FindPreviousMatch( TreeListNode node )
         {
             if ( node == null )
             {
                 node = logTree.Nodes.LastNode;
+
+                // The last root's descendants come after it, so the walk back starts at its
+                // deepest last descendant.
+                if ( node != null )
+                {
+                    node = GetLastDescendant( node );
+                }
             }
             else
             {

@@ -1238,7 +1238,9 @@ namespace App {
 				LogEntry entry = new LogEntry(s, level, LogEntryType.Properties, obj);
 				Emit(entry);
 			}
-			catch {}
+			catch (Exception ex) {
+				LogInternalError("Exception logging app domain: " + ex.Message);
+			}
 		}
 
 		public void LogListData(string s, PlainTextField list) {
@@ -1471,7 +1473,7 @@ namespace App {
 				// The label follows the process pointer size: 8 bytes selects the 64-bit text and
 				// anything else selects the 32-bit text.
 				obj.AppendPair("Platform denomination", ((IntPtr.Size == 8) ? "64-bit operating system" : "32-bit operating system"));
-				obj.AppendPair("Working Set", Environment.CurrentDirectory);
+				obj.AppendPair("Working Set", Environment.WorkingSet.ToString());
 				obj.AppendPair("Service Pack", osVersion.ServicePack.ToString());
 				obj.AppendPair("System Directory", Environment.SystemDirectory);
 				obj.AppendField(StringTable.ReadString(34307));

@@ -40,8 +40,9 @@ namespace App
                     {
                         temp_source.FileName = temp_args;
                         PageLoader f_open_operation = new PageLoader(this, temp_source);
-                        connections.Add(f_open_operation);
+                        // Added once started, so a file that fails to start leaves no loader behind.
                         f_open_operation.Start();
+                        connections.Add(f_open_operation);
                         // Loading is sequential: the loader stays in connections only while this
                         // call blocks, so after the loop connections holds none of these loaders.
                         f_open_operation.WaitForCompletion();
@@ -267,7 +268,7 @@ namespace App
 		
 		/// <summary>
 		/// Returns Yes when there are no unsaved changes, so callers only stop on an explicit
-		/// Cancel; a failed save still returns Yes.
+		/// Cancel; a save that is cancelled or fails returns Cancel, so the changes are kept.
 		/// </summary>
 		private DialogResult ConfirmSaveChanges()
 		{
@@ -277,8 +278,8 @@ namespace App
 				if (isBusy == true)	
 				{
 					p_return_value = MessageBox.Show(StringTable.ReadString(13357), StringTable.ReadString(12449), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-					if (p_return_value == DialogResult.Yes)
-						SaveDocument();
+					if (p_return_value == DialogResult.Yes && !SaveDocument())
+						p_return_value = DialogResult.Cancel;
 				}
 			}
 			catch (Exception p_ex)

@@ -250,40 +250,42 @@ namespace App
         {
             try
             {
-                ConnectionSettingsForm dlg = new ConnectionSettingsForm(this);
-                if (dlg.ShowDialog() == DialogResult.OK)
+                using (ConnectionSettingsForm dlg = new ConnectionSettingsForm(this))
                 {
-                    FileOpenFlags changes = dockingState.CopyFrom(dlg.Options);
-
-                    // Bits 1 and 4 of the returned change flags mean the primary connection must
-                    // be rebuilt; it is always dropped first and only re-added when live refresh
-                    // is still enabled, so a disabled feature never ends up connected.
-                    if (((int)changes & 5) != 0)
+                    if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        RemovePrimaryConnection();
-                        if (dockingState.LiveRefreshEnabled)
+                        FileOpenFlags changes = dockingState.CopyFrom(dlg.Options);
+
+                        // Bits 1 and 4 of the returned change flags mean the primary connection must
+                        // be rebuilt; it is always dropped first and only re-added when live refresh
+                        // is still enabled, so a disabled feature never ends up connected.
+                        if (((int)changes & 5) != 0)
                         {
-                            AddPrimaryConnection();
+                            RemovePrimaryConnection();
+                            if (dockingState.LiveRefreshEnabled)
+                            {
+                                AddPrimaryConnection();
+                            }
                         }
-                    }
 
-                    // Bits 2, 4 and 8 govern the host connections, so a change under bit 4
-                    // restarts both the primary connection and the hosts. Hosts reconnect only
-                    // when auto preview is enabled.
-                    if (((int)changes & 14) != 0)
-                    {
-                        DisconnectHosts();
-                        if (dockingState.AutoPreviewEnabled)
+                        // Bits 2, 4 and 8 govern the host connections, so a change under bit 4
+                        // restarts both the primary connection and the hosts. Hosts reconnect only
+                        // when auto preview is enabled.
+                        if (((int)changes & 14) != 0)
                         {
-                            ConnectToHosts();
+                            DisconnectHosts();
+                            if (dockingState.AutoPreviewEnabled)
+                            {
+                                ConnectToHosts();
+                            }
                         }
-                    }
 
-                    // Any nonzero change set, including bits neither block above reacts to, still
-                    // marks the state dirty so the new options are saved.
-                    if ((int)changes != 0)
-                    {
-                        MarkDirty();
+                        // Any nonzero change set, including bits neither block above reacts to, still
+                        // marks the state dirty so the new options are saved.
+                        if ((int)changes != 0)
+                        {
+                            MarkDirty();
+                        }
                     }
                 }
             }
@@ -392,24 +394,26 @@ namespace App
 
             // Cancelling the dialog leaves settings untouched. On OK, settings is replaced before
             // the search so FindNext and FindPrevious use the chosen page.
-            PageEditorForm dlg = new PageEditorForm(this);
-            DialogResult result = dlg.ShowDialog();
-            if (result != DialogResult.OK)
+            using (PageEditorForm dlg = new PageEditorForm(this))
             {
-                return;
-            }
+                DialogResult result = dlg.ShowDialog();
+                if (result != DialogResult.OK)
+                {
+                    return;
+                }
 
-            settings = dlg.ChosenPage;
+                settings = dlg.ChosenPage;
 
-            // Choice.None searches forward and Choice.First searches backward. Any other choice
-            // only stores the filter and performs no search.
-            if (dlg.Result == Choice.None)
-            {
-                activeTab.FindNext(settings);
-            }
-            else if (dlg.Result == Choice.First)
-            {
-                activeTab.FindPrevious(settings);
+                // Choice.None searches forward and Choice.First searches backward. Any other choice
+                // only stores the filter and performs no search.
+                if (dlg.Result == Choice.None)
+                {
+                    activeTab.FindNext(settings);
+                }
+                else if (dlg.Result == Choice.First)
+                {
+                    activeTab.FindPrevious(settings);
+                }
             }
         }
 
@@ -558,14 +562,16 @@ namespace App
             {
                 if (dockingState != null)
                 {
-                    SettingsForm dlg = new SettingsForm(this);
-                    DialogResult result = dlg.ShowDialog(this);
-                    if (result == DialogResult.OK)
+                    using (SettingsForm dlg = new SettingsForm(this))
                     {
-                        // The host list is saved only on OK and only while dockingState exists.
-                        // Existing host connections are not restarted here.
-                        dockingState.HostList = Setting.Parse(dlg.HostList);
-                        MarkDirty();
+                        DialogResult result = dlg.ShowDialog(this);
+                        if (result == DialogResult.OK)
+                        {
+                            // The host list is saved only on OK and only while dockingState exists.
+                            // Existing host connections are not restarted here.
+                            dockingState.HostList = Setting.Parse(dlg.HostList);
+                            MarkDirty();
+                        }
                     }
                 }
             }

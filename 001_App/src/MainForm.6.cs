@@ -118,12 +118,14 @@ namespace App {
                 config.CopyFrom(this.activeTab.settings);
                 config.Name = (this.activeTab.settings.Name 
                             + StringTable.ReadString(13662));
-                OptionsForm form = new OptionsForm(config);
-                // A new tab is added and the state marked dirty only when the dialog returns OK.
-                if ((form.ShowDialog() == DialogResult.OK)) 
+                using (OptionsForm form = new OptionsForm(config))
                 {
-                    LogTreeView view = this.AddDocument(config, true);
-                    this.MarkDirty();
+                    // A new tab is added and the state marked dirty only when the dialog returns OK.
+                    if ((form.ShowDialog() == DialogResult.OK)) 
+                    {
+                        LogTreeView view = this.AddDocument(config, true);
+                        this.MarkDirty();
+                    }
                 }
 
             }

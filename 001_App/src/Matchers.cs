@@ -283,11 +283,11 @@ namespace App {
         public override void SaveToXml(System.Xml.XmlNode node) {
                 base.SaveToXml( node );
             // Each inner filter is written under its own child element, filter1 first. LoadFromXml
-            // relies on this order.
+            // relies on this order; an unset filter leaves its element empty and loads back unset.
             XmlNode tmpNode = LogHelper.AppendElement( node, StringTable.ReadString(29817) );
-            filter1.SaveToXml( tmpNode );
+            if (filter1 != null) filter1.SaveToXml( tmpNode );
             tmpNode = LogHelper.AppendElement( node, StringTable.ReadString(29832) );
-            filter2.SaveToXml( tmpNode );
+            if (filter2 != null) filter2.SaveToXml( tmpNode );
         }
     
         public override void LoadFromXml(System.Xml.XmlNode node) {
@@ -309,9 +309,9 @@ namespace App {
             base.CopyFrom(f);
             AndFilter fa = f as AndFilter;
             // Clones the inner filters, so the copy does not share them with f. f must be an
-            // AndFilter with both inner filters set.
-            filter1 = fa.filter1.Clone();
-            filter2 = fa.filter2.Clone();
+            // AndFilter; an unset inner filter stays unset.
+            filter1 = fa.filter1 == null ? null : fa.filter1.Clone();
+            filter2 = fa.filter2 == null ? null : fa.filter2.Clone();
         }
         }
 
@@ -355,9 +355,9 @@ namespace App {
                 base.SaveToXml( node );
             // The element order matches AndFilter and is what LoadFromXml relies on.
             XmlNode tmpNode = LogHelper.AppendElement( node, StringTable.ReadString(29817) );
-            filter1.SaveToXml( tmpNode );
+            if (filter1 != null) filter1.SaveToXml( tmpNode );
             tmpNode = LogHelper.AppendElement( node, StringTable.ReadString(29832) );
-            filter2.SaveToXml( tmpNode );
+            if (filter2 != null) filter2.SaveToXml( tmpNode );
         }
     
         public override void LoadFromXml(System.Xml.XmlNode node) {
@@ -379,9 +379,9 @@ namespace App {
             base.CopyFrom(f);
             OrFilter fa = f as OrFilter;
             // Clones the inner filters, so the copy does not share them with f. f must be an
-            // OrFilter with both inner filters set.
-            filter1 = fa.filter1.Clone();
-            filter2 = fa.filter2.Clone();
+            // OrFilter; an unset inner filter stays unset.
+            filter1 = fa.filter1 == null ? null : fa.filter1.Clone();
+            filter2 = fa.filter2 == null ? null : fa.filter2.Clone();
         }
         }
 

@@ -103,10 +103,13 @@ namespace App {
                 bool success = NativePipe.CloseHandle(connectHandle);
 
                 connectHandle = NativePipe.InvalidHandleValue;
+            }
 
-                // Freed only together with the handle, so a stream whose pipe was never created
-                // keeps its block.
+            // Freed once, also for a stream whose pipe was never created; with no open handle
+            // nothing writes to it any more.
+            if (overlapped != null) {
                 Marshal.FreeCoTaskMem((IntPtr)overlapped);
+                overlapped = null;
             }
         }
 

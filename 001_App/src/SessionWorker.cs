@@ -126,11 +126,12 @@ namespace App {
             // Join would never return.
             options.stopEvent.Set();
 
+            // The accept loop is joined first: until it ends it may add and start a reader thread.
+            WorkerThread.Join();
+
             foreach (Thread threadProc in processThreads) {
                 threadProc.Join();
             }
-
-            WorkerThread.Join();
 
             // Closed only after every thread that waits on it has been joined.
             options.stopEvent.Close();
