@@ -385,8 +385,9 @@ namespace App {
                 SaveVisualSettings(settings);
                 // Handlers run after the built-in settings are added, so they can append beside
                 // them.
-                if (layoutSaving != null) {
-                    layoutSaving(document);
+                var saving = layoutSaving;
+                if (saving != null) {
+                    saving(document);
                 }
                 var folder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), StringTable.ReadString(12545));
                 // The folder may not exist on first run, and Save would fail without it.

@@ -469,12 +469,15 @@ namespace App {
 					continue;
 				}
 				// Unlike filters, appender types get no namespace prefix. Entries whose type is
-				// missing or cannot be resolved are skipped silently.
+				// missing, cannot be resolved or is not an appender are skipped silently.
 				Type wType = Type.GetType(wTypeName, false);
 				if (wType == null) {
 					continue;
 				}
 				LogAppender wAppender = Activator.CreateInstance(wType) as LogAppender;
+				if (wAppender == null) {
+					continue;
+				}
 				wAppender.LoadFromXml(v);
 				_appenders.Add(wAppender);
 			}

@@ -335,6 +335,9 @@ namespace App
                         {
                             logTree.FocusedNode = hitInfo.Node;
 
+                            // An empty cell leaves nothing to copy, not the text of a cell clicked earlier.
+                            context.ClipboardText = null;
+
                             if ( hitInfo.Column.AbsoluteIndex == SinceLastColumnIndex
                               || hitInfo.Column.AbsoluteIndex == SinceStartColumnIndex )
                             {
