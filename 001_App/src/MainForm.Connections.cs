@@ -269,7 +269,7 @@ namespace App
         private IViewHost GetView(LogEntryType entryType)
         {
             IViewHost view;
-            if (levelHandlers.TryGetValue(entryType, out view) == false) {
+            if (viewsByEntryType.TryGetValue(entryType, out view) == false) {
                 switch (entryType) {
                     case LogEntryType.Buffer:
                         view = new BinaryViewer();
@@ -294,7 +294,7 @@ namespace App
                         view = new TextViewerControl();
                         break;
                 }
-                levelHandlers[entryType] = view;
+                viewsByEntryType[entryType] = view;
             }
             return view;
         }
@@ -302,7 +302,7 @@ namespace App
         {
             try {
                 // Only one view is hosted in listPanel at a time. The previous one is detached and
-                // hidden but stays cached in levelHandlers.
+                // hidden but stays cached in viewsByEntryType.
                 if (activeView != null) {
                     listPanel.Controls.Remove(activeView.HostControl);
                     activeView.HostControl.Visible = false;

@@ -8,14 +8,14 @@ namespace App {
     using LogicNP.CryptoLicensing;
 
     public partial class MainForm : DevExpress.XtraEditors.XtraForm {
-        private void OnFirstOptionClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+        private void OnProductColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             // Uses the button's Down state after the click, so the column visibility always
             // matches the toggle.
-            activeTab.SetColumnVisibility(Options.Option3, ((DevExpress.XtraBars.BarBaseButtonItem)firstOptionButton).Down);
+            activeTab.SetColumnVisibility(Options.Option3, productColumnButton.Down);
         }
 
-        private void OnSecondOptionClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
-            activeTab.SetColumnVisibility(Options.Option4, ((DevExpress.XtraBars.BarBaseButtonItem)secondOptionButton).Down);
+        private void OnAssemblyColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+            activeTab.SetColumnVisibility(Options.Option4, assemblyColumnButton.Down);
         }
 
         private void OnCopySelectedTextClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
@@ -105,7 +105,7 @@ namespace App {
 
         }
 
-        private void OnAddCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+        private void OnCopyTabClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
                 if ((this.activeTab == null)) 
                 {
@@ -151,7 +151,7 @@ namespace App {
 
         }
 
-        private void OnAddNameCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+        private void OnAddSessionCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
                 if ((this.currentPage == null)) 
                 {
@@ -162,7 +162,7 @@ namespace App {
                 // Each quick-criteria handler follows the same pattern: build a fresh LogConfig
                 // holding one filter for the selected record's value, name the tab after that
                 // value, and open it as a new document. These handlers do not call MarkDirty,
-                // unlike OnAddCriteriaClick.
+                // unlike OnCopyTabClick.
                 SessionFilter filter = (config.Filter.AddFilter(typeof(SessionFilter)) as SessionFilter);
                 // Negated is set on every quick filter the same way, so this and the other
                 // handlers must change together to keep their behavior the same.
@@ -178,7 +178,7 @@ namespace App {
 
         }
 
-        private void OnAddFileMaskCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+        private void OnAddAppNameCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
                 if ((this.currentPage != null)) 
                 {
@@ -198,7 +198,7 @@ namespace App {
 
         }
 
-        private void OnAddExtensionCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+        private void OnAddHostNameCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
                 if ((this.currentPage == null)) 
                 {
@@ -264,8 +264,7 @@ namespace App {
         private void OnPopupOpeningRefreshItems(object sender, CancelEventArgs e) {
             try {
                 ((CollectionBase)(this.criteriaComboBox.Items)).Clear();
-                foreach (LogTreeView page in this.loadedPages) {
-                    LogTreeView view = page;
+                foreach (LogTreeView view in this.loadedPages) {
                     // The active tab is left out of the list because switching to it would do
                     // nothing.
                     if ((this.activeTab != view)) 
@@ -308,7 +307,7 @@ namespace App {
             this.dataStore.ShowHiddenItems = this.showHiddenItemsButton.Checked;
         }
 
-        private void OnAddDateCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+        private void OnAddLevelCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
                 if ((this.currentPage == null)) 
                 {

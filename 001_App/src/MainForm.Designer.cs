@@ -477,7 +477,7 @@ namespace App
             this.documentTabs.Name = StringTable.ReadString(7523);
             this.documentTabs.Size = new System.Drawing.Size(460, 404);
             this.documentTabs.TabIndex = 7;
-            this.documentTabs.MouseUp += new System.Windows.Forms.MouseEventHandler(this.OnTabMouseDown);
+            this.documentTabs.MouseUp += new System.Windows.Forms.MouseEventHandler(this.OnTabMouseUp);
             this.documentTabs.SelectedPageChanged += new DevExpress.XtraTab.TabPageChangedEventHandler(this.OnTabPageChanged);
             this.documentTabs.CloseButtonClick += new System.EventHandler(this.OnClosePageButtonClick);
             // 
@@ -625,7 +625,7 @@ namespace App
             this.pasteItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
             | System.Windows.Forms.Keys.O)));
             this.pasteItem.Name = StringTable.ReadString(7670);
-            this.pasteItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnOpenFileClick);
+            this.pasteItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnOpenDocumentClick);
             // 
             // deleteItem
             // 
@@ -634,7 +634,7 @@ namespace App
             this.deleteItem.Id = 7;
             this.deleteItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
             this.deleteItem.Name = StringTable.ReadString(7726);
-            this.deleteItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnCheckSaveClick);
+            this.deleteItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnSaveClick);
             // 
             // renameItem
             // 
@@ -651,7 +651,7 @@ namespace App
             this.newItem.Id = 1;
             this.newItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.O)));
             this.newItem.Name = StringTable.ReadString(7913);
-            this.newItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnOpenClick);
+            this.newItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnOpenLogFilesClick);
             // 
             // closeItem
             // 
@@ -677,7 +677,7 @@ namespace App
             new DevExpress.XtraBars.LinkPersistInfo(this.closeAllTabsItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.showHiddenItemsItem, true)});
             this.pageMenuItem.Name = StringTable.ReadString(7981);
-            this.pageMenuItem.Popup += new System.EventHandler(this.OnDocumentChanged);
+            this.pageMenuItem.Popup += new System.EventHandler(this.OnPageMenuPopup);
             // 
             // refreshItem
             // 
@@ -705,7 +705,7 @@ namespace App
             this.addCriteriaItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
             | System.Windows.Forms.Keys.C)));
             this.addCriteriaItem.Name = StringTable.ReadString(8178);
-            this.addCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddCriteriaClick);
+            this.addCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnCopyTabClick);
             // 
             // removeItem
             // 
@@ -1041,7 +1041,7 @@ namespace App
             this.showGridLinesItem.Caption = StringTable.ReadString(10221);
             this.showGridLinesItem.Id = 15;
             this.showGridLinesItem.Name = StringTable.ReadString(10226);
-            this.showGridLinesItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnShowGridLinesClick);
+            this.showGridLinesItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnMachineColumnClick);
             // 
             // showRowNumbersItem
             // 
@@ -1049,7 +1049,7 @@ namespace App
             this.showRowNumbersItem.Caption = StringTable.ReadString(10259);
             this.showRowNumbersItem.Id = 16;
             this.showRowNumbersItem.Name = StringTable.ReadString(10300);
-            this.showRowNumbersItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnShowRowNumbersClick);
+            this.showRowNumbersItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnCompanyColumnClick);
             // 
             // showFooterItem
             // 
@@ -1057,7 +1057,7 @@ namespace App
             this.showFooterItem.Caption = StringTable.ReadString(10347);
             this.showFooterItem.Id = 17;
             this.showFooterItem.Name = StringTable.ReadString(10366);
-            this.showFooterItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnShowFooterClick);
+            this.showFooterItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnUserColumnClick);
             // 
             // showGroupPanelItem
             // 
@@ -1065,7 +1065,7 @@ namespace App
             this.showGroupPanelItem.Caption = StringTable.ReadString(10411);
             this.showGroupPanelItem.Id = 18;
             this.showGroupPanelItem.Name = StringTable.ReadString(10428);
-            this.showGroupPanelItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnShowGroupPanelClick);
+            this.showGroupPanelItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnThreadIdColumnClick);
             // 
             // showFilterPanelItem
             // 
@@ -1073,7 +1073,7 @@ namespace App
             this.showFilterPanelItem.Caption = StringTable.ReadString(10471);
             this.showFilterPanelItem.Id = 19;
             this.showFilterPanelItem.Name = StringTable.ReadString(10486);
-            this.showFilterPanelItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnShowFilterPanelClick);
+            this.showFilterPanelItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnProcessColumnClick);
             // 
             // showHeadersItem
             // 
@@ -1081,7 +1081,7 @@ namespace App
             this.showHeadersItem.Caption = StringTable.ReadString(10529);
             this.showHeadersItem.Id = 20;
             this.showHeadersItem.Name = StringTable.ReadString(10548);
-            this.showHeadersItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnShowHeadersClick);
+            this.showHeadersItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnGroupColumnClick);
             // 
             // showPreviewItem
             // 
@@ -1089,7 +1089,7 @@ namespace App
             this.showPreviewItem.Caption = StringTable.ReadString(10593);
             this.showPreviewItem.Id = 21;
             this.showPreviewItem.Name = StringTable.ReadString(10614);
-            this.showPreviewItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnShowPreviewClick);
+            this.showPreviewItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnSourceFileColumnClick);
             // 
             // extraButtonItem1
             // 
@@ -1109,7 +1109,7 @@ namespace App
             this.firstOptionItem.Caption = StringTable.ReadString(10719);
             this.firstOptionItem.Id = 54;
             this.firstOptionItem.Name = StringTable.ReadString(10764);
-            this.firstOptionItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnFirstOptionClick);
+            this.firstOptionItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnProductColumnClick);
             // 
             // secondOptionItem
             // 
@@ -1117,7 +1117,7 @@ namespace App
             this.secondOptionItem.Caption = StringTable.ReadString(10831);
             this.secondOptionItem.Id = 55;
             this.secondOptionItem.Name = StringTable.ReadString(10868);
-            this.secondOptionItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnSecondOptionClick);
+            this.secondOptionItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAssemblyColumnClick);
             // 
             // copySelectedTextItem
             // 
@@ -1155,7 +1155,7 @@ namespace App
             this.addNameCriteriaItem.Glyph = ImageResources.AppWindow;
             this.addNameCriteriaItem.Id = 60;
             this.addNameCriteriaItem.Name = StringTable.ReadString(11170);
-            this.addNameCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddNameCriteriaClick);
+            this.addNameCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddSessionCriteriaClick);
             // 
             // addFileMaskCriteriaItem
             // 
@@ -1163,7 +1163,7 @@ namespace App
             this.addFileMaskCriteriaItem.Glyph = ImageResources.AppWindow;
             this.addFileMaskCriteriaItem.Id = 61;
             this.addFileMaskCriteriaItem.Name = StringTable.ReadString(11201);
-            this.addFileMaskCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddFileMaskCriteriaClick);
+            this.addFileMaskCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddAppNameCriteriaClick);
             // 
             // addExtensionCriteriaItem
             // 
@@ -1171,7 +1171,7 @@ namespace App
             this.addExtensionCriteriaItem.Glyph = ImageResources.AppWindow;
             this.addExtensionCriteriaItem.Id = 62;
             this.addExtensionCriteriaItem.Name = StringTable.ReadString(11232);
-            this.addExtensionCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddExtensionCriteriaClick);
+            this.addExtensionCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddHostNameCriteriaClick);
             // 
             // addThreadCriteriaItem
             // 
@@ -1195,7 +1195,7 @@ namespace App
             this.addDateCriteriaItem.Glyph = ImageResources.AppWindow;
             this.addDateCriteriaItem.Id = 67;
             this.addDateCriteriaItem.Name = StringTable.ReadString(11333);
-            this.addDateCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddDateCriteriaClick);
+            this.addDateCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddLevelCriteriaClick);
             // 
             // extraButtonItem3
             // 

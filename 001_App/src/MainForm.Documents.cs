@@ -32,13 +32,11 @@ namespace App
 				// One FileSource is shared by every loader in the loop; only FileName changes
 				// between iterations, so each load has to finish before the next name is assigned.
 				FileSource temp_source = new FileSource();
-				String temp_args;
 				for (int i = 0; i < args.Length; i++)
 				{
-    				temp_args = args[i];
                     try
                     {
-                        temp_source.FileName = temp_args;
+                        temp_source.FileName = args[i];
                         PageLoader f_open_operation = new PageLoader(this, temp_source);
                         // Added once started, so a file that fails to start leaves no loader behind.
                         f_open_operation.Start();
@@ -111,7 +109,7 @@ namespace App
 
 		//** Menus
 
-        private void OnOpenClick(object sender, ItemClickEventArgs e)
+        private void OnOpenLogFilesClick(object sender, ItemClickEventArgs e)
         {
             try
             {
@@ -127,7 +125,7 @@ namespace App
         }
 
 
-        private void OnOpenFileClick(object sender, ItemClickEventArgs e)
+        private void OnOpenDocumentClick(object sender, ItemClickEventArgs e)
         {
             PromptAndOpen();
         }
@@ -382,19 +380,17 @@ namespace App
 			loadedPages.Clear();
 			RebuildTabs();
 
-			int list_count = loadedPages.Count;
-			int i = 0;
 			LogTreeView temp_tab = null;
 			// With no sections the first tab is null and ActivateTab receives null.
-			if (list_count > i)
+			if (loadedPages.Count > 0)
 				temp_tab = loadedPages[0];
 			ActivateTab(temp_tab);
 		}
 		
 		internal void MarkDirty()
 		{
-			// While isDirty is set, changes do not mark the title.
-			if (isDirty == true)
+			// While suppressDirtyMarking is set, changes do not mark the title.
+			if (suppressDirtyMarking == true)
 				return;
 			try
 			{
@@ -435,7 +431,7 @@ namespace App
 		
 		//******** FILE MENU OPERATIONS ********
 
-		private void OnCheckSaveClick(object sender, ItemClickEventArgs e)
+		private void OnSaveClick(object sender, ItemClickEventArgs e)
 		{
 			SaveDocument();
 		}
@@ -468,30 +464,29 @@ namespace App
 		{
 			try
 			{
-				storeCheckItem.Checked = dataStore.IsActive;
-				enabledCheckItem.Checked = dockingState.IsEnabled;
+				showHiddenItemsButton.Checked = dataStore.IsActive;
+				startupOptionButton.Checked = dockingState.IsEnabled;
 				if (p_tab != null)
 				{
 					refreshItem.Enabled = true;
-					renameTabItem.Enabled = reloadTabItem.Enabled = filterTabItem.Enabled = loggingTabItem.Enabled = true;
+					renameTabItem.Enabled = copyTabItem.Enabled = filterTabItem.Enabled = highlightTabItem.Enabled = true;
 					filterTabItem.Down = p_tab.settings.FilterEnabled;
-					loggingTabItem.Down = p_tab.settings.LoggingEnabled;
+					highlightTabItem.Down = p_tab.settings.LoggingEnabled;
 					reportTabItem.Enabled = p_tab.settings.ReportEnabled;
-					// Removal is offered only while more than one section exists, so the last tab
-					// cannot be removed from the menu.
-					removeTabItem.Enabled = dockingState.sections.Count > 1;
+					// Closing the other tabs is offered only while more than one section exists.
+					closeOtherTabsItem.Enabled = dockingState.sections.Count > 1;
 					return;
 				}
 				refreshItem.Enabled = true;
-				renameTabItem.Enabled = reloadTabItem.Enabled = reportTabItem.Enabled = removeTabItem.Enabled
-					= filterTabItem.Enabled = loggingTabItem.Enabled = false;
+				renameTabItem.Enabled = copyTabItem.Enabled = reportTabItem.Enabled = closeOtherTabsItem.Enabled
+					= filterTabItem.Enabled = highlightTabItem.Enabled = false;
 			}
 			catch
 			{
 			}
 		}
 		
-        private void OnTabMouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void OnTabMouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             try
             {

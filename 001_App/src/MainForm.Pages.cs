@@ -141,39 +141,39 @@ namespace App
             }
         }
 
-        void OnShowGridLinesClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        void OnMachineColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option1, gridLinesButton.Down);
+            activeTab.SetColumnVisibility(Options.Option1, machineColumnButton.Down);
         }
 
-        void OnShowRowNumbersClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        void OnCompanyColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option2, rowNumbersButton.Down);
+            activeTab.SetColumnVisibility(Options.Option2, companyColumnButton.Down);
         }
 
-        void OnShowFooterClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        void OnUserColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option7, footerButton.Down);
+            activeTab.SetColumnVisibility(Options.Option7, userColumnButton.Down);
         }
 
-        void OnShowGroupPanelClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        void OnThreadIdColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option6, groupPanelButton.Down);
+            activeTab.SetColumnVisibility(Options.Option6, threadIdColumnButton.Down);
         }
 
-        void OnShowFilterPanelClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        void OnProcessColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option5, filterPanelButton.Down);
+            activeTab.SetColumnVisibility(Options.Option5, processColumnButton.Down);
         }
 
-        void OnShowHeadersClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        void OnGroupColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option8, headersButton.Down);
+            activeTab.SetColumnVisibility(Options.Option8, groupColumnButton.Down);
         }
 
-        void OnShowPreviewClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        void OnSourceFileColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option9, previewButton.Down);
+            activeTab.SetColumnVisibility(Options.Option9, sourceFileColumnButton.Down);
         }
 
         /// <summary>
@@ -185,15 +185,15 @@ namespace App
         {
             try
             {
-                gridLinesButton.Down = (activeTab.settings.ViewOptions & Options.Option1) != 0;
-                rowNumbersButton.Down = (activeTab.settings.ViewOptions & Options.Option2) != 0;
-                option3Button.Down = (activeTab.settings.ViewOptions & Options.Option3) != 0;
-                option4Button.Down = (activeTab.settings.ViewOptions & Options.Option4) != 0;
-                filterPanelButton.Down = (activeTab.settings.ViewOptions & Options.Option5) != 0;
-                footerButton.Down = (activeTab.settings.ViewOptions & Options.Option7) != 0;
-                groupPanelButton.Down = (activeTab.settings.ViewOptions & Options.Option6) != 0;
-                headersButton.Down = (activeTab.settings.ViewOptions & Options.Option8) != 0;
-                previewButton.Down = (activeTab.settings.ViewOptions & Options.Option9) != 0;
+                machineColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option1) != 0;
+                companyColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option2) != 0;
+                productColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option3) != 0;
+                assemblyColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option4) != 0;
+                processColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option5) != 0;
+                userColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option7) != 0;
+                threadIdColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option6) != 0;
+                groupColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option8) != 0;
+                sourceFileColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option9) != 0;
             }
             catch
             {
@@ -259,7 +259,7 @@ namespace App
                         // Bits 1 and 4 of the returned change flags mean the primary connection must
                         // be rebuilt; it is always dropped first and only re-added when live refresh
                         // is still enabled, so a disabled feature never ends up connected.
-                        if (((int)changes & 5) != 0)
+                        if ((changes & FileOpenFlags.ReadCreate) != 0)
                         {
                             RemovePrimaryConnection();
                             if (dockingState.LiveRefreshEnabled)
@@ -271,7 +271,7 @@ namespace App
                         // Bits 2, 4 and 8 govern the host connections, so a change under bit 4
                         // restarts both the primary connection and the hosts. Hosts reconnect only
                         // when auto preview is enabled.
-                        if (((int)changes & 14) != 0)
+                        if ((changes & FileOpenFlags.WriteAll) != 0)
                         {
                             DisconnectHosts();
                             if (dockingState.AutoPreviewEnabled)
@@ -282,7 +282,7 @@ namespace App
 
                         // Any nonzero change set, including bits neither block above reacts to, still
                         // marks the state dirty so the new options are saved.
-                        if ((int)changes != 0)
+                        if (changes != FileOpenFlags.None)
                         {
                             MarkDirty();
                         }
@@ -520,7 +520,7 @@ namespace App
             }
         }
 
-        void OnDocumentChanged(object sender, EventArgs e)
+        void OnPageMenuPopup(object sender, EventArgs e)
         {
             try
             {

@@ -135,17 +135,15 @@ namespace App
 		private BarButtonItem copyTextItem;
 		private System.Windows.Forms.ImageList imageList;
 		// The names the handlers and the log view use for the components above.
-		internal BarButtonItem gridLinesButton { get { return showGridLinesItem; } }
-		internal BarButtonItem rowNumbersButton { get { return showRowNumbersItem; } }
-		internal BarButtonItem footerButton { get { return showFooterItem; } }
-		internal BarButtonItem groupPanelButton { get { return showGroupPanelItem; } }
-		internal BarButtonItem filterPanelButton { get { return showFilterPanelItem; } }
-		internal BarButtonItem headersButton { get { return showHeadersItem; } }
-		internal BarButtonItem previewButton { get { return showPreviewItem; } }
-		internal BarButtonItem option3Button { get { return firstOptionItem; } }
-		internal BarButtonItem firstOptionButton { get { return firstOptionItem; } }
-		internal BarButtonItem option4Button { get { return secondOptionItem; } }
-		internal BarButtonItem secondOptionButton { get { return secondOptionItem; } }
+		internal BarButtonItem machineColumnButton { get { return showGridLinesItem; } }
+		internal BarButtonItem companyColumnButton { get { return showRowNumbersItem; } }
+		internal BarButtonItem userColumnButton { get { return showFooterItem; } }
+		internal BarButtonItem threadIdColumnButton { get { return showGroupPanelItem; } }
+		internal BarButtonItem processColumnButton { get { return showFilterPanelItem; } }
+		internal BarButtonItem groupColumnButton { get { return showHeadersItem; } }
+		internal BarButtonItem sourceFileColumnButton { get { return showPreviewItem; } }
+		internal BarButtonItem productColumnButton { get { return firstOptionItem; } }
+		internal BarButtonItem assemblyColumnButton { get { return secondOptionItem; } }
 		internal BarButtonItem liveRefreshButton { get { return liveRefreshItem; } }
 		internal BarButtonItem autoPreviewButton { get { return autoPreviewItem; } }
 		internal BarButtonItem highlightPageButton { get { return pageHighlightItem; } }
@@ -164,15 +162,13 @@ namespace App
 		internal BarButtonItem processCriteriaButton { get { return addProcessCriteriaItem; } }
 		internal BarButtonItem levelCriteriaButton { get { return addDateCriteriaItem; } }
 		internal BarCheckItem showHiddenItemsButton { get { return showHiddenItemsItem; } }
-		internal BarCheckItem storeCheckItem { get { return showHiddenItemsItem; } }
 		internal BarCheckItem startupOptionButton { get { return startupOptionItem; } }
-		internal BarCheckItem enabledCheckItem { get { return startupOptionItem; } }
 		internal BarButtonItem renameTabItem { get { return renamePageItem; } }
-		internal BarButtonItem reloadTabItem { get { return addCriteriaItem; } }
+		internal BarButtonItem copyTabItem { get { return addCriteriaItem; } }
 		internal BarButtonItem filterTabItem { get { return pageLockItem; } }
-		internal BarButtonItem loggingTabItem { get { return pageHighlightItem; } }
+		internal BarButtonItem highlightTabItem { get { return pageHighlightItem; } }
 		internal BarButtonItem reportTabItem { get { return removeItem; } }
-		internal BarButtonItem removeTabItem { get { return closeOtherPagesItem; } }
+		internal BarButtonItem closeOtherTabsItem { get { return closeOtherPagesItem; } }
 		internal BarButtonItem openFileItem { get { return openItem; } }
 		internal BarButtonItem exitItem { get { return closeItem; } }
 		internal BarButtonItem copyToClipboardButton { get { return copySelectedTextItem; } }
@@ -190,7 +186,7 @@ namespace App
 		internal LogTreeView activeTab;
 		internal TreeNodeData activePage;
 		internal bool isBusy;
-		internal bool isDirty;
+		internal bool suppressDirtyMarking;
 		internal LogFilter settings;
 		internal string ClipboardText;
 		internal TreeNodeData currentPage;
@@ -205,7 +201,7 @@ namespace App
 		/// Keyed by log entry type, so each type maps to at most one view. Adding a second view for
 		/// the same type throws.
 		/// </summary>
-		private Dictionary<LogicNP.CryptoLogger.LogEntryType, IViewHost> levelHandlers = new Dictionary<LogicNP.CryptoLogger.LogEntryType, IViewHost>();
+		private Dictionary<LogicNP.CryptoLogger.LogEntryType, IViewHost> viewsByEntryType = new Dictionary<LogicNP.CryptoLogger.LogEntryType, IViewHost>();
 		public MainForm()
 		{
 			// Built first and given this form, before any designer component exists. Code inside
