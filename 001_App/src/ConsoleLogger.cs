@@ -32,7 +32,7 @@ namespace App
         public override void SaveToXml(XmlNode node)
         {
             base.SaveToXml(node);
-            XmlAttribute attribute = LogHelper.AppendAttribute(node, StringTable.ReadString(16827), writeToError);
+            LogHelper.AppendAttribute(node, StringTable.ReadString(16827), writeToError);
         }
 
         public override void LoadFromXml(XmlNode node)

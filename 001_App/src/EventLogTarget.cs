@@ -107,13 +107,13 @@ namespace App
         /// </summary>
         protected internal override bool OnInitialize()
         {
-            bool flag = false;
-            string str = null;
-            if (flag = EventLog.SourceExists(this.sourceName))
+            bool sourceExists = false;
+            string registeredLog = null;
+            if (sourceExists = EventLog.SourceExists(this.sourceName))
             {
-                str = EventLog.LogNameFromSourceName(this.sourceName, this.machineName);
+                registeredLog = EventLog.LogNameFromSourceName(this.sourceName, this.machineName);
             }
-            if (flag && (str != this.logName))
+            if (sourceExists && (registeredLog != this.logName))
             {
                 // A source can belong to only one log, so it must be deleted before it is created
                 // under logName.
@@ -121,7 +121,7 @@ namespace App
                 CreateSource(this.sourceName, this.logName, this.machineName);
                 EventLog.LogNameFromSourceName(this.sourceName, this.machineName);
             }
-            else if (!flag)
+            else if (!sourceExists)
             {
                 CreateSource(this.sourceName, this.logName, this.machineName);
                 EventLog.LogNameFromSourceName(this.sourceName, this.machineName);

@@ -8,17 +8,17 @@ namespace App
     {
         private string fileName;
         private DateTime lastMod;
-        private object tl;
+        private object syncLock;
         private Timer timer;
-        private FileNameHandler okhit;
-        public FileWatcher(FileNameHandler aa, string pp, int dd)
+        private FileNameHandler changedHandler;
+        public FileWatcher(FileNameHandler handler, string path, int interval)
         {
-            okhit = aa;
-            tl = new object();
+            changedHandler = handler;
+            syncLock = new object();
 
-            fileName = pp;
-            lastMod = GetFileModification(pp);
-            timer = new Timer(new TimerCallback(TimerElapsed), null, dd, dd);
+            fileName = path;
+            lastMod = GetFileModification(path);
+            timer = new Timer(new TimerCallback(TimerElapsed), null, interval, interval);
         }
 
         void TimerElapsed(object state)
@@ -26,12 +26,12 @@ namespace App
             try
             {
                 DateTime newDate = GetFileModification(fileName);
-                lock (tl)
+                lock (syncLock)
                 {
                     if (newDate > lastMod)
                     {
                         lastMod = newDate;
-                        okhit(fileName);
+                        changedHandler(fileName);
                     }
                 }
             }
@@ -44,7 +44,7 @@ namespace App
         {
             try
             {
-                lock (tl)
+                lock (syncLock)
                 {
                     if (timer != null)
                     {

@@ -5,8 +5,6 @@ using System.Xml;
 
 using LogicNP.CryptoLogger;
 
-using ErrorSink = App.LogManager;
-
 namespace App
 {
 	/// <summary>
@@ -28,7 +26,7 @@ namespace App
 		/// The severity below which the entries posted to the appender are ignored.
 		/// </summary>
 		internal LogEntryLevel        minLevel;
-		internal ErrorSink            errorHandler;
+		internal LogManager           errorHandler;
 		internal bool                 isActive;
 		internal bool                 isAsync;
 		internal bool                 stopRequested;
@@ -37,7 +35,7 @@ namespace App
 		// logging thread related fields
 		private Thread                workerThread;
 
-		internal bool                 hasFailed;
+		internal bool                 isOpen;
 		private Toggle                encodingMode;
 
 		private BinaryWriter          binaryWriter;
@@ -58,13 +56,13 @@ namespace App
 		internal bool                 isTimed = true;
 
 		// buffer logic related fields
-		internal long                 activeInterval = 5000L;
+		internal long                 activeInterval = DefaultFlushInterval;
 		internal DateTime             lastFlushTime = DateTime.MinValue;
 
 		/// <summary>
 		/// Holds the amount of time in milliseconds to buffer entries before flushing them.
 		/// </summary>
-		internal long                 flushInterval = 5000L;
+		internal long                 flushInterval = DefaultFlushInterval;
 
 		private string layoutPattern = StringTable.ReadString(5101);
 		private MemoryStream buffer = new MemoryStream();
@@ -93,7 +91,7 @@ namespace App
 			set { minLevel = value; }
 		}
 
-		public ErrorSink ErrorHandler
+		public LogManager ErrorHandler
 		{
 			get { return errorHandler; }
 		}
@@ -238,7 +236,7 @@ namespace App
 			secondaryQueue.Reset();
 			OnFlush();
 			OnStop();
-			hasFailed = false;
+			isOpen = false;
 			lastFlushTime = DateTime.MinValue;
 		}
 
@@ -445,7 +443,7 @@ namespace App
 			if (!autoFlush)
 			{
 				OnFlush();
-				hasFailed = false;
+				isOpen = false;
 				lastFlushTime = DateTime.MinValue;
 			}
 		}
@@ -461,9 +459,9 @@ namespace App
 				}
 				catch (Exception ex)
 				{
-					// After a write exception, hasFailed takes the value of CanWrite, so an
+					// After a write exception, isOpen takes the value of CanWrite, so an
 					// appender whose CanWrite is true stays open.
-					SetFailed(CanWrite());
+					SetOpen(CanWrite());
 					errorHandler.HandleError(LoggerException.WrapLoggerError(this, ex));
 				}
 			}
@@ -478,9 +476,9 @@ namespace App
 			return true;
 		}
 
-		private void SetFailed(bool value)
+		private void SetOpen(bool value)
 		{
-			hasFailed = value;
+			isOpen = value;
 		}
 
 		/// <summary>
@@ -494,15 +492,15 @@ namespace App
 			error = null;
 			// Once the medium is open, later calls return at once. After a failed open, a new
 			// attempt waits until activeInterval has passed since the last attempt.
-			if (!hasFailed)
+			if (!isOpen)
 			{
 				if (!IsFlushDue())
-					return hasFailed;
+					return isOpen;
 
 				try
 				{
-					hasFailed = OnInitialize();
-					if (hasFailed)
+					isOpen = OnInitialize();
+					if (isOpen)
 					{
 						// The binary and text writers share one MemoryStream, so Serialize and
 						// WriteText both overwrite it from position 0.
@@ -522,7 +520,7 @@ namespace App
 				// this attempt.
 				lastFlushTime = DateTime.Now;
 			}
-			return hasFailed;
+			return isOpen;
 		}
 
 		public bool IsTimed

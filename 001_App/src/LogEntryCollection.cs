@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 
-using ErrorSink = App.LogManager;
-
 namespace App
 {
     /// <summary>
@@ -12,10 +10,10 @@ namespace App
     /// </summary>
     public class LogEntryCollection : IEnumerable
     {
-        ErrorSink errorSink;
+        LogManager errorSink;
         List<LogFilter2> filters = new List<LogFilter2>();
 
-        internal LogEntryCollection(ErrorSink sink)
+        internal LogEntryCollection(LogManager sink)
         {
             errorSink = sink;
         }

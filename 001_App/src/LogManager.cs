@@ -236,8 +236,8 @@ namespace App {
 						ShutdownAppenders();
 					}
 				}
-			} catch (Exception generatedException) {
-				RaiseError(generatedException);
+			} catch (Exception wException) {
+				RaiseError(wException);
 			}
 		}
 
@@ -269,7 +269,7 @@ namespace App {
 					// When an EntryFiltering handler returns true, the entry is dropped before
 					// filters and appenders see it. A handler that throws counts as false, so the
 					// entry goes on.
-					if (IsEntryAccepted(entry)) {
+					if (IsEntryRejected(entry)) {
 						return;
 					}
 					if (_filters.Count > 0) {
@@ -297,8 +297,8 @@ namespace App {
 					// inside the lock.
 					OnEntryWritten(entry);
 				}
-			} catch (Exception generatedException) {
-				RaiseError(generatedException);
+			} catch (Exception wException) {
+				RaiseError(wException);
 			}
 		}
 
@@ -329,7 +329,7 @@ namespace App {
 
 		public event ItemPredicate EntryFiltering;
 
-		internal bool IsEntryAccepted(LogEntry entry) {
+		internal bool IsEntryRejected(LogEntry entry) {
 			try {
 				if (EntryFiltering != null) {
 					return EntryFiltering(entry);
@@ -348,19 +348,13 @@ namespace App {
 			} catch { } // do not raise exception when error handler code fails
 		}
 
-		// The names the loggers, appenders and filters use for these members (as ErrorSink).
+		// The names the loggers, appenders and filters use for these members.
 		internal object SyncRoot { get { return syncRoot; } }
 		internal bool EnabledStore { get { return EnabledValue; } }
 		internal LogEntryLevel MinimumLevelStore { get { return LevelValue; } }
 		internal string DefaultProcessText { get { return ResolvedName; } }
 		internal string Category { get { return ResolvedName; } }
-		internal void Dispatch(LogEntry entry) { Write(entry); }
-		internal void StopAll() { ShutdownAppenders(); }
 		internal void HandleError(Exception exception) { RaiseError(exception); }
-		internal void Report(Exception exception) { RaiseError(exception); }
-		internal void ReportError(Exception exception) { RaiseError(exception); }
-		internal void ThrowException(Exception exception) { RaiseError(exception); }
-		internal string ExpandProperties(string value) { return ExpandVariables(value); }
 		internal static LogFilter2 FilterFactory(XmlNode node) { return CreateFilter(node); }
 
 		internal static object CreateTypeInstance(string value) {

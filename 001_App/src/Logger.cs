@@ -9,8 +9,6 @@ using System.Xml;
 using System.Drawing;
 using LogicNP.CryptoLogger;
 
-using ErrorSink = App.LogManager;
-
 namespace App {
 	/// <summary>
 	/// Logs entries for one named category. Each public call checks IsEnabled first, then builds an
@@ -18,7 +16,7 @@ namespace App {
 	/// internal error entry instead of reaching the caller.
 	/// </summary>
 	public class Logger {
-		internal ErrorSink RepositoryStore;
+		internal LogManager RepositoryStore;
 		internal string NameStore;
 		internal LogEntryLevel DefaultLevelStore;
 		internal LogEntryLevel MinimumLevelStore;
@@ -28,14 +26,14 @@ namespace App {
 		/// A logger only exists bound to a repository. Its enabled and minimum-level switches are
 		/// combined with the repository's own switches in IsEnabled.
 		/// </summary>
-		internal Logger(ErrorSink repository, string name) {
+		internal Logger(LogManager repository, string name) {
 			this.NameStore = name;
 			this.RepositoryStore = repository;
 		}
 
 		// Properties
 
-		public ErrorSink Repository {
+		public LogManager Repository {
 			get { return RepositoryStore; }
 		}
 
@@ -1293,7 +1291,7 @@ namespace App {
 			// The sequence field holds the managed thread id of the calling thread, not a running
 			// counter.
 			entry.sequence = Thread.CurrentThread.ManagedThreadId;
-			RepositoryStore.Dispatch(entry);
+			RepositoryStore.Write(entry);
 		}
 
 		public bool IsEnabled() {

@@ -5,10 +5,10 @@ namespace App
 {
     public class NetworkChannel : LogAppender
     {
-        internal const int DefaultTimeout = 499;
+        internal const int DefaultPort = 499;
         internal TcpTransport connection;
-        internal string key;
-        internal object _oPort = 499;
+        internal string host;
+        internal object _oPort = DefaultPort;
 
 
 
@@ -24,15 +24,15 @@ namespace App
         }
         public string Key
         {
-            get { return this.key; }
+            get { return this.host; }
             set
             {
                 if (this.isStarted)
                 {
-                    ErrorHandler.Report(new Exception("wrong!"));
+                    ErrorHandler.HandleError(new Exception("wrong!"));
                     return;
                 }
-                this.key = value;
+                this.host = value;
             }
         }
 
@@ -43,7 +43,7 @@ namespace App
             {
                 if (this.isStarted)
                 {
-                    ErrorHandler.Report(new Exception("wrong!"));
+                    ErrorHandler.HandleError(new Exception("wrong!"));
                     return;
                 }
                 this._oPort = value;
@@ -79,10 +79,8 @@ namespace App
         {
             base.SaveToXml(node);
 
-            XmlAttribute xmlAtt;
-
-            xmlAtt = LogHelper.AppendAttribute(node, "Host", this.key);
-            xmlAtt = LogHelper.AppendAttribute(node, "Port", this._oPort);
+            LogHelper.AppendAttribute(node, "Host", this.host);
+            LogHelper.AppendAttribute(node, "Port", this._oPort);
 
         }
 
@@ -90,7 +88,7 @@ namespace App
         {
             base.LoadFromXml(node);
 
-            this.key = LogHelper.ReadAttribute(node, "Host", this.key);
+            this.host = LogHelper.ReadAttribute(node, "Host", this.host);
             this._oPort = LogHelper.ReadAttribute(node, "Port", this._oPort.ToString());
         }
     }

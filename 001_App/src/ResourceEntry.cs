@@ -76,7 +76,7 @@ namespace App
             // error handler and the current mode is kept.
             if (this.isStarted)
             {
-                errorHandler.ReportError(new Exception(StringTable.ReadString(0x1473)));
+                errorHandler.HandleError(new Exception(StringTable.ReadString(0x1473)));
             }
             else
             {

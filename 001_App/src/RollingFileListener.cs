@@ -24,12 +24,7 @@ namespace App {
 		internal BinaryWriter writer;
 		internal ToggleOption ModeSetting;
 		internal bool EnabledFlag = true;
-		internal string TagPrefix = string.Empty;
-
-		/// <summary>
-		/// The manager this listener reports errors to and expands variables with.
-		/// </summary>
-		internal LogManager Diagnostics2 { get { return errorHandler; } }
+		internal string Password = string.Empty;
 
 		/// <summary>
 		/// Binary files start with one of these GUIDs, so a reader can tell plain from encrypted
@@ -50,7 +45,7 @@ namespace App {
 			// Settings are frozen once started because the open file was named and opened from
 			// them.
 			if(isStarted) {
-				Diagnostics2.ThrowException(new Exception(StringTable.ReadString(27486)));
+				errorHandler.HandleError(new Exception(StringTable.ReadString(27486)));
 				return;
 			}
 			BaseFileName = value;
@@ -62,7 +57,7 @@ namespace App {
 
 		public void SetEnabled(bool value) {
 			if(isStarted) {
-				Diagnostics2.ThrowException(new Exception(StringTable.ReadString(27848)));
+				errorHandler.HandleError(new Exception(StringTable.ReadString(27848)));
 				return;
 			}
 			EnabledFlag = value;
@@ -74,7 +69,7 @@ namespace App {
 
 		public void SetMaxSize(long value) {
 			if(isStarted) {
-				Diagnostics2.ThrowException(new Exception(StringTable.ReadString(28206)));
+				errorHandler.HandleError(new Exception(StringTable.ReadString(28206)));
 				return;
 			}
 			MaxFileSize = value;
@@ -86,22 +81,22 @@ namespace App {
 
 		public void SetRollingPeriod(ConnectionStage value) {
 			if(isStarted) {
-				Diagnostics2.ThrowException(new Exception(StringTable.ReadString(28574)));
+				errorHandler.HandleError(new Exception(StringTable.ReadString(28574)));
 				return;
 			}
 			Frequency = value;
 		}
 
 		public string GetTag() {
-			return TagPrefix;
+			return Password;
 		}
 
 		public void SetTag(string value) {
 			if(isStarted) {
-				Diagnostics2.ThrowException(new Exception(StringTable.ReadString(29063)));
+				errorHandler.HandleError(new Exception(StringTable.ReadString(29063)));
 				return;
 			}
-			TagPrefix = value;
+			Password = value;
 		}
 
 		public ToggleOption GetMode() {
@@ -110,7 +105,7 @@ namespace App {
 
 		public void SetMode(ToggleOption value) {
 			if(isStarted) {
-				Diagnostics2.ThrowException(new Exception(StringTable.ReadString(5235)));
+				errorHandler.HandleError(new Exception(StringTable.ReadString(5235)));
 				return;
 			}
 			ModeSetting = value;
@@ -130,7 +125,7 @@ namespace App {
 				if(!File.Exists(tempFileName))
 					return tempFileName;
 
-				if(string.IsNullOrEmpty(TagPrefix)) {
+				if(string.IsNullOrEmpty(Password)) {
 					FileInfo fileInfo = new FileInfo(tempFileName);
 					if(fileInfo.Length < MaxFileSize)
 						return tempFileName;
@@ -167,7 +162,7 @@ namespace App {
 		/// Monday keeps the offset 0, and Sunday goes back 6 days, so the result is the Monday that
 		/// starts the week.
 		/// </summary>
-		DateTime GetLastSunday(DateTime dateTime) {
+		DateTime GetWeekStart(DateTime dateTime) {
 			int day = 0;
 
 			switch(dateTime.DayOfWeek) {
@@ -239,7 +234,7 @@ namespace App {
 			else
 				fileName = fileName.Substring(0, fileName.Length - CurrentExtension.Length);
 
-			string fileNameWithoutExt = Diagnostics2.ExpandProperties(fileName);
+			string fileNameWithoutExt = errorHandler.ExpandVariables(fileName);
 
 			ConnectionStage rot = Frequency;
 
@@ -292,7 +287,7 @@ namespace App {
 
 			byte[] encryptionKey = null;
 
-			string password = Diagnostics2.ExpandProperties(TagPrefix);
+			string password = errorHandler.ExpandVariables(Password);
 
 			// Appends only when enabled and not encrypting. An encrypted file is truncated,
 			// because a CBC stream cannot be continued after its final padding.
@@ -403,12 +398,12 @@ namespace App {
 		public override void SaveToXml(XmlNode node) {
 			base.SaveToXml(node);
 
-			XmlAttribute enabledAttr = LogHelper.AppendAttribute(node, StringTable.ReadString(29425), EnabledFlag);
-			XmlAttribute frequencyAttr = LogHelper.AppendAttribute(node, StringTable.ReadString(29438), Frequency);
-			XmlAttribute fileNameAttr = LogHelper.AppendAttribute(node, StringTable.ReadString(29469), BaseFileName);
-			XmlAttribute maxFile = LogHelper.AppendAttribute(node, StringTable.ReadString(29494), MaxFileSize);
-			XmlAttribute tagAttr = LogHelper.AppendAttribute(node, StringTable.ReadString(29517), TagPrefix);
-			XmlAttribute modeAttr = LogHelper.AppendAttribute(node, StringTable.ReadString(5605), ModeSetting);
+			LogHelper.AppendAttribute(node, StringTable.ReadString(29425), EnabledFlag);
+			LogHelper.AppendAttribute(node, StringTable.ReadString(29438), Frequency);
+			LogHelper.AppendAttribute(node, StringTable.ReadString(29469), BaseFileName);
+			LogHelper.AppendAttribute(node, StringTable.ReadString(29494), MaxFileSize);
+			LogHelper.AppendAttribute(node, StringTable.ReadString(29517), Password);
+			LogHelper.AppendAttribute(node, StringTable.ReadString(5605), ModeSetting);
 		}
 
 		public override void LoadFromXml(XmlNode node) {
@@ -418,7 +413,7 @@ namespace App {
 			Frequency = LogHelper.ReadAttribute<ConnectionStage>(node, StringTable.ReadString(29438), Frequency);
 			BaseFileName = LogHelper.ReadAttribute(node, StringTable.ReadString(29469), BaseFileName);
 			MaxFileSize = LogHelper.ReadAttribute(node, StringTable.ReadString(29494), MaxFileSize);
-			TagPrefix = LogHelper.ReadAttribute(node, StringTable.ReadString(29517), TagPrefix);
+			Password = LogHelper.ReadAttribute(node, StringTable.ReadString(29517), Password);
 			ModeSetting = LogHelper.ReadAttribute<ToggleOption>(node, StringTable.ReadString(5605), ModeSetting);
 		}
 	}

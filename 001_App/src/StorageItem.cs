@@ -93,7 +93,7 @@ namespace App
             // The attribute names here must match the ones LoadFromXml reads, or saved settings
             // won't load back.
             LogHelper.AppendAttribute(node, StringTable.ReadString(16927), location);
-            XmlAttribute attribute = LogHelper.AppendAttribute(node, StringTable.ReadString(22255), label);
+            LogHelper.AppendAttribute(node, StringTable.ReadString(22255), label);
         }
 
         public override void LoadFromXml(XmlNode node)

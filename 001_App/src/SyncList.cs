@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using ErrorSink = App.LogManager;
-
 namespace App
 {
     /// <summary>
@@ -12,10 +10,10 @@ namespace App
     /// </summary>
     public class SyncList : IEnumerable
     {
-        private ErrorSink errorHandler;
+        private LogManager errorHandler;
         private List<LogAppender> appenders = new List<LogAppender>();
 
-        internal SyncList(ErrorSink handler)
+        internal SyncList(LogManager handler)
         {
             errorHandler = handler;
         }
@@ -73,7 +71,7 @@ namespace App
                 {
                     // The sink stops everything first; each appender is then only flagged as
                     // stopped, not stopped one by one.
-                    errorHandler.StopAll();
+                    errorHandler.ShutdownAppenders();
                     foreach (LogAppender appender in appenders)
                     {
                         appender.isStarted = false;

@@ -34,7 +34,7 @@ namespace App
         public override void SaveToXml(XmlNode node)
         {
             base.SaveToXml(node);
-            XmlAttribute attribute = LogHelper.AppendAttribute(node, StringTable.ReadString(16804), FlushEnabled);
+            LogHelper.AppendAttribute(node, StringTable.ReadString(16804), FlushEnabled);
         }
 
         public override void LoadFromXml(XmlNode node)
