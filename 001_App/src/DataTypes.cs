@@ -405,9 +405,9 @@ namespace App {
 			// The reader is not disposed, so the stream stays open after the 4 bytes are read.
 			// Fewer than 4 bytes left makes ReadInt32 throw.
 			BinaryReader br = new BinaryReader(stream);
-			FormatHeader flags = new FormatHeader();
-			flags.version = br.ReadInt32();
-			return flags;
+			FormatHeader header = new FormatHeader();
+			header.version = br.ReadInt32();
+			return header;
 		}
 	}
 }

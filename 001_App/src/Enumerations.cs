@@ -71,7 +71,7 @@ namespace App {
         
         System.Windows.Forms.Control HostControl { get; }
         
-        void ShowItem(LogEntry p0);
+        void ShowItem(LogEntry entry);
     }
     
     internal delegate string TextTransform(string placeholder);

@@ -149,14 +149,14 @@ namespace App
             TreeNodeData b = null;
             switch (a.entryType)
             {
-                case (LogEntryType) 1:
+                case LogEntryType.EnterMethod:
                     b = this.CurrentNode.AddChild(a);
                     this.CurrentNode = b;
                     break;
                 // The closing entry is stored inside the level it closes, and then CurrentNode
                 // moves up to the parent. At the base node the parent is null, so an unmatched
                 // close stays at the base instead of losing CurrentNode.
-                case (LogEntryType) 2:
+                case LogEntryType.LeaveMethod:
                     TreeNodeData c = this.CurrentNode.Parent;
                     b = this.CurrentNode.AddChild(a);
                     if (c != null)
@@ -254,10 +254,10 @@ namespace App
         internal void SaveXml(XmlNode a)
         {
             LogHelper.AppendAttribute(a, StringTable.ReadString(6829), this.Name);
-            LogHelper.AppendAttribute(a, StringTable.ReadString(25226), (object) this.FilterEnabled);
-            LogHelper.AppendAttribute(a, StringTable.ReadString(25255), (object) this.LoggingEnabled);
-            LogHelper.AppendAttribute(a, StringTable.ReadString(25284), (object) (int) this.Channels);
-            LogHelper.AppendAttribute(a, StringTable.ReadString(25299), (object) this.ReportEnabled);
+            LogHelper.AppendAttribute(a, StringTable.ReadString(25226), this.FilterEnabled);
+            LogHelper.AppendAttribute(a, StringTable.ReadString(25255), this.LoggingEnabled);
+            LogHelper.AppendAttribute(a, StringTable.ReadString(25284), (int) this.Channels);
+            LogHelper.AppendAttribute(a, StringTable.ReadString(25299), this.ReportEnabled);
             XmlNode b = LogHelper.AppendElement(a, StringTable.ReadString(25324));
             this.Filter.SaveToXml(b);
             this.SaveRules(a);

@@ -7,7 +7,7 @@ namespace App {
 /// The object to store information in log entries
 /// </summary>
 public class LogEntry {
-  internal uint checksum;
+  internal uint id;
   internal PipeFlags flags;
   internal LogEntryData logEntryValue;
   internal LogEntryType entryType;
@@ -121,7 +121,7 @@ public class LogEntry {
   public string HostName { get {return context;} }
   public int ThreadId { get {return sequence;} }
   public int ProcessId { get {return depth;} }
-  public uint Id { get {return checksum;} }
+  public uint Id { get {return id;} }
   public LogEntryType LogEntryType { get {return entryType;} }
   public DateTime LogicalTimeTicks { get {return timestamp;} }
   public LogEntryData Data { get {return logEntryValue;} }

@@ -19,13 +19,13 @@ namespace App {
 		}
 
 		internal bool Matches(LogEntry packet) {
-			bool filter = IsMatch(packet);
+			bool match = IsMatch(packet);
 
 			// The default polarity returns the raw match, and any other value inverts it.
 			if(filterType == default(PolarityMode))
-				return filter;
+				return match;
 
-			return !filter;
+			return !match;
 		}
 
 		public virtual bool IsMatch(LogEntry packet) {
@@ -43,9 +43,9 @@ namespace App {
 			else
 				assemblyQualifiedName = type.AssemblyQualifiedName;
 
-			XmlAttribute fieldName = LogHelper.AppendAttribute(node, StringTable.ReadString(4292), assemblyQualifiedName);
+			LogHelper.AppendAttribute(node, StringTable.ReadString(4292), assemblyQualifiedName);
 			LogHelper.AppendAttribute(node, StringTable.ReadString(29680), filterType);
-			XmlAttribute negatedAttr = LogHelper.AppendAttribute(node, StringTable.ReadString(15811), Negated);
+			LogHelper.AppendAttribute(node, StringTable.ReadString(15811), Negated);
 		}
 
 		public virtual void LoadFromXml(XmlNode node) {

@@ -148,7 +148,7 @@ internal class LogHelper {
   /// <returns>The newly created node.</returns>
   internal static XmlNode AppendElement(XmlNode var, string name) {
     XmlNode newnode = var.OwnerDocument.CreateElement(name);
-    XmlNode newnode2 = var.AppendChild(newnode);
+    var.AppendChild(newnode);
     return newnode;
   }
 
@@ -162,7 +162,7 @@ internal class LogHelper {
     XmlAttribute newnode = var.OwnerDocument.CreateAttribute(attrName);
     newnode.Value = val.ToString();
 
-    XmlAttribute newnode2 = var.Attributes.Append(newnode);
+    var.Attributes.Append(newnode);
     return newnode;
   }
 
@@ -170,8 +170,8 @@ internal class LogHelper {
   /// Each ReadAttribute overload returns the given default when the attribute is missing or fails
   /// to parse; no error is raised.
   /// </summary>
-  internal static int ReadAttribute(XmlNode var, string attrName, int availMeth) {
-    int def = availMeth;
+  internal static int ReadAttribute(XmlNode var, string attrName, int defaultValue) {
+    int def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null)
@@ -182,8 +182,8 @@ internal class LogHelper {
     return def;
   }
 
-  internal static short ReadAttribute(XmlNode var, string attrName, short availMeth) {
-    short def = availMeth;
+  internal static short ReadAttribute(XmlNode var, string attrName, short defaultValue) {
+    short def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null)
@@ -194,8 +194,8 @@ internal class LogHelper {
     return def;
   }
 
-  internal static bool ReadAttribute(XmlNode var, string attrName, bool availMeth) {
-    bool def = availMeth;
+  internal static bool ReadAttribute(XmlNode var, string attrName, bool defaultValue) {
+    bool def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null)
@@ -206,8 +206,8 @@ internal class LogHelper {
     return def;
   }
 
-  internal static uint ReadAttribute(XmlNode var, string attrName, uint availMeth) {
-    uint def = availMeth;
+  internal static uint ReadAttribute(XmlNode var, string attrName, uint defaultValue) {
+    uint def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null)
@@ -218,8 +218,8 @@ internal class LogHelper {
     return def;
   }
 
-  internal static long ReadAttribute(XmlNode var, string attrName, long availMeth) {
-    long def = availMeth;
+  internal static long ReadAttribute(XmlNode var, string attrName, long defaultValue) {
+    long def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null)
@@ -230,8 +230,8 @@ internal class LogHelper {
     return def;
   }
 
-  internal static string ReadAttribute(XmlNode var, string attrName, string availMeth) {
-    string def = availMeth;
+  internal static string ReadAttribute(XmlNode var, string attrName, string defaultValue) {
+    string def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null)
@@ -245,8 +245,8 @@ internal class LogHelper {
   /// <summary>
   /// Expects the value as a tick count, matching how timestamps are written to the log file.
   /// </summary>
-  internal static DateTime ReadAttribute(XmlNode var, string attrName, DateTime availMeth) {
-    DateTime def = availMeth;
+  internal static DateTime ReadAttribute(XmlNode var, string attrName, DateTime defaultValue) {
+    DateTime def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null) {
@@ -259,8 +259,8 @@ internal class LogHelper {
     return def;
   }
 
-  internal static Guid ReadAttribute(XmlNode var, string attrName, Guid availMeth) {
-    Guid def = availMeth;
+  internal static Guid ReadAttribute(XmlNode var, string attrName, Guid defaultValue) {
+    Guid def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null)
@@ -271,8 +271,8 @@ internal class LogHelper {
     return def;
   }
 
-  internal static Color ReadAttribute(XmlNode var, string attrName, Color availMeth) {
-    Color def = availMeth;
+  internal static Color ReadAttribute(XmlNode var, string attrName, Color defaultValue) {
+    Color def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null) {
@@ -288,8 +288,8 @@ internal class LogHelper {
   /// <summary>
   /// Only works when A is an enum; any other type throws inside the try and returns the default.
   /// </summary>
-  internal static A ReadAttribute<A>(XmlNode var, string attrName, A availMeth) {
-    A def = availMeth;
+  internal static A ReadAttribute<A>(XmlNode var, string attrName, A defaultValue) {
+    A def = defaultValue;
     try {
       XmlAttribute src = var.Attributes[attrName];
       if (src != null)
@@ -327,7 +327,7 @@ internal class LogHelper {
     startInfo.Verb = "open";
     startInfo.WindowStyle = windowStyle;
     startInfo.WorkingDirectory = Path.GetDirectoryName(path);
-    var p = Process.Start(startInfo);
+    Process.Start(startInfo);
   }
 
   internal static string GetProductTag() {
@@ -360,7 +360,7 @@ internal class LogHelper {
     IntPtr hIcon = bitmap.GetHicon();
     Icon icon = Icon.FromHandle(hIcon);
     icon = icon.Clone() as Icon;
-    bool destroyed = DestroyIcon(hIcon);
+    DestroyIcon(hIcon);
     return icon;
   }
 

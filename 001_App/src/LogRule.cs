@@ -60,8 +60,8 @@ namespace App
         internal bool UsesSource() { return (Flags & Attributes.Attribute1) != 0; }
         internal bool UsesCategory() { return (Flags & Attributes.Attribute2) != 0; }
         internal bool UsesContext() { return (Flags & Attributes.Attribute3) != 0; }
-        internal bool UsesDepth() { return (Flags & Attributes.Attribute4) != 0; }
-        internal bool UsesSequence() { return (Flags & Attributes.Attribute5) != 0; }
+        internal bool UsesProcessId() { return (Flags & Attributes.Attribute4) != 0; }
+        internal bool UsesThreadId() { return (Flags & Attributes.Attribute5) != 0; }
         internal bool UsesLevel() { return (Flags & Attributes.Attribute6) != 0; }
     }
 }

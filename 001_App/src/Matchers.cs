@@ -11,7 +11,6 @@ using System.ComponentModel.Design;
 
 using LogicNP.CryptoLogger;
 
-using ErrorSink = App.LogManager;
 
 namespace App {
         /// <summary>
@@ -42,7 +41,7 @@ namespace App {
         public override void SaveToXml(System.Xml.XmlNode node) {
             base.SaveToXml( node );
             // Saves only the keys, joined into one attribute. LoadFromXml reads them back by name.
-            XmlAttribute tmpAttr = LogHelper.AppendAttribute( node, StringTable.ReadString(29699), LogHelper.JoinItems( types.Keys ) );
+            LogHelper.AppendAttribute( node, StringTable.ReadString(29699), LogHelper.JoinItems( types.Keys ) );
         }
     
         public override void LoadFromXml(System.Xml.XmlNode node) {
@@ -139,8 +138,8 @@ namespace App {
     
         public override void SaveToXml(System.Xml.XmlNode node) {
             base.SaveToXml( node );
-            XmlAttribute tmpAttr = LogHelper.AppendAttribute( node, StringTable.ReadString(29737), from );
-            tmpAttr = LogHelper.AppendAttribute( node, StringTable.ReadString(29746), to );
+            LogHelper.AppendAttribute( node, StringTable.ReadString(29737), from );
+            LogHelper.AppendAttribute( node, StringTable.ReadString(29746), to );
         }
     
         public override void LoadFromXml(System.Xml.XmlNode node) {
@@ -217,8 +216,8 @@ namespace App {
                 base.SaveToXml( node );
             // Stored as raw ticks, so the value round-trips exactly, including sub-second parts.
             // DateTimeKind is not saved.
-            XmlAttribute tmpAttr = LogHelper.AppendAttribute( node, StringTable.ReadString(29737), from.Ticks.ToString() );
-            tmpAttr = LogHelper.AppendAttribute( node, StringTable.ReadString(29746), to.Ticks.ToString() );
+            LogHelper.AppendAttribute( node, StringTable.ReadString(29737), from.Ticks.ToString() );
+            LogHelper.AppendAttribute( node, StringTable.ReadString(29746), to.Ticks.ToString() );
         }
     
         public override void LoadFromXml(System.Xml.XmlNode node) {
@@ -297,11 +296,11 @@ namespace App {
             // filters are built from it.
             XmlNode tmpNode = node.FirstChild;
             if (tmpNode != null) {
-            filter1 = ErrorSink.FilterFactory( tmpNode );
+            filter1 = LogManager.FilterFactory( tmpNode );
             }
             tmpNode = node.LastChild;
             if (tmpNode != null) {
-            filter2 = ErrorSink.FilterFactory( tmpNode );
+            filter2 = LogManager.FilterFactory( tmpNode );
             }
         }
 
@@ -367,11 +366,11 @@ namespace App {
             // filters are built from it.
             XmlNode tmpNode = node.FirstChild;
             if (tmpNode != null) {
-            filter1 = ErrorSink.FilterFactory( tmpNode );
+            filter1 = LogManager.FilterFactory( tmpNode );
             }
             tmpNode = node.LastChild;
             if (tmpNode != null) {
-            filter2 = ErrorSink.FilterFactory( tmpNode );
+            filter2 = LogManager.FilterFactory( tmpNode );
             }
         }
 

@@ -171,17 +171,17 @@ namespace App
 		{
 			base.CopyFrom(f);
 
-            PatternFilter sfpms = f as PatternFilter;
+            PatternFilter source = f as PatternFilter;
 			// As in LoadFromXml, the mode and case fields are set first without a rebuild.
 			// Assigning Patterns last then builds the matchers once with the copied settings.
-			this.patternType = sfpms.patternType;
-			this.ignoreCase = sfpms.ignoreCase;
+			this.patternType = source.patternType;
+			this.ignoreCase = source.ignoreCase;
 
 			// The source array is copied element by element, so later edits to one filter's array
 			// do not show up in the other.
-			string[] ps = new string[sfpms.patterns.Length];
-			for (int i = 0; i < sfpms.patterns.Length; i++)
-				ps[i] = sfpms.patterns[i];
+			string[] ps = new string[source.patterns.Length];
+			for (int i = 0; i < source.patterns.Length; i++)
+				ps[i] = source.patterns[i];
 			Patterns = ps;
 		}
 	}
@@ -686,7 +686,7 @@ namespace App
         public IdFilter()
         {
             // UInt32.MaxValue stands for "no ID set" and makes every entry match. As a result, an
-            // entry whose checksum equals that value cannot be selected on its own.
+            // entry whose id equals that value cannot be selected on its own.
             sequenceNumber = UInt32.MaxValue;
         }
 
@@ -708,8 +708,8 @@ namespace App
         public override bool IsMatch(LogEntry l)
         {
             // With the default 4294967295 every entry passes. If ID is 42, only entries whose
-            // checksum is 42 pass.
-            return sequenceNumber == UInt32.MaxValue || sequenceNumber == l.checksum;
+            // id is 42 pass.
+            return sequenceNumber == UInt32.MaxValue || sequenceNumber == l.id;
         }
 
         /// <summary>
@@ -746,9 +746,9 @@ namespace App
         {
             base.CopyFrom(f);
 
-            IdFilter ss = f as IdFilter;
+            IdFilter source = f as IdFilter;
             // The value is copied, so the two filters do not share state.
-            this.sequenceNumber = ss.sequenceNumber;
+            this.sequenceNumber = source.sequenceNumber;
         }
     }
 }

@@ -55,11 +55,11 @@ namespace App
       }
       foreach (LogEntry evt in this.Pending)
       {
-        this.Effect_EvtHandled(evt, true);
+        this.OpenRuleViews(evt, true);
       }
     }
 
-    private void Effect_EvtHandled(LogEntry evt, bool be_lazy)
+    private void OpenRuleViews(LogEntry evt, bool reload)
     {
       foreach (RuleSpec filter in this.Session.dockingState.Filters)
       {
@@ -68,8 +68,7 @@ namespace App
         {
           continue;
         }
-        Attributes policy = filter.Flags;
-        if (policy == 0)
+        if (filter.Flags == 0)
         {
           continue;
         }
@@ -120,78 +119,78 @@ namespace App
           // The name comes from formatting the entry with the rule's template, and it is assigned
           // after CopyFrom and the sub-filters so that neither can overwrite it.
           formatter.formatTemplate = filter.Config.Name;
-          string origMessage = formatter.Format(evt);
+          string viewName = formatter.Format(evt);
 
-          LogConfig effect = new LogConfig();
-          effect.AddDefaultRule();
-          effect.Summary = s;
-          effect.CopyFrom(filter.Config);
+          LogConfig viewConfig = new LogConfig();
+          viewConfig.AddDefaultRule();
+          viewConfig.Summary = s;
+          viewConfig.CopyFrom(filter.Config);
 
-          MakeSubEffect_EvtHandled(filter, effect, evt);
+          AddRuleFilters(filter, viewConfig, evt);
 
-          effect.Name = origMessage;
+          viewConfig.Name = viewName;
 
-          LogTreeView teffect =
-            this.Session.AddDocument(effect, false);
+          LogTreeView view =
+            this.Session.AddDocument(viewConfig, false);
           // The key is recorded only after the view has been added, so if AddDocument throws, a
           // later entry can try that key again.
           this.SeenKeys[s] = null;
           // A flush reloads the new view, while a live Register call leaves it unloaded.
-          if (be_lazy)
-            teffect.ReloadLogs();
+          if (reload)
+            view.ReloadLogs();
         }
       }
     }
 
-    private void MakeSubEffect_EvtHandled(RuleSpec
-      filter, LogConfig eff, LogEntry evt)
+    private void AddRuleFilters(RuleSpec
+      filter, LogConfig config, LogEntry evt)
     {
       if (filter.UsesSource())
       {
-        SessionFilter subeffect = (eff.Filter
+        SessionFilter sessionFilter = (config.Filter
           .GetOrAdd(typeof(SessionFilter)) as SessionFilter);
-        subeffect.Negated = true;
-        subeffect.Patterns = new string[1] { evt.source };
+        sessionFilter.Negated = true;
+        sessionFilter.Patterns = new string[1] { evt.source };
       }
 
       if (filter.UsesCategory())
       {
-        AppNameFilter subeffect2 = (eff.Filter
+        AppNameFilter appNameFilter = (config.Filter
           .GetOrAdd(typeof(AppNameFilter)) as AppNameFilter);
-        subeffect2.Negated = true;
-        subeffect2.Patterns = new string[1] { evt.category };
+        appNameFilter.Negated = true;
+        appNameFilter.Patterns = new string[1] { evt.category };
       }
 
       if (filter.UsesContext())
       {
-        HostNameFilter subeffect3 = (eff.Filter
+        HostNameFilter hostNameFilter = (config.Filter
           .GetOrAdd(typeof(HostNameFilter)) as HostNameFilter);
-        subeffect3.Negated = true;
-        subeffect3.Patterns = new string[1] { evt.context };
+        hostNameFilter.Negated = true;
+        hostNameFilter.Patterns = new string[1] { evt.context };
       }
 
-      if (filter.UsesDepth())
+      if (filter.UsesProcessId())
       {
-        ProcessFilter subeffect4 = (eff.Filter
+        ProcessFilter processFilter = (config.Filter
           .GetOrAdd(typeof(ProcessFilter)) as ProcessFilter);
-        subeffect4.Negated = true;
-        subeffect4.ProcessIDs = new int[1] { evt.depth };
+        processFilter.Negated = true;
+        processFilter.ProcessIDs = new int[1] { evt.depth };
       }
 
-      if (filter.UsesSequence())
+      if (filter.UsesThreadId())
       {
-        ThreadFilter subeffect5 = (eff.Filter
+        ThreadFilter threadFilter = (config.Filter
           .GetOrAdd(typeof(ThreadFilter)) as ThreadFilter);
-        subeffect5.Negated = true;
-        subeffect5.ThreadIDs = new int[1] { evt.sequence };
+        threadFilter.Negated = true;
+        threadFilter.ThreadIDs = new int[1] { evt.sequence };
       }
 
       if (filter.UsesLevel())
       {
-        LevelFilter subeffect6 = (eff.Filter
+        LevelFilter levelFilter = (config.Filter
           .GetOrAdd(typeof(LevelFilter)) as LevelFilter);
-        subeffect6.Negated = true;
-        subeffect6.From = subeffect6.To = evt.level;
+        levelFilter.Negated = true;
+        levelFilter.From = levelFilter.To = evt.level;
       }
     }
 
@@ -207,7 +206,7 @@ namespace App
 
       // Numbering starts at 1 because the counter is incremented before it is assigned.
       this.SequenceCounter++;
-      evt.checksum = this.SequenceCounter;
+      evt.id = this.SequenceCounter;
       this.Pending.Add(evt);
 
       UrlIndex[evt.source] = null;
@@ -218,7 +217,7 @@ namespace App
 
       if (Session.dockingState.IsEnabled)
       {
-        Effect_EvtHandled(evt, false);
+        OpenRuleViews(evt, false);
       }
     }
   }

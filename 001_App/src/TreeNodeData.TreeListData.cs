@@ -22,7 +22,7 @@ namespace App {
                 case 1: info.CellData = this; break;
                 // Columns 2 onward read Record and throw if the node has no entry, unlike
                 // ToString.
-                case 2: info.CellData = Record.checksum; break;
+                case 2: info.CellData = Record.id; break;
                 case 3: info.CellData = Record.timestamp.ToString(); break;
                 case 4:
                 case 5:
