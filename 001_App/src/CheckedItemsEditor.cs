@@ -34,9 +34,7 @@ namespace App {
             try {
                 editorService = service;
                 if (selected != null) {
-                    string item;
-                    foreach (var entry in selected) {
-                        item = entry;
+                    foreach (var item in selected) {
                         selectedItems.Add(item);
                     }
                 }
@@ -139,14 +137,11 @@ namespace App {
                 // This row must stay at index 0, because OnItemCheck treats index 0 as the
                 // check-all toggle.
                 itemsList.Items.Add(StringTable.ReadString(14332));
-                string item;
-                foreach (var entry in selectedItems) {
-                    item = entry;
+                foreach (var item in selectedItems) {
                     itemsList.Items.Add(item, System.Windows.Forms.CheckState.Checked);
                 }
                 if (availableItems != null) {
-                    foreach (var entry in availableItems) {
-                        item = entry;
+                    foreach (var item in availableItems) {
                         if (!selectedItems.Contains(item))
                             itemsList.Items.Add(item, System.Windows.Forms.CheckState.Unchecked);
                     }
@@ -362,9 +357,8 @@ namespace App {
                 var stream = new System.IO.MemoryStream();
                 mainForm.DockManager.SaveLayoutToStream(stream);
                 var data = stream.ToArray();
-                string value;
-                value = Convert.ToBase64String(data);
-                var valueAttribute = LogHelper.AppendAttribute(node, StringTable.ReadString(6838), value);
+                string value = Convert.ToBase64String(data);
+                LogHelper.AppendAttribute(node, StringTable.ReadString(6838), value);
             } catch {
             }
         }
@@ -377,11 +371,11 @@ namespace App {
             try {
                 var document = new XmlDocument();
                 var root = document.CreateElement(StringTable.ReadString(24673));
-                var rootNode = document.AppendChild(root);
+                document.AppendChild(root);
                 var settings = document.CreateElement(StringTable.ReadString(24698));
-                var restoreAttribute = LogHelper.AppendAttribute(settings, StringTable.ReadString(6838), restoreEnabled.ToString());
-                var saveAttribute = LogHelper.AppendAttribute(settings, StringTable.ReadString(24629), saveEnabled.ToString());
-                var settingsNode = root.AppendChild(settings);
+                LogHelper.AppendAttribute(settings, StringTable.ReadString(6838), restoreEnabled.ToString());
+                LogHelper.AppendAttribute(settings, StringTable.ReadString(24629), saveEnabled.ToString());
+                root.AppendChild(settings);
                 SaveVisualSettings(settings);
                 // Handlers run after the built-in settings are added, so they can append beside
                 // them.
@@ -392,7 +386,7 @@ namespace App {
                 var folder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), StringTable.ReadString(12545));
                 // The folder may not exist on first run, and Save would fail without it.
                 if (!System.IO.Directory.Exists(folder)) {
-                    var directory = System.IO.Directory.CreateDirectory(folder);
+                    System.IO.Directory.CreateDirectory(folder);
                 }
                 var path = System.IO.Path.Combine(folder, StringTable.ReadString(24541));
                 document.Save(path);

@@ -17,24 +17,24 @@ namespace App
         private SimpleButton sbAdd;
         private SimpleButton sbOK;
         private SimpleButton sbCancel;
-        private int[] vvIds;
+        private int[] availableNumbers;
         internal bool Confirmed = false;
         private System.Windows.Forms.Design.IWindowsFormsEditorService service;
         internal List<int> SelectedNumbers = new List<int>();
-        private int Start = 1;
+        private int firstItemIndex = 1;
 
-        public CheckedNumberPicker(int[] peeked, int[] vals, System.Windows.Forms.Design.IWindowsFormsEditorService edService)
+        public CheckedNumberPicker(int[] selected, int[] available, System.Windows.Forms.Design.IWindowsFormsEditorService edService)
         {
             service = edService;
 
-            if (peeked != null)
+            if (selected != null)
           {
-              foreach (int ii in peeked)
+              foreach (int ii in selected)
               {
                   SelectedNumbers.Add(ii);
               }
           }
-            vvIds = vals;
+            availableNumbers = available;
             InitializeComponent();
         }
 
@@ -122,26 +122,23 @@ namespace App
             this.ResumeLayout(false);
         }
 
-        private void DreamUp()
+        private void RefreshList()
         {
             try
             {
                 this.cklb.Items.Clear();
-                int st;
-                st = cklb.Items.Add("Previously Seen");
+                cklb.Items.Add("Previously Seen");
                 foreach (int ii in SelectedNumbers)
                 {
-                    int sti;
-                    sti = cklb.Items.Add(ii, CheckState.Checked );
+                    cklb.Items.Add(ii, CheckState.Checked );
                 }
-                if (vvIds != null)
+                if (availableNumbers != null)
                 {
-                    foreach (int ii in vvIds)
+                    foreach (int ii in availableNumbers)
                     {
                         if (!SelectedNumbers.Contains(ii))
                         {
-                            int sti2;
-                            sti2 = cklb.Items.Add(ii, CheckState.Unchecked );
+                            cklb.Items.Add(ii, CheckState.Unchecked );
                         }
                     }
                 }
@@ -151,7 +148,7 @@ namespace App
             }
         }
 
-        private void SetPIC(int valId, bool add)
+        private void SetNumberSelected(int valId, bool add)
         {
             try
             {
@@ -179,15 +176,15 @@ namespace App
                 if (e.Index == 0)
                 {
                     int cc;
-                    for (cc = Start; cc < cklb.Items.Count; cc++)
+                    for (cc = firstItemIndex; cc < cklb.Items.Count; cc++)
                     {
                         cklb.SetItemCheckState(cc, e.State);
                     }
                 }
                 else
                 {
-                    int idd = (int)(cklb.Items[e.Index].Value);
-                    SetPIC(idd, e.State == CheckState.Checked);
+                    int id = (int)(cklb.Items[e.Index].Value);
+                    SetNumberSelected(id, e.State == CheckState.Checked);
                 }
             }
             catch
@@ -199,8 +196,8 @@ namespace App
         {
             try
             {
-                SetPIC(int.Parse(tbId.Text), true);
-                DreamUp();
+                SetNumberSelected(int.Parse(tbId.Text), true);
+                RefreshList();
             }
             catch
             {
@@ -211,7 +208,7 @@ namespace App
         {
             try
             {
-                DreamUp();
+                RefreshList();
             }
             catch
             {

@@ -25,7 +25,7 @@ namespace App
             {
                 this.fileStream = new FileStream(source.FileName, FileMode.Open, FileAccess.Read);
                 byte[] algorithmIDBytes = new byte[16];
-                int bytesCount = this.fileStream.Read(algorithmIDBytes, 0, 16);
+                this.fileStream.Read(algorithmIDBytes, 0, 16);
                 Guid algorithmID = new Guid(algorithmIDBytes);
 
                 if (algorithmID.CompareTo(RollingFileListener.HeaderGuid) == 0)
@@ -35,7 +35,7 @@ namespace App
                 else if (algorithmID.CompareTo(RollingFileListener.EncryptedHeaderGuid) == 0)
                 {
                     this._encryptedPassword = new byte[16];
-                    int len = this.fileStream.Read(this._encryptedPassword, 0, this._encryptedPassword.Length);
+                    this.fileStream.Read(this._encryptedPassword, 0, this._encryptedPassword.Length);
                     this.source.Encrypted = true;
                 }
                 else
@@ -44,7 +44,7 @@ namespace App
                     throw new Exception(string.Format("Logfile '{0}' is corrypt", this.source.FileName));
                 }
 
-                FormatHeader header = FormatHeader.ReadVersion(this.fileStream);
+                FormatHeader.ReadVersion(this.fileStream);
             }
 
             this.activeStream = this.fileStream;

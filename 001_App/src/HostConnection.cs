@@ -57,10 +57,7 @@ namespace App {
                 options.StopListening();
                 // Errors go to the UI thread through BeginInvoke, which does not wait for the
                 // report to be shown.
-                MainForm form = Form;
-                MainForm.ErrorReportHandler handler =
-                    Form.pageCache;
-                form.BeginInvoke( handler, new object[] { ex, StringTable.ReadString(24820) + options.ToString() } );
+                Form.BeginInvoke( Form.pageCache, new object[] { ex, StringTable.ReadString(24820) + options.ToString() } );
             }
 
         }
@@ -70,7 +67,7 @@ namespace App {
         /// the threads may still wait on it until joined.
         /// </summary>
         internal override void Close() {
-            bool signaled = options.stopEvent.Set();
+            options.stopEvent.Set();
 
             // Run is joined first: until it ends it may add and start a session thread, and
             // joining a thread while it starts crashes Mono.
@@ -95,8 +92,7 @@ namespace App {
                 for ( ;;) {
                     LogEntry entry = new LogEntry();
                     reader.ReadContent( entry );
-                    IAsyncResult result;
-                    result = Form.BeginInvoke( Form.stateHandler, new object[] { entry } );
+                    Form.BeginInvoke( Form.stateHandler, new object[] { entry } );
                 }
             } catch ( Exception ) {
             }

@@ -88,8 +88,8 @@ namespace App {
                     dialog.buttonOK.Enabled = ((defaultText.Length > 0) ? true : allowEmpty);
                     // Stored so the TextChanged handler can apply the same rule.
                     dialog.allowEmpty = allowEmpty;
-                    DialogResult en = dialog.ShowDialog();
-                    if (DialogResult.OK == en) {
+                    DialogResult result = dialog.ShowDialog();
+                    if (DialogResult.OK == result) {
                         // Checked again so an empty string is returned only when empty input is
                         // allowed.
                         if (dialog.allowEmpty || 0 != dialog.textBox1.Text.Length) {

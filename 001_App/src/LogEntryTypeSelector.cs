@@ -9,7 +9,7 @@ namespace App
     using System.Windows.Forms;
 
     /// <summary>
-    /// Checklist editor for a set of log entry types, held as the keys of selectedLevels.
+    /// Checklist editor for a set of log entry types, held as the keys of selectedTypes.
     /// </summary>
     public class LogEntryTypeSelector : XtraUserControl
     {
@@ -19,7 +19,7 @@ namespace App
         /// Only the keys matter. Values are always null, so this is used as a set that the caller
         /// reads back.
         /// </summary>
-        internal Dictionary<LogEntryType, object> selectedLevels = new Dictionary<LogEntryType, object>();
+        internal Dictionary<LogEntryType, object> selectedTypes = new Dictionary<LogEntryType, object>();
         /// <summary>
         /// Item 0 is "Select All", so the entry types start at index 1, in enum declaration order.
         /// </summary>
@@ -28,11 +28,11 @@ namespace App
         /// <summary>
         /// Copies only the keys, so unticking items here never changes the caller's dictionary.
         /// </summary>
-        public LogEntryTypeSelector(Dictionary<LogEntryType, object> levels)
+        public LogEntryTypeSelector(Dictionary<LogEntryType, object> types)
         {
-            foreach (LogEntryType level in levels.Keys)
+            foreach (LogEntryType type in types.Keys)
             {
-                this.selectedLevels[level] = null;
+                this.selectedTypes[type] = null;
             }
             this.InitializeComponent();
         }
@@ -51,7 +51,7 @@ namespace App
 
         /// <summary>
         /// Runs on Load rather than in the constructor, so the check states come from
-        /// selectedLevels as it stands at that moment.
+        /// selectedTypes as it stands at that moment.
         /// </summary>
         private void FillItems()
         {
@@ -61,7 +61,7 @@ namespace App
                 foreach (string str in Enum.GetNames(typeof(LogEntryType)))
                 {
                     LogEntryType type = (LogEntryType) Enum.Parse(typeof(LogEntryType), str);
-                    this.checkedListBox.Items.Add(str, this.selectedLevels.ContainsKey(type) ? CheckState.Checked : CheckState.Unchecked);
+                    this.checkedListBox.Items.Add(str, this.selectedTypes.ContainsKey(type) ? CheckState.Checked : CheckState.Unchecked);
                 }
             }
             catch
@@ -95,7 +95,7 @@ namespace App
                 {
                     int num;
                     // Each SetItemCheckState raises ItemCheck again, and the Index != 0 branch
-                    // updates selectedLevels for every type.
+                    // updates selectedTypes for every type.
                     for (num = this.firstTypeIndex; num < this.checkedListBox.Items.Count; num++)
                     {
                         this.checkedListBox.SetItemCheckState(num, e.State);
@@ -113,11 +113,11 @@ namespace App
             {
                 if (selected)
                 {
-                    this.selectedLevels[type] = null;
+                    this.selectedTypes[type] = null;
                 }
                 else
                 {
-                    this.selectedLevels.Remove(type);
+                    this.selectedTypes.Remove(type);
                 }
             }
             catch

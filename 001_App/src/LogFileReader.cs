@@ -101,7 +101,7 @@ namespace App
         internal override void Start()
         {
             EncryptedFileReader r = this._file.CreateReader() as EncryptedFileReader;
-            IAsyncResult iAsyncRes = r.Open();
+            r.Open();
             if (this._file.Encrypted)
             {
                 for (; ; )
@@ -143,11 +143,11 @@ namespace App
                 }
             }
 
-            this.worker = new Thread(new ParameterizedThreadStart(this.ReadPages));
+            this.worker = new Thread(new ParameterizedThreadStart(this.ReadEntries));
             this.worker.Start(r);
         }
 
-        internal void ReadPages(object oIn)
+        internal void ReadEntries(object oIn)
         {
             ContentReader reader = oIn as ContentReader;
             LogEntry e;
@@ -163,7 +163,7 @@ namespace App
 
                     e = new LogEntry();
                     reader.ReadContent(e);
-                    IAsyncResult iares = this.viewer.BeginInvoke(this.viewer.stateHandler, new object[] { e });
+                    this.viewer.BeginInvoke(this.viewer.stateHandler, new object[] { e });
                 }
             }
             catch
@@ -185,7 +185,7 @@ namespace App
 
         internal override void Close()
         {
-            bool bRes = this._file.stopEvent.Set();
+            this._file.stopEvent.Set();
             if (this.worker != null)
             {
                 this.worker.Join();

@@ -47,7 +47,7 @@ namespace App
 
 						// The selector result is returned whether or not the user confirmed, unlike
 						// the array editors.
-						return selector.selectedLevels; 
+						return selector.selectedTypes; 
 					}
 				} 	//	if
 			} 

@@ -36,7 +36,7 @@ namespace App
         {
             if (handle != NativePipe.InvalidHandleValue)
             {
-                bool closed = NativePipe.CloseHandle(handle);
+                NativePipe.CloseHandle(handle);
                 handle = NativePipe.InvalidHandleValue;
             }
         }

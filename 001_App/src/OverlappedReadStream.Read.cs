@@ -11,11 +11,11 @@ namespace App {
         /// </summary>
         unsafe public override int Read(byte[] buffer, int offset, int count) {
             int read = 0;
-            bool reset = readResult.completedEvent.Reset();
+            readResult.completedEvent.Reset();
             fixed (byte* bytes = buffer) {
                 if (NativePipe.ReadFile(connectHandle, bytes + offset, count, out read, overlapped) == 0) {
                     int error = Marshal.GetLastWin32Error();
-                    if (error != ERROR_IO_PENDING) {
+                    if (error != NativePipe.ErrorIoPending) {
                         throw new Exception(NativePipe.GetErrorMessage(error));
                     }
                     if (WaitHandle.WaitAny(waitHandles) == 0) {

@@ -4,11 +4,6 @@ using System.Runtime.InteropServices;
 
 namespace App {
     internal partial class OverlappedReadStream : System.IO.Stream {
-        private const uint          PIPE_ACCESS_DUPLEX = 0x00000003;
-        private const uint          FILE_FLAG_OVERLAPPED = 0x40000000;
-        private const int           ERROR_PIPE_CONNECTED = 535;
-        private const int           ERROR_IO_PENDING = 997;
-
         System.Threading.WaitHandle[] waitHandles;
 
         private IntPtr              connectHandle = NativePipe.InvalidHandleValue;
@@ -53,20 +48,20 @@ namespace App {
             // together; 255 allows unlimited instances, with 4096-byte buffers.
             connectHandle = NativePipe.CreateNamedPipe (
                 connectName,
-                PIPE_ACCESS_DUPLEX | FILE_FLAG_OVERLAPPED,
+                NativePipe.PipeAccessDuplex | NativePipe.FileFlagOverlapped,
                 0,
                 255,
-                4096,
-                4096,
+                NativePipe.BufferSize,
+                NativePipe.BufferSize,
                 0,
                 IntPtr.Zero
             );
 
             if (connectHandle == NativePipe.InvalidHandleValue) {
-                int understood = Marshal.GetLastWin32Error();
-                string understoodString = NativePipe.GetErrorMessage(understood);
+                int error = Marshal.GetLastWin32Error();
+                string errorString = NativePipe.GetErrorMessage(error);
 
-                throw new Exception(understoodString);
+                throw new Exception(errorString);
             }
 
             // The kernel signals this event when a client connects, which wakes WaitAny in the
@@ -88,9 +83,9 @@ namespace App {
 
             // A client that connected between CreateNamedPipe and ConnectNamedPipe raises no
             // event, so it is signalled by hand.
-            if (lastError == ERROR_PIPE_CONNECTED) {
-                bool set = readResult.completedEvent.Set();
-            } else if (lastError != ERROR_IO_PENDING) {
+            if (lastError == NativePipe.ErrorPipeConnected) {
+                readResult.completedEvent.Set();
+            } else if (lastError != NativePipe.ErrorIoPending) {
                 throw new Exception(lastErrorString);
             }
 
@@ -100,7 +95,7 @@ namespace App {
         unsafe public override void Close() {
             if (connectHandle != NativePipe.InvalidHandleValue) {
                 NativePipe.DisconnectNamedPipe(connectHandle);
-                bool success = NativePipe.CloseHandle(connectHandle);
+                NativePipe.CloseHandle(connectHandle);
 
                 connectHandle = NativePipe.InvalidHandleValue;
             }

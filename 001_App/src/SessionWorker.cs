@@ -56,9 +56,9 @@ namespace App {
                     // Open is called again on streams that are already waiting; it must return the
                     // pending result rather than create a second pipe.
                     for (int i = 0; i < numberOfThreads; i++) {
-                        IAsyncResult asyncResule = streams[i].Open();
+                        IAsyncResult asyncResult = streams[i].Open();
 
-                        waitHandles[i + 1] = asyncResule.AsyncWaitHandle;
+                        waitHandles[i + 1] = asyncResult.AsyncWaitHandle;
                     }
 
                     // WaitAny returns the lowest signalled index, so a set stop event wins over
@@ -101,7 +101,7 @@ namespace App {
             try {
                 ContentReader threadStream = threadStreamArg as ContentReader;
 
-                bool available = threadStream.IsAvailable();
+                threadStream.IsAvailable();
 
                 try {
                     while (true) {

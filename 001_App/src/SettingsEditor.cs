@@ -95,7 +95,7 @@ namespace App
                             // the index moves by 2.
                             item.SetValue(LogHelper.OrPlaceholderIfEmpty(sections[index + 1] as string));
 
-                            int position = settings.GetItems().Add(item);
+                            settings.GetItems().Add(item);
 
                             index += 2;
                         }
@@ -114,7 +114,7 @@ namespace App
 
                     errorItem.SetValue("");
 
-                    int errorPosition = settings.GetItems().Add(errorItem);
+                    settings.GetItems().Add(errorItem);
                 }
             }
             else
@@ -123,7 +123,7 @@ namespace App
 
                 dataItem.SetValue("");
 
-                int dataPosition = settings.GetItems().Add(dataItem);
+                settings.GetItems().Add(dataItem);
             }
 
             // The grid is refreshed because the rows were changed in place rather than by

@@ -78,7 +78,7 @@ namespace App
                         } else {
                             columnName = StringTable.ReadString( 25067 ) + (i + 1);
                         }
-                        System.Windows.Forms.ColumnHeader header = view.Columns.Add( columnName );
+                        view.Columns.Add( columnName );
                     }
                     // Skip past the headers only when they were sent.
                     if ( hasHeaders ) {
@@ -100,16 +100,16 @@ namespace App
                                 break;
                             }
 
-                            System.Windows.Forms.ListViewItem.ListViewSubItem subItem = item.SubItems.Add( LogHelper.OrPlaceholderIfEmpty( fields[index + subIndex] as string ) );
+                            item.SubItems.Add( LogHelper.OrPlaceholderIfEmpty( fields[index + subIndex] as string ) );
                         }
 
-                        System.Windows.Forms.ListViewItem added = view.Items.Add( item );
+                        view.Items.Add( item );
                         // Advance by the sub-items actually read, not by columnCount.
                         index += subIndex;
                     }
                 } else {
                     listView.Columns.Add( StringTable.ReadString(25082) );
-                    System.Windows.Forms.ListViewItem placeholder = listView.Items.Add( StringTable.ReadString(21397) );
+                    listView.Items.Add( StringTable.ReadString(21397) );
                 }
 
                 view.AutoResizeColumns( ColumnHeaderAutoResizeStyle.ColumnContent );

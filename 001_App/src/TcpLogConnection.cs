@@ -44,7 +44,7 @@ namespace App
 		protected internal override bool IsAvailable (){
 		
 			// On Accept.
-			bool res =  SocketStream.EndAccept();
+			SocketStream.EndAccept();
 
 			// Needed for Adobe Socket Policy support.
 			int n = SocketStream.Read(handshakeBytesRecv, 0, handshakeBytesRecv.Length);
@@ -72,7 +72,7 @@ namespace App
 	/// </summary>
 	class AsyncSocketStream : Stream{
 		private TcpLogReceiver server;
-		private TcpClient tmpClient;
+		private TcpClient client;
 		private NetworkStream networkStream;
 		private WaitHandle[] waitHandles;
 		private IAsyncResult acceptTcpClientResult;
@@ -90,8 +90,8 @@ namespace App
 		}
 
 		internal bool EndAccept(){
-			tmpClient =  server.listener.EndAcceptTcpClient(acceptTcpClientResult);
-			networkStream = tmpClient.GetStream();
+			client =  server.listener.EndAcceptTcpClient(acceptTcpClientResult);
+			networkStream = client.GetStream();
 			return true;
 		}
 
@@ -101,7 +101,7 @@ namespace App
 			// Both fields stay null until an accept completes, so Close also works on a stream
 			// that never connected.
 			if (networkStream != null) networkStream.Close();
-			if (tmpClient != null) tmpClient.Close();
+			if (client != null) client.Close();
 		}
 
 		public override bool CanRead
