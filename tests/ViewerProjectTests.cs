@@ -23,7 +23,7 @@ namespace Tests
             try
             {
                 SettingsFile first = form.dockingState;
-                Click(form, "copyItem");
+                Click(form, "newDocumentItem");
                 SettingsFile project = form.dockingState;
                 Assert.NotSame(first, project);
                 project.Format = "pipe-2";
@@ -37,7 +37,7 @@ namespace Tests
                 Assert.True((bool)Call(form, "SaveDocumentTo", path));
                 project.PageSize = 4600;
                 form.MarkDirty();
-                Click(form, "deleteItem");
+                Click(form, "saveItem");
                 Assert.False(form.isBusy);
 
                 Call(form, "OpenDocument", path);

@@ -107,7 +107,7 @@ namespace Tests
                 form.dockingState.Description = "127.0.0.1";
                 form.dockingState.PageSize = FreePort();
                 bool policyPortFree = Free(943);
-                Click(form.autoPreviewButton);
+                Click(form.autoPreviewItem);
                 Connect(form.dockingState.PageSize).Close();
 
                 FromTheLibrary(form.dockingState.PageSize, "from the library");
@@ -130,7 +130,7 @@ namespace Tests
                         Assert.Equal(ImageResources.clientaccesspolicy, Policy(StringTable.ReadString(24715)));
                         Assert.Equal(ImageResources.clientaccesspolicy, Policy(StringTable.ReadString(24715), true));
                         Assert.Equal("", Policy(StringTable.ReadString(24715).ToUpper().Replace('S', 'x')));
-                        Click(form.autoPreviewButton);
+                        Click(form.autoPreviewItem);
                         Assert.Equal(-1, waiting.GetStream().ReadByte());
                     }
             }
@@ -151,12 +151,12 @@ namespace Tests
                 form.dockingState.PageSize = FreePort();
                 for (int i = 0; i < 40; i++)
                 {
-                    Click(form.autoPreviewButton);
+                    Click(form.autoPreviewItem);
                     Connect(form.dockingState.PageSize).Close();
                     Thread.Sleep(i % 8);
-                    Click(form.autoPreviewButton);
+                    Click(form.autoPreviewItem);
                 }
-                Click(form.autoPreviewButton);
+                Click(form.autoPreviewItem);
                 FromTheLibrary(form.dockingState.PageSize, "after");
                 Assert.Equal(new[] { "after" }, Shown(form, 1));
 
@@ -197,8 +197,8 @@ namespace Tests
                 IntPtr handle = form.Handle;
                 // The settings menu shows the pipe served (CreateDocument started it); off, then on again.
                 Call(form, "UpdateItemStates", null, EventArgs.Empty);
-                Click(form.liveRefreshButton);
-                Click(form.liveRefreshButton);
+                Click(form.liveRefreshItem);
+                Click(form.liveRefreshItem);
                 List<string> shown = new List<string>();
                 // The client finds no pipe until the server's thread has made one, so it tries again.
                 for (int i = 0; i < 40 && shown.Count == 0; i++)
@@ -209,7 +209,7 @@ namespace Tests
                     shown = Shown(form, 1, 25);
                 }
                 Assert.Equal(new[] { "over the pipe" }, shown);
-                Click(form.liveRefreshButton);
+                Click(form.liveRefreshItem);
                 Assert.False(new StorageItem().OnInitialize(), "the pipe is still served when turned off");
             }
             finally
@@ -288,7 +288,7 @@ namespace Tests
                     d => d.DialogResult = DialogResult.Yes,    // the wrong password: try again
                     d => Type(d, "pw") });
                 using (Answer(answers))
-                    Click(form, "newItem");   // File > Open (Ctrl+O)
+                    Click(form, "openLogFilesItem");   // File > Open (Ctrl+O)
                 Assert.Empty(answers);
                 Assert.Equal(new[] { "from the library", "in a file", "in a file" }, Shown(form, 3));
                 // Each file is closed once it is read.

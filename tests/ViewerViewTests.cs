@@ -106,7 +106,7 @@ namespace Tests
                 Assert.Equal("renamed", Names(form)[1]);
 
                 Answer<OptionsForm>("OK");
-                Click(form, "addCriteriaItem");
+                Click(form, "copyPageItem");
                 Assert.Equal(3, Names(form).Length);
                 Assert.StartsWith("renamed", Names(form)[2]);
 
@@ -144,7 +144,7 @@ namespace Tests
                 LogTreeView all = form.activeTab;
                 RightClick(all.logTree, 10, 20 + (all.logTree.Font.Height + 4) * 5 / 2);
                 Assert.Equal("three", form.currentPage.Record.message);
-                Click(form, "addNameCriteriaItem");
+                Click(form, "addSessionCriteriaItem");
                 Assert.Equal(2, Names(form).Length);
                 LogTreeView s1 = form.loadedPages[1];
                 Assert.Equal(new[] { "one", "three" }, Messages(s1));
@@ -240,9 +240,9 @@ namespace Tests
                 Raise(Get<PopupMenu>(form, "pageContextMenu"), "BeforePopup", new System.ComponentModel.CancelEventArgs());
                 var process = view.logTree.Columns[6];
                 Assert.True(process.Visible);
-                Click(form, "showFilterPanelItem");
+                Click(form, "processColumnItem");
                 Assert.False(process.Visible);
-                Click(form, "firstOptionItem");
+                Click(form, "productColumnItem");
                 Assert.True(view.logTree.Columns[4].Visible);
 
                 for (int i = 0; i < 20; i++) Add(form, "entry " + i, "s1");

@@ -362,9 +362,9 @@ namespace App
 
                             context.currentPage = hitInfo.Node.GetValue( 0 ) as TreeNodeData;
 
-                            context.copyToClipboardButton.Caption = "Copy \"" + hitInfo.Column.Caption + "\"";
+                            context.copySelectedTextItem.Caption = "Copy \"" + hitInfo.Column.Caption + "\"";
 
-                            context.copyToClipboardMenu.ShowPopup( context.barManager, logTree.PointToScreen( new Point( e.X, e.Y ) ));
+                            context.listContextMenu.ShowPopup( context.barManager, logTree.PointToScreen( new Point( e.X, e.Y ) ));
                             
                             break;
                         }

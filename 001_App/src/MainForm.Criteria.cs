@@ -11,11 +11,11 @@ namespace App {
         private void OnProductColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             // Uses the button's Down state after the click, so the column visibility always
             // matches the toggle.
-            activeTab.SetColumnVisibility(Options.Option3, productColumnButton.Down);
+            activeTab.SetColumnVisibility(Options.Option3, productColumnItem.Down);
         }
 
         private void OnAssemblyColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
-            activeTab.SetColumnVisibility(Options.Option4, assemblyColumnButton.Down);
+            activeTab.SetColumnVisibility(Options.Option4, assemblyColumnItem.Down);
         }
 
         private void OnCopySelectedTextClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
@@ -47,7 +47,7 @@ namespace App {
                     if ((item != null)) 
                     {
                         this.ClipboardText = hit.Item.Text;
-                        this.copyPopupMenu.ShowPopup(this.barManager, this.pageListView.PointToScreen(new Point(e.X, e.Y)));
+                        this.copyContextMenu.ShowPopup(this.barManager, this.pageListView.PointToScreen(new Point(e.X, e.Y)));
                     }
 
                 }
@@ -70,7 +70,7 @@ namespace App {
                         // Copies the value column, SubItems[1], rather than the name. A row
                         // without a second subitem throws, and the empty catch swallows it.
                         this.ClipboardText = hit.Item.SubItems[1].Text;
-                        this.copyPopupMenu.ShowPopup(this.barManager, this.propertiesList.PointToScreen(new Point(e.X, e.Y)));
+                        this.copyContextMenu.ShowPopup(this.barManager, this.propertiesList.PointToScreen(new Point(e.X, e.Y)));
                     }
 
                 }
@@ -94,7 +94,7 @@ namespace App {
                         // are pasted as one line.
                         this.ClipboardText = ((hit.Item.SubItems[0].Text + StringTable.ReadString(13655)) 
                                         + hit.Item.SubItems[1].Text);
-                        this.copyPopupMenu.ShowPopup(this.barManager, this.mainTabListView.PointToScreen(new Point(e.X, e.Y)));
+                        this.copyContextMenu.ShowPopup(this.barManager, this.mainTabListView.PointToScreen(new Point(e.X, e.Y)));
                     }
 
                 }
@@ -277,23 +277,23 @@ namespace App {
 
                 // Clearing the value means the next pick always raises EditValueChanged, even when
                 // the same tab is chosen twice.
-                this.tabSelectorEdit.EditValue = null;
+                this.criteriaEditItem.EditValue = null;
                 // The criteria menu needs a selected record, because every caption shows that
                 // record's value; with none selected the whole submenu is disabled.
                 if ((this.currentPage != null)) 
                 {
-                    this.addCriteriaMenu.Enabled = true;
-                    this.appNameCriteriaButton.Caption = (StringTable.ReadString(13788) + this.currentPage.Record.AppName);
-                    this.sessionCriteriaButton.Caption = (StringTable.ReadString(13811) + this.currentPage.Record.SessionName);
-                    this.hostNameCriteriaButton.Caption = (StringTable.ReadString(13832) + this.currentPage.Record.HostName);
-                    this.threadCriteriaButton.Caption = (StringTable.ReadString(13857) + this.currentPage.Record.ThreadId.ToString());
-                    this.processCriteriaButton.Caption = (StringTable.ReadString(13882) + this.currentPage.Record.ProcessId.ToString());
-                    this.levelCriteriaButton.Caption = (StringTable.ReadString(13909) 
+                    this.addCriteriaMenuItem.Enabled = true;
+                    this.addAppNameCriteriaItem.Caption = (StringTable.ReadString(13788) + this.currentPage.Record.AppName);
+                    this.addSessionCriteriaItem.Caption = (StringTable.ReadString(13811) + this.currentPage.Record.SessionName);
+                    this.addHostNameCriteriaItem.Caption = (StringTable.ReadString(13832) + this.currentPage.Record.HostName);
+                    this.addThreadCriteriaItem.Caption = (StringTable.ReadString(13857) + this.currentPage.Record.ThreadId.ToString());
+                    this.addProcessCriteriaItem.Caption = (StringTable.ReadString(13882) + this.currentPage.Record.ProcessId.ToString());
+                    this.addLevelCriteriaItem.Caption = (StringTable.ReadString(13909) 
                                 + this.currentPage.Record.Level.ToString());
                 }
                 else 
                 {
-                    this.addCriteriaMenu.Enabled = false;
+                    this.addCriteriaMenuItem.Enabled = false;
                 }
 
             }
@@ -304,7 +304,7 @@ namespace App {
 
         private void OnShowHiddenItemsToggled(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             // This setting is stored on the data store as a whole, not per tab.
-            this.dataStore.ShowHiddenItems = this.showHiddenItemsButton.Checked;
+            this.dataStore.ShowHiddenItems = this.showHiddenItemsItem.Checked;
         }
 
         private void OnAddLevelCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
@@ -332,7 +332,7 @@ namespace App {
 
         private void OnEditValueChangedSelectNode(object sender, EventArgs e) {
             try {
-                LogTreeView view = (this.tabSelectorEdit.EditValue as LogTreeView);
+                LogTreeView view = (this.criteriaEditItem.EditValue as LogTreeView);
                 if ((view != null)) 
                 {
                     // The enumerator is disposed in the finally block, as a foreach would do, even
@@ -386,7 +386,7 @@ namespace App {
 
         private void OnStartupOptionToggled(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             // Saved in the docking state, so it affects later startups, not the current window.
-            this.dockingState.StartupOption = this.startupOptionButton.Checked;
+            this.dockingState.StartupOption = this.startupOptionItem.Checked;
         }
 
         private void OnCloseAllTabsClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {

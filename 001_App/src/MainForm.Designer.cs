@@ -58,16 +58,16 @@ namespace App
             this.barManager = new DevExpress.XtraBars.BarManager(this.components);
             this.mainMenuBar = new DevExpress.XtraBars.Bar();
             this.fileMenuItem = new DevExpress.XtraBars.BarSubItem();
-            this.copyItem = new DevExpress.XtraBars.BarButtonItem();
-            this.pasteItem = new DevExpress.XtraBars.BarButtonItem();
-            this.deleteItem = new DevExpress.XtraBars.BarButtonItem();
-            this.renameItem = new DevExpress.XtraBars.BarButtonItem();
-            this.newItem = new DevExpress.XtraBars.BarButtonItem();
+            this.newDocumentItem = new DevExpress.XtraBars.BarButtonItem();
+            this.openDocumentItem = new DevExpress.XtraBars.BarButtonItem();
+            this.saveItem = new DevExpress.XtraBars.BarButtonItem();
+            this.saveAsItem = new DevExpress.XtraBars.BarButtonItem();
+            this.openLogFilesItem = new DevExpress.XtraBars.BarButtonItem();
             this.closeItem = new DevExpress.XtraBars.BarButtonItem();
             this.pageMenuItem = new DevExpress.XtraBars.BarSubItem();
             this.refreshItem = new DevExpress.XtraBars.BarButtonItem();
             this.renamePageItem = new DevExpress.XtraBars.BarButtonItem();
-            this.addCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
+            this.copyPageItem = new DevExpress.XtraBars.BarButtonItem();
             this.removeItem = new DevExpress.XtraBars.BarButtonItem();
             this.closeOtherPagesItem = new DevExpress.XtraBars.BarButtonItem();
             this.pageLockItem = new DevExpress.XtraBars.BarButtonItem();
@@ -104,26 +104,26 @@ namespace App
             this.editMenuItem = new DevExpress.XtraBars.BarSubItem();
             this.openItem = new DevExpress.XtraBars.BarButtonItem();
             this.extraStatusItem = new DevExpress.XtraBars.BarStaticItem();
-            this.showGridLinesItem = new DevExpress.XtraBars.BarButtonItem();
-            this.showRowNumbersItem = new DevExpress.XtraBars.BarButtonItem();
-            this.showFooterItem = new DevExpress.XtraBars.BarButtonItem();
-            this.showGroupPanelItem = new DevExpress.XtraBars.BarButtonItem();
-            this.showFilterPanelItem = new DevExpress.XtraBars.BarButtonItem();
-            this.showHeadersItem = new DevExpress.XtraBars.BarButtonItem();
-            this.showPreviewItem = new DevExpress.XtraBars.BarButtonItem();
+            this.machineColumnItem = new DevExpress.XtraBars.BarButtonItem();
+            this.companyColumnItem = new DevExpress.XtraBars.BarButtonItem();
+            this.userColumnItem = new DevExpress.XtraBars.BarButtonItem();
+            this.threadIdColumnItem = new DevExpress.XtraBars.BarButtonItem();
+            this.processColumnItem = new DevExpress.XtraBars.BarButtonItem();
+            this.groupColumnItem = new DevExpress.XtraBars.BarButtonItem();
+            this.sourceFileColumnItem = new DevExpress.XtraBars.BarButtonItem();
             this.extraButtonItem1 = new DevExpress.XtraBars.BarButtonItem();
             this.extraButtonItem2 = new DevExpress.XtraBars.BarButtonItem();
-            this.firstOptionItem = new DevExpress.XtraBars.BarButtonItem();
-            this.secondOptionItem = new DevExpress.XtraBars.BarButtonItem();
+            this.productColumnItem = new DevExpress.XtraBars.BarButtonItem();
+            this.assemblyColumnItem = new DevExpress.XtraBars.BarButtonItem();
             this.copySelectedTextItem = new DevExpress.XtraBars.BarButtonItem();
             this.bestFitColumnsItem = new DevExpress.XtraBars.BarButtonItem();
             this.addCriteriaMenuItem = new DevExpress.XtraBars.BarSubItem();
-            this.addNameCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
-            this.addFileMaskCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
-            this.addExtensionCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
+            this.addSessionCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
+            this.addAppNameCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
+            this.addHostNameCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
             this.addThreadCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
             this.addProcessCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
-            this.addDateCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
+            this.addLevelCriteriaItem = new DevExpress.XtraBars.BarButtonItem();
             this.extraButtonItem3 = new DevExpress.XtraBars.BarButtonItem();
             this.extraSubItem = new DevExpress.XtraBars.BarSubItem();
             this.firstListItem = new DevExpress.XtraBars.BarListItem();
@@ -498,27 +498,27 @@ namespace App
             this.barManager.Form = this;
             this.barManager.Items.AddRange(new DevExpress.XtraBars.BarItem[] {
             this.fileMenuItem,
-            this.newItem,
+            this.openLogFilesItem,
             this.countItem,
             this.editMenuItem,
             this.openItem,
-            this.copyItem,
-            this.pasteItem,
-            this.deleteItem,
-            this.renameItem,
+            this.newDocumentItem,
+            this.openDocumentItem,
+            this.saveItem,
+            this.saveAsItem,
             this.refreshItem,
             this.extraStatusItem,
             this.renamePageItem,
             this.removeItem,
             this.closeOtherPagesItem,
             this.pageLockItem,
-            this.showGridLinesItem,
-            this.showRowNumbersItem,
-            this.showFooterItem,
-            this.showGroupPanelItem,
-            this.showFilterPanelItem,
-            this.showHeadersItem,
-            this.showPreviewItem,
+            this.machineColumnItem,
+            this.companyColumnItem,
+            this.userColumnItem,
+            this.threadIdColumnItem,
+            this.processColumnItem,
+            this.groupColumnItem,
+            this.sourceFileColumnItem,
             this.liveRefreshItem,
             this.autoPreviewItem,
             this.extraButtonItem1,
@@ -547,20 +547,20 @@ namespace App
             this.pageMenuItem,
             this.runCommandItem,
             this.editSettingsItem,
-            this.firstOptionItem,
-            this.secondOptionItem,
+            this.productColumnItem,
+            this.assemblyColumnItem,
             this.copySelectedTextItem,
-            this.addCriteriaItem,
+            this.copyPageItem,
             this.bestFitColumnsItem,
             this.addCriteriaMenuItem,
-            this.addNameCriteriaItem,
-            this.addFileMaskCriteriaItem,
-            this.addExtensionCriteriaItem,
+            this.addSessionCriteriaItem,
+            this.addAppNameCriteriaItem,
+            this.addHostNameCriteriaItem,
             this.addThreadCriteriaItem,
             this.addProcessCriteriaItem,
             this.extraButtonItem3,
             this.showHiddenItemsItem,
-            this.addDateCriteriaItem,
+            this.addLevelCriteriaItem,
             this.extraSubItem,
             this.firstListItem,
             this.secondListItem,
@@ -599,59 +599,59 @@ namespace App
             this.fileMenuItem.Caption = StringTable.ReadString(7557);
             this.fileMenuItem.Id = 0;
             this.fileMenuItem.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
-            new DevExpress.XtraBars.LinkPersistInfo(this.copyItem, true),
-            new DevExpress.XtraBars.LinkPersistInfo(this.pasteItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.deleteItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.renameItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.newItem, true),
+            new DevExpress.XtraBars.LinkPersistInfo(this.newDocumentItem, true),
+            new DevExpress.XtraBars.LinkPersistInfo(this.openDocumentItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.saveItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.saveAsItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.openLogFilesItem, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.closeItem)});
             this.fileMenuItem.Name = StringTable.ReadString(7566);
             // 
-            // copyItem
+            // newDocumentItem
             // 
-            this.copyItem.Caption = StringTable.ReadString(7581);
-            this.copyItem.Glyph = ImageResources.NewDocumentHS;
-            this.copyItem.Id = 5;
-            this.copyItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
+            this.newDocumentItem.Caption = StringTable.ReadString(7581);
+            this.newDocumentItem.Glyph = ImageResources.NewDocumentHS;
+            this.newDocumentItem.Id = 5;
+            this.newDocumentItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
             | System.Windows.Forms.Keys.N)));
-            this.copyItem.Name = StringTable.ReadString(7610);
-            this.copyItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnNewClick);
+            this.newDocumentItem.Name = StringTable.ReadString(7610);
+            this.newDocumentItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnNewClick);
             // 
-            // pasteItem
+            // openDocumentItem
             // 
-            this.pasteItem.Caption = StringTable.ReadString(7639);
-            this.pasteItem.Glyph = ImageResources.openfolderHS;
-            this.pasteItem.Id = 6;
-            this.pasteItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
+            this.openDocumentItem.Caption = StringTable.ReadString(7639);
+            this.openDocumentItem.Glyph = ImageResources.openfolderHS;
+            this.openDocumentItem.Id = 6;
+            this.openDocumentItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
             | System.Windows.Forms.Keys.O)));
-            this.pasteItem.Name = StringTable.ReadString(7670);
-            this.pasteItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnOpenDocumentClick);
+            this.openDocumentItem.Name = StringTable.ReadString(7670);
+            this.openDocumentItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnOpenDocumentClick);
             // 
-            // deleteItem
+            // saveItem
             // 
-            this.deleteItem.Caption = StringTable.ReadString(7701);
-            this.deleteItem.Glyph = ImageResources.saveHS;
-            this.deleteItem.Id = 7;
-            this.deleteItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
-            this.deleteItem.Name = StringTable.ReadString(7726);
-            this.deleteItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnSaveClick);
+            this.saveItem.Caption = StringTable.ReadString(7701);
+            this.saveItem.Glyph = ImageResources.saveHS;
+            this.saveItem.Id = 7;
+            this.saveItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
+            this.saveItem.Name = StringTable.ReadString(7726);
+            this.saveItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnSaveClick);
             // 
-            // renameItem
+            // saveAsItem
             // 
-            this.renameItem.Caption = StringTable.ReadString(7757);
-            this.renameItem.Glyph = ImageResources.saveHS;
-            this.renameItem.Id = 8;
-            this.renameItem.Name = StringTable.ReadString(7794);
-            this.renameItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnSaveAsClick);
+            this.saveAsItem.Caption = StringTable.ReadString(7757);
+            this.saveAsItem.Glyph = ImageResources.saveHS;
+            this.saveAsItem.Id = 8;
+            this.saveAsItem.Name = StringTable.ReadString(7794);
+            this.saveAsItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnSaveAsClick);
             // 
-            // newItem
+            // openLogFilesItem
             // 
-            this.newItem.Caption = StringTable.ReadString(7829);
-            this.newItem.Glyph = ((System.Drawing.Image)(resources.GetObject(StringTable.ReadString(7868))));
-            this.newItem.Id = 1;
-            this.newItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.O)));
-            this.newItem.Name = StringTable.ReadString(7913);
-            this.newItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnOpenLogFilesClick);
+            this.openLogFilesItem.Caption = StringTable.ReadString(7829);
+            this.openLogFilesItem.Glyph = ((System.Drawing.Image)(resources.GetObject(StringTable.ReadString(7868))));
+            this.openLogFilesItem.Id = 1;
+            this.openLogFilesItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.O)));
+            this.openLogFilesItem.Name = StringTable.ReadString(7913);
+            this.openLogFilesItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnOpenLogFilesClick);
             // 
             // closeItem
             // 
@@ -667,7 +667,7 @@ namespace App
             this.pageMenuItem.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
             new DevExpress.XtraBars.LinkPersistInfo(this.refreshItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.renamePageItem, true),
-            new DevExpress.XtraBars.LinkPersistInfo(this.addCriteriaItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.copyPageItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.removeItem, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.closeOtherPagesItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.pageLockItem, true),
@@ -697,15 +697,15 @@ namespace App
             this.renamePageItem.Name = StringTable.ReadString(8114);
             this.renamePageItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnRenameClick);
             // 
-            // addCriteriaItem
+            // copyPageItem
             // 
-            this.addCriteriaItem.Caption = StringTable.ReadString(8151);
-            this.addCriteriaItem.Glyph = ImageResources.CopyHS;
-            this.addCriteriaItem.Id = 57;
-            this.addCriteriaItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
+            this.copyPageItem.Caption = StringTable.ReadString(8151);
+            this.copyPageItem.Glyph = ImageResources.CopyHS;
+            this.copyPageItem.Id = 57;
+            this.copyPageItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
             | System.Windows.Forms.Keys.C)));
-            this.addCriteriaItem.Name = StringTable.ReadString(8178);
-            this.addCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnCopyTabClick);
+            this.copyPageItem.Name = StringTable.ReadString(8178);
+            this.copyPageItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnCopyTabClick);
             // 
             // removeItem
             // 
@@ -1035,61 +1035,61 @@ namespace App
             this.extraStatusItem.Name = StringTable.ReadString(10106);
             this.extraStatusItem.TextAlignment = System.Drawing.StringAlignment.Near;
             // 
-            // showGridLinesItem
+            // machineColumnItem
             // 
-            this.showGridLinesItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.showGridLinesItem.Caption = StringTable.ReadString(10221);
-            this.showGridLinesItem.Id = 15;
-            this.showGridLinesItem.Name = StringTable.ReadString(10226);
-            this.showGridLinesItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnMachineColumnClick);
+            this.machineColumnItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.machineColumnItem.Caption = StringTable.ReadString(10221);
+            this.machineColumnItem.Id = 15;
+            this.machineColumnItem.Name = StringTable.ReadString(10226);
+            this.machineColumnItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnMachineColumnClick);
             // 
-            // showRowNumbersItem
+            // companyColumnItem
             // 
-            this.showRowNumbersItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.showRowNumbersItem.Caption = StringTable.ReadString(10259);
-            this.showRowNumbersItem.Id = 16;
-            this.showRowNumbersItem.Name = StringTable.ReadString(10300);
-            this.showRowNumbersItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnCompanyColumnClick);
+            this.companyColumnItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.companyColumnItem.Caption = StringTable.ReadString(10259);
+            this.companyColumnItem.Id = 16;
+            this.companyColumnItem.Name = StringTable.ReadString(10300);
+            this.companyColumnItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnCompanyColumnClick);
             // 
-            // showFooterItem
+            // userColumnItem
             // 
-            this.showFooterItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.showFooterItem.Caption = StringTable.ReadString(10347);
-            this.showFooterItem.Id = 17;
-            this.showFooterItem.Name = StringTable.ReadString(10366);
-            this.showFooterItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnUserColumnClick);
+            this.userColumnItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.userColumnItem.Caption = StringTable.ReadString(10347);
+            this.userColumnItem.Id = 17;
+            this.userColumnItem.Name = StringTable.ReadString(10366);
+            this.userColumnItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnUserColumnClick);
             // 
-            // showGroupPanelItem
+            // threadIdColumnItem
             // 
-            this.showGroupPanelItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.showGroupPanelItem.Caption = StringTable.ReadString(10411);
-            this.showGroupPanelItem.Id = 18;
-            this.showGroupPanelItem.Name = StringTable.ReadString(10428);
-            this.showGroupPanelItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnThreadIdColumnClick);
+            this.threadIdColumnItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.threadIdColumnItem.Caption = StringTable.ReadString(10411);
+            this.threadIdColumnItem.Id = 18;
+            this.threadIdColumnItem.Name = StringTable.ReadString(10428);
+            this.threadIdColumnItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnThreadIdColumnClick);
             // 
-            // showFilterPanelItem
+            // processColumnItem
             // 
-            this.showFilterPanelItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.showFilterPanelItem.Caption = StringTable.ReadString(10471);
-            this.showFilterPanelItem.Id = 19;
-            this.showFilterPanelItem.Name = StringTable.ReadString(10486);
-            this.showFilterPanelItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnProcessColumnClick);
+            this.processColumnItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.processColumnItem.Caption = StringTable.ReadString(10471);
+            this.processColumnItem.Id = 19;
+            this.processColumnItem.Name = StringTable.ReadString(10486);
+            this.processColumnItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnProcessColumnClick);
             // 
-            // showHeadersItem
+            // groupColumnItem
             // 
-            this.showHeadersItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.showHeadersItem.Caption = StringTable.ReadString(10529);
-            this.showHeadersItem.Id = 20;
-            this.showHeadersItem.Name = StringTable.ReadString(10548);
-            this.showHeadersItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnGroupColumnClick);
+            this.groupColumnItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.groupColumnItem.Caption = StringTable.ReadString(10529);
+            this.groupColumnItem.Id = 20;
+            this.groupColumnItem.Name = StringTable.ReadString(10548);
+            this.groupColumnItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnGroupColumnClick);
             // 
-            // showPreviewItem
+            // sourceFileColumnItem
             // 
-            this.showPreviewItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.showPreviewItem.Caption = StringTable.ReadString(10593);
-            this.showPreviewItem.Id = 21;
-            this.showPreviewItem.Name = StringTable.ReadString(10614);
-            this.showPreviewItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnSourceFileColumnClick);
+            this.sourceFileColumnItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.sourceFileColumnItem.Caption = StringTable.ReadString(10593);
+            this.sourceFileColumnItem.Id = 21;
+            this.sourceFileColumnItem.Name = StringTable.ReadString(10614);
+            this.sourceFileColumnItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnSourceFileColumnClick);
             // 
             // extraButtonItem1
             // 
@@ -1103,21 +1103,21 @@ namespace App
             this.extraButtonItem2.Id = 25;
             this.extraButtonItem2.Name = StringTable.ReadString(10690);
             // 
-            // firstOptionItem
+            // productColumnItem
             // 
-            this.firstOptionItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.firstOptionItem.Caption = StringTable.ReadString(10719);
-            this.firstOptionItem.Id = 54;
-            this.firstOptionItem.Name = StringTable.ReadString(10764);
-            this.firstOptionItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnProductColumnClick);
+            this.productColumnItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.productColumnItem.Caption = StringTable.ReadString(10719);
+            this.productColumnItem.Id = 54;
+            this.productColumnItem.Name = StringTable.ReadString(10764);
+            this.productColumnItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnProductColumnClick);
             // 
-            // secondOptionItem
+            // assemblyColumnItem
             // 
-            this.secondOptionItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.secondOptionItem.Caption = StringTable.ReadString(10831);
-            this.secondOptionItem.Id = 55;
-            this.secondOptionItem.Name = StringTable.ReadString(10868);
-            this.secondOptionItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAssemblyColumnClick);
+            this.assemblyColumnItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.assemblyColumnItem.Caption = StringTable.ReadString(10831);
+            this.assemblyColumnItem.Id = 55;
+            this.assemblyColumnItem.Name = StringTable.ReadString(10868);
+            this.assemblyColumnItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAssemblyColumnClick);
             // 
             // copySelectedTextItem
             // 
@@ -1141,37 +1141,37 @@ namespace App
             this.addCriteriaMenuItem.Glyph = ((System.Drawing.Image)(resources.GetObject(StringTable.ReadString(11084))));
             this.addCriteriaMenuItem.Id = 59;
             this.addCriteriaMenuItem.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
-            new DevExpress.XtraBars.LinkPersistInfo(this.addNameCriteriaItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.addFileMaskCriteriaItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.addExtensionCriteriaItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.addSessionCriteriaItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.addAppNameCriteriaItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.addHostNameCriteriaItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.addThreadCriteriaItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.addProcessCriteriaItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.addDateCriteriaItem)});
+            new DevExpress.XtraBars.LinkPersistInfo(this.addLevelCriteriaItem)});
             this.addCriteriaMenuItem.Name = StringTable.ReadString(11133);
             // 
-            // addNameCriteriaItem
+            // addSessionCriteriaItem
             // 
-            this.addNameCriteriaItem.Caption = StringTable.ReadString(10471);
-            this.addNameCriteriaItem.Glyph = ImageResources.AppWindow;
-            this.addNameCriteriaItem.Id = 60;
-            this.addNameCriteriaItem.Name = StringTable.ReadString(11170);
-            this.addNameCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddSessionCriteriaClick);
+            this.addSessionCriteriaItem.Caption = StringTable.ReadString(10471);
+            this.addSessionCriteriaItem.Glyph = ImageResources.AppWindow;
+            this.addSessionCriteriaItem.Id = 60;
+            this.addSessionCriteriaItem.Name = StringTable.ReadString(11170);
+            this.addSessionCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddSessionCriteriaClick);
             // 
-            // addFileMaskCriteriaItem
+            // addAppNameCriteriaItem
             // 
-            this.addFileMaskCriteriaItem.Caption = StringTable.ReadString(10411);
-            this.addFileMaskCriteriaItem.Glyph = ImageResources.AppWindow;
-            this.addFileMaskCriteriaItem.Id = 61;
-            this.addFileMaskCriteriaItem.Name = StringTable.ReadString(11201);
-            this.addFileMaskCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddAppNameCriteriaClick);
+            this.addAppNameCriteriaItem.Caption = StringTable.ReadString(10411);
+            this.addAppNameCriteriaItem.Glyph = ImageResources.AppWindow;
+            this.addAppNameCriteriaItem.Id = 61;
+            this.addAppNameCriteriaItem.Name = StringTable.ReadString(11201);
+            this.addAppNameCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddAppNameCriteriaClick);
             // 
-            // addExtensionCriteriaItem
+            // addHostNameCriteriaItem
             // 
-            this.addExtensionCriteriaItem.Caption = StringTable.ReadString(10347);
-            this.addExtensionCriteriaItem.Glyph = ImageResources.AppWindow;
-            this.addExtensionCriteriaItem.Id = 62;
-            this.addExtensionCriteriaItem.Name = StringTable.ReadString(11232);
-            this.addExtensionCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddHostNameCriteriaClick);
+            this.addHostNameCriteriaItem.Caption = StringTable.ReadString(10347);
+            this.addHostNameCriteriaItem.Glyph = ImageResources.AppWindow;
+            this.addHostNameCriteriaItem.Id = 62;
+            this.addHostNameCriteriaItem.Name = StringTable.ReadString(11232);
+            this.addHostNameCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddHostNameCriteriaClick);
             // 
             // addThreadCriteriaItem
             // 
@@ -1189,13 +1189,13 @@ namespace App
             this.addProcessCriteriaItem.Name = StringTable.ReadString(11298);
             this.addProcessCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddProcessCriteriaClick);
             // 
-            // addDateCriteriaItem
+            // addLevelCriteriaItem
             // 
-            this.addDateCriteriaItem.Caption = StringTable.ReadString(4551);
-            this.addDateCriteriaItem.Glyph = ImageResources.AppWindow;
-            this.addDateCriteriaItem.Id = 67;
-            this.addDateCriteriaItem.Name = StringTable.ReadString(11333);
-            this.addDateCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddLevelCriteriaClick);
+            this.addLevelCriteriaItem.Caption = StringTable.ReadString(4551);
+            this.addLevelCriteriaItem.Glyph = ImageResources.AppWindow;
+            this.addLevelCriteriaItem.Id = 67;
+            this.addLevelCriteriaItem.Name = StringTable.ReadString(11333);
+            this.addLevelCriteriaItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnAddLevelCriteriaClick);
             // 
             // extraButtonItem3
             // 
@@ -1257,7 +1257,7 @@ namespace App
             this.contextMenu.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
             new DevExpress.XtraBars.LinkPersistInfo(this.refreshItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.renamePageItem, true),
-            new DevExpress.XtraBars.LinkPersistInfo(this.addCriteriaItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.copyPageItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.removeItem, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.closeOtherPagesItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.pageLockItem, true),
@@ -1272,15 +1272,15 @@ namespace App
             // pageContextMenu
             // 
             this.pageContextMenu.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
-            new DevExpress.XtraBars.LinkPersistInfo(this.showGridLinesItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.showRowNumbersItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.firstOptionItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.secondOptionItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.showFooterItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.showGroupPanelItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.showFilterPanelItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.showHeadersItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.showPreviewItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.machineColumnItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.companyColumnItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.productColumnItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.assemblyColumnItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.userColumnItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.threadIdColumnItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.processColumnItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.groupColumnItem),
+            new DevExpress.XtraBars.LinkPersistInfo(this.sourceFileColumnItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.bestFitColumnsItem, true)});
             this.pageContextMenu.Manager = this.barManager;
             this.pageContextMenu.Name = StringTable.ReadString(11748);

@@ -254,8 +254,8 @@ namespace App
 				}
 				// These items are forced back on after the loop so a new, open or exit command is
 				// always reachable even when everything else is disabled.
-				fileMenuItem.Enabled = pasteItem.Enabled = copyItem.Enabled = newItem.Enabled
-					= openItem.Enabled = openFileItem.Enabled = exitItem.Enabled
+				fileMenuItem.Enabled = openDocumentItem.Enabled = newDocumentItem.Enabled = openLogFilesItem.Enabled
+					= openItem.Enabled = openItem.Enabled = closeItem.Enabled
 					= editMenuItem.Enabled = viewMenuItem.Enabled = helpMenuItem.Enabled = aboutItem.Enabled
 					= true;
             }
@@ -464,22 +464,22 @@ namespace App
 		{
 			try
 			{
-				showHiddenItemsButton.Checked = dataStore.IsActive;
-				startupOptionButton.Checked = dockingState.IsEnabled;
+				showHiddenItemsItem.Checked = dataStore.IsActive;
+				startupOptionItem.Checked = dockingState.IsEnabled;
 				if (p_tab != null)
 				{
 					refreshItem.Enabled = true;
-					renameTabItem.Enabled = copyTabItem.Enabled = filterTabItem.Enabled = highlightTabItem.Enabled = true;
-					filterTabItem.Down = p_tab.settings.FilterEnabled;
-					highlightTabItem.Down = p_tab.settings.LoggingEnabled;
-					reportTabItem.Enabled = p_tab.settings.ReportEnabled;
+					renamePageItem.Enabled = copyPageItem.Enabled = pageLockItem.Enabled = pageHighlightItem.Enabled = true;
+					pageLockItem.Down = p_tab.settings.FilterEnabled;
+					pageHighlightItem.Down = p_tab.settings.LoggingEnabled;
+					removeItem.Enabled = p_tab.settings.ReportEnabled;
 					// Closing the other tabs is offered only while more than one section exists.
-					closeOtherTabsItem.Enabled = dockingState.sections.Count > 1;
+					closeOtherPagesItem.Enabled = dockingState.sections.Count > 1;
 					return;
 				}
 				refreshItem.Enabled = true;
-				renameTabItem.Enabled = copyTabItem.Enabled = reportTabItem.Enabled = closeOtherTabsItem.Enabled
-					= filterTabItem.Enabled = highlightTabItem.Enabled = false;
+				renamePageItem.Enabled = copyPageItem.Enabled = removeItem.Enabled = closeOtherPagesItem.Enabled
+					= pageLockItem.Enabled = pageHighlightItem.Enabled = false;
 			}
 			catch
 			{

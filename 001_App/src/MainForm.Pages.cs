@@ -143,37 +143,37 @@ namespace App
 
         void OnMachineColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option1, machineColumnButton.Down);
+            activeTab.SetColumnVisibility(Options.Option1, machineColumnItem.Down);
         }
 
         void OnCompanyColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option2, companyColumnButton.Down);
+            activeTab.SetColumnVisibility(Options.Option2, companyColumnItem.Down);
         }
 
         void OnUserColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option7, userColumnButton.Down);
+            activeTab.SetColumnVisibility(Options.Option7, userColumnItem.Down);
         }
 
         void OnThreadIdColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option6, threadIdColumnButton.Down);
+            activeTab.SetColumnVisibility(Options.Option6, threadIdColumnItem.Down);
         }
 
         void OnProcessColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option5, processColumnButton.Down);
+            activeTab.SetColumnVisibility(Options.Option5, processColumnItem.Down);
         }
 
         void OnGroupColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option8, groupColumnButton.Down);
+            activeTab.SetColumnVisibility(Options.Option8, groupColumnItem.Down);
         }
 
         void OnSourceFileColumnClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            activeTab.SetColumnVisibility(Options.Option9, sourceFileColumnButton.Down);
+            activeTab.SetColumnVisibility(Options.Option9, sourceFileColumnItem.Down);
         }
 
         /// <summary>
@@ -185,15 +185,15 @@ namespace App
         {
             try
             {
-                machineColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option1) != 0;
-                companyColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option2) != 0;
-                productColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option3) != 0;
-                assemblyColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option4) != 0;
-                processColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option5) != 0;
-                userColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option7) != 0;
-                threadIdColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option6) != 0;
-                groupColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option8) != 0;
-                sourceFileColumnButton.Down = (activeTab.settings.ViewOptions & Options.Option9) != 0;
+                machineColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option1) != 0;
+                companyColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option2) != 0;
+                productColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option3) != 0;
+                assemblyColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option4) != 0;
+                processColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option5) != 0;
+                userColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option7) != 0;
+                threadIdColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option6) != 0;
+                groupColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option8) != 0;
+                sourceFileColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option9) != 0;
             }
             catch
             {
@@ -206,7 +206,7 @@ namespace App
             {
                 // The connection is added or removed before the setting is stored. If that call
                 // throws, LiveRefreshEnabled keeps its old value and the error is shown.
-                if (liveRefreshButton.Down)
+                if (liveRefreshItem.Down)
                 {
                     AddPrimaryConnection();
                 }
@@ -214,7 +214,7 @@ namespace App
                 {
                     RemovePrimaryConnection();
                 }
-                dockingState.LiveRefreshEnabled = liveRefreshButton.Down;
+                dockingState.LiveRefreshEnabled = liveRefreshItem.Down;
                 MarkDirty();
             }
             catch (Exception ex)
@@ -229,7 +229,7 @@ namespace App
             {
                 // The hosts are connected or disconnected before AutoPreviewEnabled is stored, so
                 // a failed connect leaves the saved setting unchanged.
-                if (autoPreviewButton.Down)
+                if (autoPreviewItem.Down)
                 {
                     ConnectToHosts();
                 }
@@ -237,7 +237,7 @@ namespace App
                 {
                     DisconnectHosts();
                 }
-                dockingState.AutoPreviewEnabled = autoPreviewButton.Down;
+                dockingState.AutoPreviewEnabled = autoPreviewItem.Down;
                 MarkDirty();
             }
             catch (Exception ex)
@@ -421,7 +421,7 @@ namespace App
         {
             try
             {
-                SetPageHighlighted(documentTabs.SelectedTabPage, highlightPageButton.Down);
+                SetPageHighlighted(documentTabs.SelectedTabPage, pageHighlightItem.Down);
             }
             catch (Exception ex)
             {
@@ -434,7 +434,7 @@ namespace App
             try
             {
                 DevExpress.XtraBars.Docking.DockPanel p = this.pageListDockPanel;
-                p.Visibility = leftPanelCheck.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+                p.Visibility = toggleLeftPanelItem.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
             }
             catch
             {
@@ -446,7 +446,7 @@ namespace App
             try
             {
                 DevExpress.XtraBars.Docking.DockPanel p = this.propertiesDockPanel;
-                p.Visibility = rightPanelCheck.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+                p.Visibility = toggleRightPanelItem.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
             }
             catch
             {
@@ -458,7 +458,7 @@ namespace App
             try
             {
                 DevExpress.XtraBars.Docking.DockPanel p = this.detailsDockPanel;
-                p.Visibility = bottomPanelCheck.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+                p.Visibility = toggleBottomPanelItem.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
             }
             catch
             {
@@ -469,8 +469,8 @@ namespace App
         {
             try
             {
-                DevExpress.XtraBars.Docking.DockPanel p = this.topDockPanel;
-                p.Visibility = topPanelCheck.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+                DevExpress.XtraBars.Docking.DockPanel p = this.tabsDockPanel;
+                p.Visibility = toggleTopPanelItem.Checked ? DevExpress.XtraBars.Docking.DockVisibility.Visible : DevExpress.XtraBars.Docking.DockVisibility.Hidden;
             }
             catch
             {
@@ -483,10 +483,10 @@ namespace App
             {
                 // AutoHide counts as shown, so a panel collapsed to its tab still keeps its menu
                 // check.
-                leftPanelCheck.Checked = pageListDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || pageListDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
-                rightPanelCheck.Checked = propertiesDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || propertiesDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
-                bottomPanelCheck.Checked = detailsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || detailsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
-                topPanelCheck.Checked = topDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || topDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
+                toggleLeftPanelItem.Checked = pageListDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || pageListDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
+                toggleRightPanelItem.Checked = propertiesDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || propertiesDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
+                toggleBottomPanelItem.Checked = detailsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || detailsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
+                toggleTopPanelItem.Checked = tabsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.Visible || tabsDockPanel.Visibility == DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
             }
             catch
             {
@@ -512,8 +512,8 @@ namespace App
         {
             try
             {
-                autoPreviewButton.Down = hostConnections != null;
-                liveRefreshButton.Down = eventBus != null;
+                autoPreviewItem.Down = hostConnections != null;
+                liveRefreshItem.Down = eventBus != null;
             }
             catch
             {

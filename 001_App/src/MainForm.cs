@@ -43,20 +43,20 @@ namespace App
 		private ColumnHeader detailsSecondColumn;
 		private XtraTabControl documentTabs;
 		private BarSubItem fileMenuItem;
-		private BarButtonItem newItem;
+		private BarButtonItem openLogFilesItem;
 		private BarStaticItem countItem;
 		private BarButtonItem openItem;
 		private BarSubItem editMenuItem;
-		private BarButtonItem copyItem;
-		private BarButtonItem pasteItem;
-		private BarButtonItem deleteItem;
-		private BarButtonItem renameItem;
+		private BarButtonItem newDocumentItem;
+		private BarButtonItem openDocumentItem;
+		private BarButtonItem saveItem;
+		private BarButtonItem saveAsItem;
 		private BarButtonItem refreshItem;
 		private PopupMenu contextMenu;
 		private BarStaticItem extraStatusItem;
 		private BarButtonItem closeItem;
 		private BarButtonItem renamePageItem;
-		private BarButtonItem addCriteriaItem;
+		private BarButtonItem copyPageItem;
 		private BarButtonItem removeItem;
 		private BarButtonItem closeOtherPagesItem;
 		private BarButtonItem pageLockItem;
@@ -91,36 +91,36 @@ namespace App
 		private BarButtonItem supportPageItem;
 		private BarButtonItem feedbackPageItem;
 		private BarButtonItem aboutItem;
-		private BarButtonItem showGridLinesItem;
-		private BarButtonItem showRowNumbersItem;
-		private BarButtonItem showFooterItem;
-		private BarButtonItem showGroupPanelItem;
+		private BarButtonItem machineColumnItem;
+		private BarButtonItem companyColumnItem;
+		private BarButtonItem userColumnItem;
+		private BarButtonItem threadIdColumnItem;
 		private BarSubItem helpMenuItem;
-		private BarButtonItem showFilterPanelItem;
+		private BarButtonItem processColumnItem;
 		private ListView propertiesList;
 		private ColumnHeader propertyNameColumn;
 		private ColumnHeader propertyValueColumn;
-		private BarButtonItem showHeadersItem;
+		private BarButtonItem groupColumnItem;
 		private BarDockControl barDockControlTop;
 		private BarDockControl barDockControlBottom;
 		private BarDockControl barDockControlLeft;
 		private BarDockControl barDockControlRight;
 		private DevExpress.XtraBars.Bar mainMenuBar;
 		private DevExpress.XtraBars.Bar statusBar;
-		private BarButtonItem showPreviewItem;
+		private BarButtonItem sourceFileColumnItem;
 		private BarButtonItem extraButtonItem1;
 		internal PopupMenu copyContextMenu;
 		private BarButtonItem extraButtonItem2;
-		private BarButtonItem firstOptionItem;
+		private BarButtonItem productColumnItem;
 		private BarSubItem addCriteriaMenuItem;
-		private BarButtonItem secondOptionItem;
-		private BarButtonItem copySelectedTextItem;
+		private BarButtonItem assemblyColumnItem;
+		internal BarButtonItem copySelectedTextItem;
 		private BarButtonItem bestFitColumnsItem;
-		private BarButtonItem addNameCriteriaItem;
-		private BarButtonItem addFileMaskCriteriaItem;
+		private BarButtonItem addSessionCriteriaItem;
+		private BarButtonItem addAppNameCriteriaItem;
 		internal PopupMenu listContextMenu;
 		private BarCheckItem toggleBottomPanelItem;
-		private BarButtonItem addExtensionCriteriaItem;
+		private BarButtonItem addHostNameCriteriaItem;
 		private BarButtonItem addThreadCriteriaItem;
 		private BarSubItem extraSubItem;
 		private BarListItem firstListItem;
@@ -129,50 +129,11 @@ namespace App
 		private DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox criteriaComboBox;
 		private BarCheckItem toggleTopPanelItem;
 		private BarButtonItem addProcessCriteriaItem;
-		internal BarButtonItem addDateCriteriaItem;
+		internal BarButtonItem addLevelCriteriaItem;
 		private BarButtonItem extraButtonItem3;
 		internal DevExpress.Utils.ImageCollection toolImages;
 		private BarButtonItem copyTextItem;
 		private System.Windows.Forms.ImageList imageList;
-		// The names the handlers and the log view use for the components above.
-		internal BarButtonItem machineColumnButton { get { return showGridLinesItem; } }
-		internal BarButtonItem companyColumnButton { get { return showRowNumbersItem; } }
-		internal BarButtonItem userColumnButton { get { return showFooterItem; } }
-		internal BarButtonItem threadIdColumnButton { get { return showGroupPanelItem; } }
-		internal BarButtonItem processColumnButton { get { return showFilterPanelItem; } }
-		internal BarButtonItem groupColumnButton { get { return showHeadersItem; } }
-		internal BarButtonItem sourceFileColumnButton { get { return showPreviewItem; } }
-		internal BarButtonItem productColumnButton { get { return firstOptionItem; } }
-		internal BarButtonItem assemblyColumnButton { get { return secondOptionItem; } }
-		internal BarButtonItem liveRefreshButton { get { return liveRefreshItem; } }
-		internal BarButtonItem autoPreviewButton { get { return autoPreviewItem; } }
-		internal BarButtonItem highlightPageButton { get { return pageHighlightItem; } }
-		internal BarCheckItem leftPanelCheck { get { return toggleLeftPanelItem; } }
-		internal BarCheckItem rightPanelCheck { get { return toggleRightPanelItem; } }
-		internal BarCheckItem bottomPanelCheck { get { return toggleBottomPanelItem; } }
-		internal BarCheckItem topPanelCheck { get { return toggleTopPanelItem; } }
-		internal DockPanel topDockPanel { get { return tabsDockPanel; } }
-		internal PopupMenu copyPopupMenu { get { return copyContextMenu; } }
-		internal BarEditItem tabSelectorEdit { get { return criteriaEditItem; } }
-		internal BarSubItem addCriteriaMenu { get { return addCriteriaMenuItem; } }
-		internal BarButtonItem sessionCriteriaButton { get { return addNameCriteriaItem; } }
-		internal BarButtonItem appNameCriteriaButton { get { return addFileMaskCriteriaItem; } }
-		internal BarButtonItem hostNameCriteriaButton { get { return addExtensionCriteriaItem; } }
-		internal BarButtonItem threadCriteriaButton { get { return addThreadCriteriaItem; } }
-		internal BarButtonItem processCriteriaButton { get { return addProcessCriteriaItem; } }
-		internal BarButtonItem levelCriteriaButton { get { return addDateCriteriaItem; } }
-		internal BarCheckItem showHiddenItemsButton { get { return showHiddenItemsItem; } }
-		internal BarCheckItem startupOptionButton { get { return startupOptionItem; } }
-		internal BarButtonItem renameTabItem { get { return renamePageItem; } }
-		internal BarButtonItem copyTabItem { get { return addCriteriaItem; } }
-		internal BarButtonItem filterTabItem { get { return pageLockItem; } }
-		internal BarButtonItem highlightTabItem { get { return pageHighlightItem; } }
-		internal BarButtonItem reportTabItem { get { return removeItem; } }
-		internal BarButtonItem closeOtherTabsItem { get { return closeOtherPagesItem; } }
-		internal BarButtonItem openFileItem { get { return openItem; } }
-		internal BarButtonItem exitItem { get { return closeItem; } }
-		internal BarButtonItem copyToClipboardButton { get { return copySelectedTextItem; } }
-		internal PopupMenu copyToClipboardMenu { get { return listContextMenu; } }
 		internal LogEntryCallback stateHandler;
 		internal MainForm.ErrorReportHandler pageCache;
 		private bool isLoading;
