@@ -70,8 +70,8 @@ namespace App
 		private BarButtonItem retreatItem;
 		private BarButtonItem editOptionsItem;
 		private BarSubItem pageMenuItem;
-		private BarButtonItem liveRefreshItem;
-		private BarButtonItem autoPreviewItem;
+		internal BarButtonItem liveRefreshItem;
+		internal BarButtonItem autoPreviewItem;
 		private BarButtonItem runCommandItem;
 		private BarSubItem navigateMenuItem;
 		private BarButtonItem restoreLayoutItem;
