@@ -22,29 +22,29 @@ namespace Tests
             MainForm form = ViewerTests.Open();
             try
             {
-                SettingsFile first = form.dockingState;
+                SettingsFile first = form.project;
                 Click(form, "newDocumentItem");
-                SettingsFile project = form.dockingState;
+                SettingsFile project = form.project;
                 Assert.NotSame(first, project);
-                project.Format = "pipe-2";
-                project.Description = "127.0.0.1#127.0.0.2";
+                project.PipeName = "pipe-2";
+                project.Hosts = "127.0.0.1#127.0.0.2";
                 project.LiveRefreshEnabled = false;
-                project.IsEnabled = false;
+                project.AutoViewsEnabled = false;
                 form.AddDocument(new LogConfig { Name = "errors", Locked = false }, false);
-                project.Filters.Add(new RuleSpec { Negated = true, Flags = Attributes.Attribute2 });
+                project.Filters.Add(new RuleSpec { Enabled = true, Flags = Attributes.Attribute2 });
                 form.MarkDirty();
                 // Save As past its file dialog (whose filter is a token Mono refuses), then Save.
                 Assert.True((bool)Call(form, "SaveDocumentTo", path));
-                project.PageSize = 4600;
+                project.Port = 4600;
                 form.MarkDirty();
                 Click(form, "saveItem");
-                Assert.False(form.isBusy);
+                Assert.False(form.isDirty);
 
                 Call(form, "OpenDocument", path);
-                SettingsFile opened = form.dockingState;
+                SettingsFile opened = form.project;
                 Assert.NotSame(project, opened);
                 Assert.Equal(new object[] { "pipe-2", 4600, "127.0.0.1#127.0.0.2", false, false },
-                    new object[] { opened.Format, opened.PageSize, opened.Description, opened.ShowNumbers, opened.IsEnabled });
+                    new object[] { opened.PipeName, opened.Port, opened.Hosts, opened.LiveRefreshEnabled, opened.AutoViewsEnabled });
                 Assert.Equal(new[] { project.sections[0].Name, "errors" }, opened.sections.ConvertAll(c => c.Name));
                 Assert.False(opened.sections[1].Locked);
                 Assert.Single(opened.typeFilters);
@@ -93,7 +93,7 @@ namespace Tests
                 using (ViewerTransportTests.Answer(new Queue<Action<Form>>(new Action<Form>[] { box => box.DialogResult = DialogResult.Yes, box => box.DialogResult = DialogResult.OK })))
                     Click(form, "closeItem");
                 Assert.False(form.IsDisposed);
-                Assert.True(form.isBusy);
+                Assert.True(form.isDirty);
                 Assert.False(Directory.Exists(home));
                 Answer("MessageBoxForm", box => box.DialogResult = DialogResult.No);
                 Click(form, "closeItem");
@@ -119,15 +119,15 @@ namespace Tests
                 object pipe = Get<object>(form, "eventBus");
                 Answer("ConnectionSettingsForm", dialog =>
                 {
-                    ((ConnectionSettingsForm)dialog).Options.Format = "pipe-3";
+                    ((ConnectionSettingsForm)dialog).Options.PipeName = "pipe-3";
                     dialog.DialogResult = DialogResult.OK;
                 });
                 Click(form, "editOptionsItem");
-                Assert.Equal("pipe-3", form.dockingState.Format);
+                Assert.Equal("pipe-3", form.project.PipeName);
                 object restarted = Get<object>(form, "eventBus");
                 Assert.NotSame(pipe, restarted);
                 Assert.Equal("pipe-3", ((ServerOptions)Get<object>(restarted, "options")).GetPipeName());
-                Assert.True(form.isBusy);
+                Assert.True(form.isDirty);
 
                 Answer("SettingsForm", dialog =>
                 {
@@ -135,7 +135,7 @@ namespace Tests
                     dialog.DialogResult = DialogResult.OK;
                 });
                 Click(form, "editSettingsItem");
-                Assert.Equal("127.0.0.1#10.0.0.2", form.dockingState.Description);
+                Assert.Equal("127.0.0.1#10.0.0.2", form.project.Hosts);
             }
             finally
             {
@@ -150,12 +150,12 @@ namespace Tests
             SettingsFile project = new SettingsFile(null);
             SettingsFile edited = new SettingsFile(null);
             Assert.Equal(FileOpenFlags.None, project.CopyFrom(edited));
-            edited.Format = "pipe-4";
+            edited.PipeName = "pipe-4";
             Assert.Equal(FileOpenFlags.ReadOnly, project.CopyFrom(edited));
-            edited.PageSize = 4900;
-            edited.Description = "127.0.0.1";
+            edited.Port = 4900;
+            edited.Hosts = "127.0.0.1";
             Assert.Equal(FileOpenFlags.WriteOnly | FileOpenFlags.Truncate, project.CopyFrom(edited));
-            Assert.Equal(new object[] { "pipe-4", 4900, "127.0.0.1" }, new object[] { project.Format, project.PageSize, project.Description });
+            Assert.Equal(new object[] { "pipe-4", 4900, "127.0.0.1" }, new object[] { project.PipeName, project.Port, project.Hosts });
         }
 
         [Fact]

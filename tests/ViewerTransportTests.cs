@@ -104,17 +104,17 @@ namespace Tests
             try
             {
                 IntPtr handle = form.Handle;
-                form.dockingState.Description = "127.0.0.1";
-                form.dockingState.PageSize = FreePort();
+                form.project.Hosts = "127.0.0.1";
+                form.project.Port = FreePort();
                 bool policyPortFree = Free(943);
                 Click(form.autoPreviewItem);
-                Connect(form.dockingState.PageSize).Close();
+                Connect(form.project.Port).Close();
 
-                FromTheLibrary(form.dockingState.PageSize, "from the library");
+                FromTheLibrary(form.project.Port, "from the library");
 
                 var manager = new LogManager();
                 manager.Appenders.Clear();
-                manager.Appenders.Add(new NetworkChannel { Key = "127.0.0.1", Value = form.dockingState.PageSize });
+                manager.Appenders.Add(new NetworkChannel { Key = "127.0.0.1", Value = form.project.Port });
                 new CryptoLoggerTraceListener(manager).WriteLine("from the viewer");
                 manager.Dispose();
 
@@ -147,17 +147,17 @@ namespace Tests
             try
             {
                 IntPtr handle = form.Handle;
-                form.dockingState.Description = "127.0.0.1";
-                form.dockingState.PageSize = FreePort();
+                form.project.Hosts = "127.0.0.1";
+                form.project.Port = FreePort();
                 for (int i = 0; i < 40; i++)
                 {
                     Click(form.autoPreviewItem);
-                    Connect(form.dockingState.PageSize).Close();
+                    Connect(form.project.Port).Close();
                     Thread.Sleep(i % 8);
                     Click(form.autoPreviewItem);
                 }
                 Click(form.autoPreviewItem);
-                FromTheLibrary(form.dockingState.PageSize, "after");
+                FromTheLibrary(form.project.Port, "after");
                 Assert.Equal(new[] { "after" }, Shown(form, 1));
 
                 // The test host outlives a session thread's unhandled exception, so the session whose

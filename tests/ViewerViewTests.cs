@@ -125,7 +125,7 @@ namespace Tests
 
                 Click(form, "closeOtherPagesItem");
                 Assert.Single(Names(form));
-                Assert.Single(form.dockingState.sections);
+                Assert.Single(form.project.sections);
             }
             finally
             {
@@ -170,7 +170,7 @@ namespace Tests
             {
                 LogFilter filter = form.activeTab.settings.Filter;
                 SessionFilter session = (SessionFilter)filter.AddFilter(typeof(SessionFilter));
-                session.Negated = true;
+                session.Enabled = true;
                 session.Patterns = new[] { "s1" };
                 LogRule rule = form.activeTab.settings.Rules[0];
                 rule.Enabled = true;
@@ -202,10 +202,10 @@ namespace Tests
             try
             {
                 RuleSpec rule = new RuleSpec();
-                rule.Negated = true;
+                rule.Enabled = true;
                 rule.Flags = Attributes.Attribute1;
                 rule.Config.Name = "auto %" + StringTable.ReadString(85) + "%";
-                form.dockingState.Filters.Add(rule);
+                form.project.Filters.Add(rule);
                 Add(form, "one", "s1");
                 Add(form, "two", "s2");
                 Add(form, "three", "s1");
@@ -287,7 +287,7 @@ namespace Tests
                 Answer<PageEditorForm>("Find next", d =>
                 {
                     PatternFilter title = (PatternFilter)((PageEditorForm.FindProperties)Edited(d)).Filter.AddFilter(typeof(WindowTitleFilter));
-                    title.Negated = true;
+                    title.Enabled = true;
                     title.Patterns = new[] { "apple" };
                 });
                 Click(form, "choosePageItem");
@@ -413,10 +413,10 @@ namespace Tests
         {
             LogFilter filter = new LogFilter();
             SessionFilter session = (SessionFilter)filter.AddFilter(typeof(SessionFilter));
-            session.Negated = true;
+            session.Enabled = true;
             session.Patterns = new[] { "web" };
             ThreadFilter thread = (ThreadFilter)filter.AddFilter(typeof(ThreadFilter));
-            thread.Negated = true;
+            thread.Enabled = true;
             thread.ThreadIDs = new[] { 7 };
             HostNameFilter inactive = (HostNameFilter)filter.AddFilter(typeof(HostNameFilter));
             inactive.Patterns = new[] { "elsewhere" };
@@ -493,7 +493,7 @@ namespace Tests
                 LogTreeView view = form.activeTab;
                 LogFilter filter = new LogFilter();
                 WindowTitleFilter title = (WindowTitleFilter)filter.AddFilter(typeof(WindowTitleFilter));
-                title.Negated = true;
+                title.Enabled = true;
                 title.Patterns = new[] { "apple" };
                 Func<string> focused = () => view.logTree.FocusedNode.GetValue(1).ToString();
                 BarStaticItem status = Get<BarStaticItem>(form, "statusItem");

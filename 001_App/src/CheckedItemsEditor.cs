@@ -280,7 +280,7 @@ namespace App {
     /// </summary>
     internal class LayoutPersister {
         private MainForm mainForm;
-        private XmlDocumentHandler2 layoutSaving;
+        private XmlDocumentHandler layoutSaving;
         private XmlDocumentHandler layoutLoaded;
         internal bool restoreEnabled = true;
         internal bool saveEnabled = true;
@@ -400,13 +400,13 @@ namespace App {
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         [System.Runtime.CompilerServices.SpecialName]
-        internal void AddLayoutSavingHandler(XmlDocumentHandler2 handler) {
+        internal void AddLayoutSavingHandler(XmlDocumentHandler handler) {
             layoutSaving += handler;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         [System.Runtime.CompilerServices.SpecialName]
-        internal void RemoveLayoutSavingHandler(XmlDocumentHandler2 handler) {
+        internal void RemoveLayoutSavingHandler(XmlDocumentHandler handler) {
             layoutSaving -= handler;
         }
 

@@ -12,7 +12,7 @@ namespace App
             : base("Connection")
         {
             Options = new SettingsFile(form);
-            Options.CopyFrom(form.dockingState);
+            Options.CopyFrom(form.project);
             Selected = new ConnectionProperties(Options);
             AddOkCancel();
         }
@@ -26,11 +26,11 @@ namespace App
                 this.options = options;
             }
 
-            public string PipeName { get { return options.Format; } set { options.Format = value; } }
+            public string PipeName { get { return options.PipeName; } set { options.PipeName = value; } }
 
-            public int Port { get { return options.PageSize; } set { options.PageSize = value; } }
+            public int Port { get { return options.Port; } set { options.Port = value; } }
 
-            public string Hosts { get { return options.Description; } set { options.Description = value; } }
+            public string Hosts { get { return options.Hosts; } set { options.Hosts = value; } }
         }
     }
 }

@@ -65,8 +65,6 @@ namespace App {
     
     public delegate bool ItemPredicate(LogEntry le);
     
-    internal delegate void XmlDocumentHandler2(System.Xml.XmlDocument doc);
-    
     internal interface IViewHost {
         
         System.Windows.Forms.Control HostControl { get; }

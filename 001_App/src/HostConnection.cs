@@ -57,7 +57,7 @@ namespace App {
                 options.StopListening();
                 // Errors go to the UI thread through BeginInvoke, which does not wait for the
                 // report to be shown.
-                Form.BeginInvoke( Form.pageCache, new object[] { ex, StringTable.ReadString(24820) + options.ToString() } );
+                Form.BeginInvoke( Form.errorReportHandler, new object[] { ex, StringTable.ReadString(24820) + options.ToString() } );
             }
 
         }
@@ -92,7 +92,7 @@ namespace App {
                 for ( ;;) {
                     LogEntry entry = new LogEntry();
                     reader.ReadContent( entry );
-                    Form.BeginInvoke( Form.stateHandler, new object[] { entry } );
+                    Form.BeginInvoke( Form.entryHandler, new object[] { entry } );
                 }
             } catch ( Exception ) {
             }

@@ -54,7 +54,7 @@ namespace App{
 			catch (Exception exp){
 				// Error happens
 				receiver.StopListening();
-				host.BeginInvoke(host.pageCache, new object[] { exp, StringTable.ReadString(24820) + receiver.ToString() });
+				host.BeginInvoke(host.errorReportHandler, new object[] { exp, StringTable.ReadString(24820) + receiver.ToString() });
 			}
 		}
 		/// <summary>

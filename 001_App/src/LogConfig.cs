@@ -66,7 +66,7 @@ namespace App
             a.Name = StringTable.ReadString(25173);
             a.Enabled = false;
             LevelFilter b = a.Filter.CreateFilter(typeof(LevelFilter)) as LevelFilter;
-            b.Negated = true;
+            b.Enabled = true;
             b.From = LogEntryLevel.Error;
             b.To = LogEntryLevel.Fatal;
             this.Rules.Add(a);

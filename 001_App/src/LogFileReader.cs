@@ -163,7 +163,7 @@ namespace App
 
                     e = new LogEntry();
                     reader.ReadContent(e);
-                    this.viewer.BeginInvoke(this.viewer.stateHandler, new object[] { e });
+                    this.viewer.BeginInvoke(this.viewer.entryHandler, new object[] { e });
                 }
             }
             catch

@@ -6,7 +6,7 @@ namespace App
 {
     /// <summary>
     /// The filters of a view, a rule or a search, at most one of each type. An entry matches when
-    /// every active filter (Negated set) matches it, so a set with no active filter matches all.
+    /// every active filter (Enabled set) matches it, so a set with no active filter matches all.
     /// </summary>
     internal class LogFilter
     {
@@ -25,7 +25,7 @@ namespace App
         {
             foreach (LogFilter2 filter in filters)
             {
-                if (filter.Negated && !filter.Matches(entry))
+                if (filter.Enabled && !filter.Matches(entry))
                     return false;
             }
             return true;

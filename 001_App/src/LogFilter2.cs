@@ -7,7 +7,7 @@ namespace App {
 	/// </summary>
 	public class LogFilter2 {
 		PolarityMode filterType;
-		internal bool Negated;
+		internal bool Enabled;
 
 		public LogFilter2() {
 		}
@@ -45,14 +45,14 @@ namespace App {
 
 			LogHelper.AppendAttribute(node, StringTable.ReadString(4292), assemblyQualifiedName);
 			LogHelper.AppendAttribute(node, StringTable.ReadString(29680), filterType);
-			LogHelper.AppendAttribute(node, StringTable.ReadString(15811), Negated);
+			LogHelper.AppendAttribute(node, StringTable.ReadString(15811), Enabled);
 		}
 
 		public virtual void LoadFromXml(XmlNode node) {
 			// A missing attribute keeps the current value. The type name is written but not read
 			// here.
 			filterType = LogHelper.ReadAttribute<PolarityMode>(node, StringTable.ReadString(29680), filterType);
-			Negated = LogHelper.ReadAttribute(node, StringTable.ReadString(15811), Negated);
+			Enabled = LogHelper.ReadAttribute(node, StringTable.ReadString(15811), Enabled);
 		}
 
 		internal LogFilter2 Clone() {
@@ -66,7 +66,7 @@ namespace App {
 		}
 
 		internal virtual void CopyFrom(LogFilter2 filter) {
-			Negated = filter.Negated;
+			Enabled = filter.Enabled;
 			filterType = filter.filterType;
 		}
 	}

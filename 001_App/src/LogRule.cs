@@ -49,11 +49,11 @@ namespace App
     /// <summary>
     /// A rule that opens a view for each distinct combination of the entry fields its Flags select
     /// (Attribute1..6: session, application, host, process, thread, level), set up from Config.
-    /// Only rules with Negated set are applied.
+    /// Only rules with Enabled set are applied.
     /// </summary>
     internal class RuleSpec
     {
-        internal bool Negated;
+        internal bool Enabled;
         internal Attributes Flags;
         internal LogConfig Config = new LogConfig();
 

@@ -20,7 +20,7 @@ namespace App
         {
             // An entry may arrive before any document exists, so a default document is created
             // first and the logger always has a document to register into.
-            if (dockingState == null) {
+            if (project == null) {
                 CreateDocument(StringTable.ReadString(12494));
             }
             logger.Register(entry);
@@ -112,7 +112,7 @@ namespace App
                 // string table and its format from the current document.
                 if (eventBus == null) {
                     ServerOptions serverOptions = new ServerOptions();
-                    serverOptions.SetFormat(dockingState.Format);
+                    serverOptions.SetPipeName(project.PipeName);
                     serverOptions.Server = StringTable.ReadString(12691);
                     eventBus = new SessionWorker(this, serverOptions);
                     connections.Add(eventBus);
@@ -139,7 +139,7 @@ namespace App
                 // nothing, so host and local connections are never started twice.
                 if (hostConnections == null) {
                     hostConnections = new List<HostConnection>();
-                    string[] addresses = GetHostAddresses(dockingState.Description);
+                    string[] addresses = GetHostAddresses(project.Hosts);
                     HostOptions hostOptions;
                     HostConnection hostConnection;
                     foreach (string addressStr in addresses) {
@@ -148,7 +148,7 @@ namespace App
                             hostOptions.HostName = addressStr;
                             // Every host is reached on the same port, taken from the document's
                             // PageSize value.
-                            hostOptions.Port = dockingState.PageSize;
+                            hostOptions.Port = project.Port;
                             hostConnection = new HostConnection(this, hostOptions);
                             connections.Add(hostConnection);
                             hostConnection.Start();
@@ -247,7 +247,7 @@ namespace App
         {
             try {
                 documentTabs.TabPages.Clear();
-                foreach (LogConfig config in dockingState.sections) {
+                foreach (LogConfig config in project.sections) {
                     // Sections that have a summary get no tab when tabs are rebuilt, although
                     // CreateTab can still give them one with the auto icon.
                     if (config.HasSummary() == false) {

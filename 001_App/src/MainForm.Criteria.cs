@@ -164,9 +164,9 @@ namespace App {
                 // value, and open it as a new document. These handlers do not call MarkDirty,
                 // unlike OnCopyTabClick.
                 SessionFilter filter = (config.Filter.AddFilter(typeof(SessionFilter)) as SessionFilter);
-                // Negated is set on every quick filter the same way, so this and the other
+                // Enabled is set on every quick filter the same way, so this and the other
                 // handlers must change together to keep their behavior the same.
-                filter.Negated = true;
+                filter.Enabled = true;
                 filter.Patterns = new string[1] {
                         this.currentPage.Record.SessionName};
                 config.Name = (StringTable.ReadString(13677) + this.currentPage.Record.SessionName);
@@ -184,7 +184,7 @@ namespace App {
                 {
                     LogConfig config = new LogConfig();
                     AppNameFilter filter = (config.Filter.AddFilter(typeof(AppNameFilter)) as AppNameFilter);
-                    filter.Negated = true;
+                    filter.Enabled = true;
                     filter.Patterns = new string[1] {
                             this.currentPage.Record.AppName};
                     config.Name = (StringTable.ReadString(13696) + this.currentPage.Record.AppName);
@@ -207,7 +207,7 @@ namespace App {
 
                 LogConfig config = new LogConfig();
                 HostNameFilter filter = (config.Filter.AddFilter(typeof(HostNameFilter)) as HostNameFilter);
-                filter.Negated = true;
+                filter.Enabled = true;
                 filter.Patterns = new string[1] {
                         this.currentPage.Record.HostName};
                 config.Name = (StringTable.ReadString(13717) + this.currentPage.Record.HostName);
@@ -228,7 +228,7 @@ namespace App {
 
                 LogConfig config = new LogConfig();
                 ThreadFilter filter = (config.Filter.AddFilter(typeof(ThreadFilter)) as ThreadFilter);
-                filter.Negated = true;
+                filter.Enabled = true;
                 filter.ThreadIDs = new int[1] {
                         this.currentPage.Record.ThreadId};
                 config.Name = (StringTable.ReadString(13740) + this.currentPage.Record.ThreadId.ToString());
@@ -249,7 +249,7 @@ namespace App {
 
                 LogConfig config = new LogConfig();
                 ProcessFilter filter = (config.Filter.AddFilter(typeof(ProcessFilter)) as ProcessFilter);
-                filter.Negated = true;
+                filter.Enabled = true;
                 filter.ProcessIDs = new int[1] {
                         this.currentPage.Record.ProcessId};
                 config.Name = (StringTable.ReadString(13763) + this.currentPage.Record.ProcessId.ToString());
@@ -316,7 +316,7 @@ namespace App {
 
                 LogConfig config = new LogConfig();
                 LevelFilter filter = (config.Filter.AddFilter(typeof(LevelFilter)) as LevelFilter);
-                filter.Negated = true;
+                filter.Enabled = true;
                 // The level range is a single value: From and To are both set to the selected
                 // record's level.
                 filter.From = (filter.To = this.currentPage.Record.GetLevel());
@@ -365,7 +365,7 @@ namespace App {
                     // selected record the exception ends in the error dialog.
                     LogFilter filter = new LogFilter();
                     IdFilter idFilter = (filter.AddFilter(typeof(IdFilter)) as IdFilter);
-                    idFilter.Negated = true;
+                    idFilter.Enabled = true;
                     idFilter.ID = this.currentPage.Record.Id;
                     bool found = view.FindNext(filter, null);
                     // If the record is not present in the target view, focus is cleared rather
@@ -386,7 +386,7 @@ namespace App {
 
         private void OnStartupOptionToggled(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             // Saved in the docking state, so it affects later startups, not the current window.
-            this.dockingState.StartupOption = this.startupOptionItem.Checked;
+            this.project.AutoViewsEnabled = this.startupOptionItem.Checked;
         }
 
         private void OnCloseAllTabsClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {

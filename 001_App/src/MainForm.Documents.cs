@@ -21,7 +21,7 @@ namespace App
 				// The question is asked only when a project is open and the collector has already
 				// recorded entries; answering Yes rebuilds the tabs and replaces the collector
 				// before the new files are loaded.
-				if (dockingState != null && logger != null && logger.SequenceCounter > 0)
+				if (project != null && logger != null && logger.SequenceCounter > 0)
 					if (MessageBox.Show(StringTable.ReadString(12809), StringTable.ReadString(12449), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 						ReloadTabs();
 
@@ -159,14 +159,14 @@ namespace App
             {
                 // The new SettingsFile is assigned before Load, so a failed load must null it out
                 // again in the catch, leaving no half-loaded project behind.
-                dockingState = new SettingsFile(this);
-                dockingState.Load(p_filepath);
+                project = new SettingsFile(this);
+                project.Load(p_filepath);
 
                 RefreshView();
             }
             catch (Exception p_ex)
             {
-                dockingState = null;
+                project = null;
                 DialogResult result = MessageBox.Show(StringTable.ReadString(13263) + p_ex.Message, StringTable.ReadString(12449), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 ResetAfterError();
             }
@@ -184,11 +184,11 @@ namespace App
 
             try
             {
-                dockingState = new SettingsFile(this);
-                dockingState.Name = p_project_name;
+                project = new SettingsFile(this);
+                project.Name = p_project_name;
                 // The name is set before the defaults are applied; the title is then rebuilt from
                 // that name.
-                dockingState.ResetDefaults();
+                project.ResetDefaults();
 
                 RefreshView();
 
@@ -273,7 +273,7 @@ namespace App
 			DialogResult p_return_value = DialogResult.Yes;
 			try
 			{
-				if (isBusy == true)	
+				if (isDirty == true)	
 				{
 					p_return_value = MessageBox.Show(StringTable.ReadString(13357), StringTable.ReadString(12449), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 					if (p_return_value == DialogResult.Yes && !SaveDocument())
@@ -291,12 +291,12 @@ namespace App
 		
 		private bool SaveDocument()
 		{
-			if (dockingState == null)
+			if (project == null)
 				return false;
 			// A project never saved has an empty path and goes through the Save As dialog instead.
-			if (dockingState.filePath == string.Empty)
+			if (project.filePath == string.Empty)
 				return SaveDocumentAs();
-			return SaveDocumentTo(dockingState.filePath);
+			return SaveDocumentTo(project.filePath);
 		}
 		
 		private bool SaveDocumentAs()
@@ -323,13 +323,13 @@ namespace App
 		{
 			try
 			{
-				if (dockingState != null)
+				if (project != null)
 				{
 					// The unsaved flag is cleared only when Save reports success; a false result
 					// leaves the title marked as changed.
-					if (dockingState.Save(p_file_path) == true)
+					if (project.Save(p_file_path) == true)
 					{
-						isBusy = false;
+						isDirty = false;
 						UpdateTitle();
 						return true;				
 					}
@@ -349,19 +349,19 @@ namespace App
 				// Controls are enabled and the changed flag cleared before the tabs are rebuilt,
 				// so the fresh project starts clean.
 				SetControlsEnabled(true);
-				isBusy = false;
+				isDirty = false;
 
                 ReloadTabs();
                 UpdateTitle();
 
 				// Throws when typeFilters is empty; the empty catch then skips the connection
 				// steps below.
-				settings = dockingState.typeFilters[0];
-				if (dockingState.ShowNumbers == true)
+				settings = project.typeFilters[0];
+				if (project.LiveRefreshEnabled == true)
 				{
 					AddPrimaryConnection();
 				}
-				if (dockingState.AutoLoad == true)
+				if (project.AutoPreviewEnabled == true)
 				{
 					ConnectToHosts();
 				}
@@ -376,7 +376,7 @@ namespace App
 			// A new collector replaces the old one, so entries counted before the reload are
 			// discarded with it.
 			logger = new TraceCollector(this);
-			dockingState.PruneSections();
+			project.PruneSections();
 			loadedPages.Clear();
 			RebuildTabs();
 
@@ -395,9 +395,9 @@ namespace App
 			try
 			{
 				// The title is rebuilt only on the first change, not on every later one.
-				if (isBusy == false)
+				if (isDirty == false)
 				{
-					isBusy = true;
+					isDirty = true;
 					UpdateTitle();
 				}
 			}
@@ -411,10 +411,10 @@ namespace App
 			try
 			{
 				string temp_title = string.Empty;
-                if (dockingState != null)
+                if (project != null)
                 {
-                    temp_title = dockingState.Name;
-                    if (isBusy == true)
+                    temp_title = project.Name;
+                    if (isDirty == true)
                         temp_title += StringTable.ReadString(13631);
                     // For example a project named "Demo" with changes becomes name, change marker,
                     // separator, then the product tag; with no project only the product tag
@@ -448,7 +448,7 @@ namespace App
 			{
                 // The section is added before the tab is created, so a tab failure still leaves
                 // the section in the project and the method returns null.
-                dockingState.sections.Add(p_config);
+                project.sections.Add(p_config);
 				LogTreeView tempFileTab = CreateTab(p_config);
 				if (p_showTab)
 					tempFileTab.ReloadLogs();
@@ -465,7 +465,7 @@ namespace App
 			try
 			{
 				showHiddenItemsItem.Checked = dataStore.IsActive;
-				startupOptionItem.Checked = dockingState.IsEnabled;
+				startupOptionItem.Checked = project.AutoViewsEnabled;
 				if (p_tab != null)
 				{
 					refreshItem.Enabled = true;
@@ -474,7 +474,7 @@ namespace App
 					pageHighlightItem.Down = p_tab.settings.LoggingEnabled;
 					removeItem.Enabled = p_tab.settings.ReportEnabled;
 					// Closing the other tabs is offered only while more than one section exists.
-					closeOtherPagesItem.Enabled = dockingState.sections.Count > 1;
+					closeOtherPagesItem.Enabled = project.sections.Count > 1;
 					return;
 				}
 				refreshItem.Enabled = true;
@@ -527,7 +527,7 @@ namespace App
                 temp_config.AddDefaultRule();
                 // The default name counts one past the current sections, e.g. with 3 sections the
                 // prefix is followed by 4.
-                temp_config.Name = StringTable.ReadString(13634) + (dockingState.sections.Count + 1).ToString();
+                temp_config.Name = StringTable.ReadString(13634) + (project.sections.Count + 1).ToString();
 
                 OptionsForm tabView = new OptionsForm(temp_config);
                 DialogResult result = tabView.ShowDialog();
@@ -584,7 +584,7 @@ namespace App
                     documentTabs.TabPages.Remove(p_passed_tabpage);
                     p_passed_tabpage.Dispose();
 
-                    dockingState.sections.Remove(TempFileTab.settings);
+                    project.sections.Remove(TempFileTab.settings);
                     loadedPages.Remove(TempFileTab);
                     // The summary key is dropped from the collector's seen keys so it no longer
                     // refers to the removed section.

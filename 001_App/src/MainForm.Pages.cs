@@ -214,7 +214,7 @@ namespace App
                 {
                     RemovePrimaryConnection();
                 }
-                dockingState.LiveRefreshEnabled = liveRefreshItem.Down;
+                project.LiveRefreshEnabled = liveRefreshItem.Down;
                 MarkDirty();
             }
             catch (Exception ex)
@@ -237,7 +237,7 @@ namespace App
                 {
                     DisconnectHosts();
                 }
-                dockingState.AutoPreviewEnabled = autoPreviewItem.Down;
+                project.AutoPreviewEnabled = autoPreviewItem.Down;
                 MarkDirty();
             }
             catch (Exception ex)
@@ -254,7 +254,7 @@ namespace App
                 {
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        FileOpenFlags changes = dockingState.CopyFrom(dlg.Options);
+                        FileOpenFlags changes = project.CopyFrom(dlg.Options);
 
                         // Bits 1 and 4 of the returned change flags mean the primary connection must
                         // be rebuilt; it is always dropped first and only re-added when live refresh
@@ -262,7 +262,7 @@ namespace App
                         if ((changes & FileOpenFlags.ReadCreate) != 0)
                         {
                             RemovePrimaryConnection();
-                            if (dockingState.LiveRefreshEnabled)
+                            if (project.LiveRefreshEnabled)
                             {
                                 AddPrimaryConnection();
                             }
@@ -274,7 +274,7 @@ namespace App
                         if ((changes & FileOpenFlags.WriteAll) != 0)
                         {
                             DisconnectHosts();
-                            if (dockingState.AutoPreviewEnabled)
+                            if (project.AutoPreviewEnabled)
                             {
                                 ConnectToHosts();
                             }
@@ -368,7 +368,7 @@ namespace App
 
                 foreach (LogFilter2 item in settings.Filters)
                 {
-                    if (item.Negated)
+                    if (item.Enabled)
                     {
                         return false;
                     }
@@ -560,16 +560,16 @@ namespace App
         {
             try
             {
-                if (dockingState != null)
+                if (project != null)
                 {
                     using (SettingsForm dlg = new SettingsForm(this))
                     {
                         DialogResult result = dlg.ShowDialog(this);
                         if (result == DialogResult.OK)
                         {
-                            // The host list is saved only on OK and only while dockingState exists.
+                            // The host list is saved only on OK and only while project exists.
                             // Existing host connections are not restarted here.
-                            dockingState.HostList = Setting.Parse(dlg.HostList);
+                            project.Hosts = Setting.Parse(dlg.HostList);
                             MarkDirty();
                         }
                     }

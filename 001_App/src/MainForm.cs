@@ -134,19 +134,19 @@ namespace App
 		internal DevExpress.Utils.ImageCollection toolImages;
 		private BarButtonItem copyTextItem;
 		private System.Windows.Forms.ImageList imageList;
-		internal LogEntryCallback stateHandler;
-		internal MainForm.ErrorReportHandler pageCache;
+		internal LogEntryCallback entryHandler;
+		internal MainForm.ErrorReportHandler errorReportHandler;
 		private bool isLoading;
 		private LocalConnection localConnection;
 		private SessionWorker eventBus;
 		private List<HostConnection> hostConnections;
 		internal LayoutPersister dataStore;
-		internal SettingsFile dockingState;
+		internal SettingsFile project;
 		internal TraceCollector logger;
 		private IViewHost activeView;
 		internal LogTreeView activeTab;
 		internal TreeNodeData activePage;
-		internal bool isBusy;
+		internal bool isDirty;
 		internal bool suppressDirtyMarking;
 		internal LogFilter settings;
 		internal string ClipboardText;
@@ -171,10 +171,10 @@ namespace App
 			// Holds the delegate in a field so one instance stays reachable for the form's
 			// lifetime. Code that registers and later unregisters this callback should use this
 			// same instance.
-			stateHandler = new LogEntryCallback(AddLogEntry);
-			// Error reports are routed through this delegate to ShowError. Like stateHandler, it
+			entryHandler = new LogEntryCallback(AddLogEntry);
+			// Error reports are routed through this delegate to ShowError. Like entryHandler, it
 			// is created once per form and kept in a field.
-			pageCache = new MainForm.ErrorReportHandler(this.ShowError);
+			errorReportHandler = new MainForm.ErrorReportHandler(this.ShowError);
             // Creates the menus, toolbars, dock panels, tab pages and lists. Every designer field
             // above stays null until this call returns.
             InitializeComponent();

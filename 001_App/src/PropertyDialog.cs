@@ -119,7 +119,7 @@ namespace App
         public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
         {
             PropertyDescriptorCollection rows = new PropertyDescriptorCollection(null);
-            rows.Add(new ValueDescriptor("Enabled", typeof(bool), c => ((LogFilter2) c).Negated, (c, v) => ((LogFilter2) c).Negated = (bool) v));
+            rows.Add(new ValueDescriptor("Enabled", typeof(bool), c => ((LogFilter2) c).Enabled, (c, v) => ((LogFilter2) c).Enabled = (bool) v));
             foreach (PropertyDescriptor row in TypeDescriptor.GetProperties(value, attributes))
                 rows.Add(row);
             return rows;

@@ -5,7 +5,7 @@ namespace App
 {
     /// <summary>
     /// The named pipe the viewer serves: its full name is built from Server and the pipe name set
-    /// through SetFormat.
+    /// through SetPipeName.
     /// </summary>
     class ServerOptions : ContentSource
     {
@@ -16,7 +16,7 @@ namespace App
         {
         }
 
-        internal void SetFormat(string pipeName)
+        internal void SetPipeName(string pipeName)
         {
             this.pipeName = pipeName;
         }

@@ -93,7 +93,7 @@ namespace App {
                 progressData[0] = ex;
                 progressData[1] = StringTable.ReadString(25116) + options.ToString();
 
-                Owner.BeginInvoke(Owner.pageCache, progressData);
+                Owner.BeginInvoke(Owner.errorReportHandler, progressData);
             }
         }
 
@@ -111,7 +111,7 @@ namespace App {
                         // disconnects or the pipe fails.
                         threadStream.ReadContent(entry);
 
-                        Owner.BeginInvoke(Owner.stateHandler, new object[] { entry });
+                        Owner.BeginInvoke(Owner.entryHandler, new object[] { entry });
                     }
                 } catch {
                 }

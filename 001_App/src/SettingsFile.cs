@@ -18,20 +18,15 @@ namespace App
         // The rules that create a view for each new key they build from an entry.
         internal List<RuleSpec> Filters = new List<RuleSpec>();
         // The name of the pipe the viewer serves.
-        internal string Format = StorageItem.DefaultLocation;
+        internal string PipeName = StorageItem.DefaultLocation;
         // The TCP port the viewer listens on for each host.
-        internal int PageSize = 499;
+        internal int Port = NetworkChannel.DefaultPort;
         // The host addresses, separated by '#', or the marker for every local address.
-        internal string Description = StringTable.ReadString(12694);
+        internal string Hosts = StringTable.ReadString(12694);
         // Serve the pipe; listen on the hosts; create views from the rules.
-        internal bool ShowNumbers = true;
-        internal bool AutoLoad;
-        internal bool IsEnabled = true;
-
-        internal string HostList { set { Description = value; } }
-        internal bool LiveRefreshEnabled { get { return ShowNumbers; } set { ShowNumbers = value; } }
-        internal bool AutoPreviewEnabled { get { return AutoLoad; } set { AutoLoad = value; } }
-        internal bool StartupOption { set { IsEnabled = value; } }
+        internal bool LiveRefreshEnabled = true;
+        internal bool AutoPreviewEnabled;
+        internal bool AutoViewsEnabled = true;
 
         internal SettingsFile(MainForm owner)
         {
@@ -66,15 +61,15 @@ namespace App
         internal FileOpenFlags CopyFrom(SettingsFile options)
         {
             FileOpenFlags changes = FileOpenFlags.None;
-            if (Format != options.Format)
+            if (PipeName != options.PipeName)
                 changes |= FileOpenFlags.ReadOnly;
-            if (PageSize != options.PageSize)
+            if (Port != options.Port)
                 changes |= FileOpenFlags.WriteOnly;
-            if (Description != options.Description)
+            if (Hosts != options.Hosts)
                 changes |= FileOpenFlags.Truncate;
-            Format = options.Format;
-            PageSize = options.PageSize;
-            Description = options.Description;
+            PipeName = options.PipeName;
+            Port = options.Port;
+            Hosts = options.Hosts;
             return changes;
         }
 
@@ -83,12 +78,12 @@ namespace App
             XmlDocument document = new XmlDocument();
             document.Load(path);
             XmlNode root = document.DocumentElement;
-            Format = LogHelper.ReadAttribute(root, "Pipe", Format);
-            PageSize = LogHelper.ReadAttribute(root, "Port", PageSize);
-            Description = LogHelper.ReadAttribute(root, "Hosts", Description);
-            ShowNumbers = LogHelper.ReadAttribute(root, "ServePipe", ShowNumbers);
-            AutoLoad = LogHelper.ReadAttribute(root, "ListenOnHosts", AutoLoad);
-            IsEnabled = LogHelper.ReadAttribute(root, "AutoViews", IsEnabled);
+            PipeName = LogHelper.ReadAttribute(root, "Pipe", PipeName);
+            Port = LogHelper.ReadAttribute(root, "Port", Port);
+            Hosts = LogHelper.ReadAttribute(root, "Hosts", Hosts);
+            LiveRefreshEnabled = LogHelper.ReadAttribute(root, "ServePipe", LiveRefreshEnabled);
+            AutoPreviewEnabled = LogHelper.ReadAttribute(root, "ListenOnHosts", AutoPreviewEnabled);
+            AutoViewsEnabled = LogHelper.ReadAttribute(root, "AutoViews", AutoViewsEnabled);
             foreach (XmlNode node in root.SelectNodes("View"))
             {
                 LogConfig config = new LogConfig();
@@ -104,7 +99,7 @@ namespace App
             foreach (XmlNode node in root.SelectNodes("AutoView"))
             {
                 RuleSpec rule = new RuleSpec();
-                rule.Negated = LogHelper.ReadAttribute(node, "Enabled", rule.Negated);
+                rule.Enabled = LogHelper.ReadAttribute(node, "Enabled", rule.Enabled);
                 rule.Flags = (Attributes)LogHelper.ReadAttribute(node, "Fields", (int)rule.Flags);
                 rule.Config.LoadXml(node.SelectSingleNode("View"));
                 Filters.Add(rule);
@@ -119,12 +114,12 @@ namespace App
         {
             XmlDocument document = new XmlDocument();
             XmlNode root = document.AppendChild(document.CreateElement("Project"));
-            LogHelper.AppendAttribute(root, "Pipe", Format);
-            LogHelper.AppendAttribute(root, "Port", PageSize);
-            LogHelper.AppendAttribute(root, "Hosts", Description);
-            LogHelper.AppendAttribute(root, "ServePipe", ShowNumbers);
-            LogHelper.AppendAttribute(root, "ListenOnHosts", AutoLoad);
-            LogHelper.AppendAttribute(root, "AutoViews", IsEnabled);
+            LogHelper.AppendAttribute(root, "Pipe", PipeName);
+            LogHelper.AppendAttribute(root, "Port", Port);
+            LogHelper.AppendAttribute(root, "Hosts", Hosts);
+            LogHelper.AppendAttribute(root, "ServePipe", LiveRefreshEnabled);
+            LogHelper.AppendAttribute(root, "ListenOnHosts", AutoPreviewEnabled);
+            LogHelper.AppendAttribute(root, "AutoViews", AutoViewsEnabled);
             foreach (LogConfig config in sections)
             {
                 if (!config.HasSummary())
@@ -135,7 +130,7 @@ namespace App
             foreach (RuleSpec rule in Filters)
             {
                 XmlNode node = LogHelper.AppendElement(root, "AutoView");
-                LogHelper.AppendAttribute(node, "Enabled", rule.Negated);
+                LogHelper.AppendAttribute(node, "Enabled", rule.Enabled);
                 LogHelper.AppendAttribute(node, "Fields", (int)rule.Flags);
                 rule.Config.SaveXml(LogHelper.AppendElement(node, "View"));
             }

@@ -10,7 +10,7 @@ namespace App
         internal SettingsForm(MainForm form)
             : base("Hosts")
         {
-            hosts.Hosts = form.dockingState.Description;
+            hosts.Hosts = form.project.Hosts;
             Selected = hosts;
             AddOkCancel();
         }

@@ -48,18 +48,18 @@ namespace App
 					System.Type instanceType = context.Instance.GetType();
 					if (instanceType.Equals(typeof(SessionFilter)))
 					{
-						available = new string[TraceCollector.UrlIndex.Count];
-						TraceCollector.UrlIndex.Keys.CopyTo(available,0);
+						available = new string[TraceCollector.SessionNames.Count];
+						TraceCollector.SessionNames.Keys.CopyTo(available,0);
 					} 
 					else if (instanceType.Equals(typeof(AppNameFilter)))
 					{
-						available = new string[TraceCollector.FileIndex.Count];
-						TraceCollector.FileIndex.Keys.CopyTo(available,0);
+						available = new string[TraceCollector.AppNames.Count];
+						TraceCollector.AppNames.Keys.CopyTo(available,0);
 					} 
 					else if (instanceType.Equals(typeof(HostNameFilter)))
 					{
-						available = new string[TraceCollector.TypeIndex.Count];
-						TraceCollector.TypeIndex.Keys.CopyTo(available,0);
+						available = new string[TraceCollector.HostNames.Count];
+						TraceCollector.HostNames.Keys.CopyTo(available,0);
 					} 	//	if
 
 					// The editor service is handed over so the control can close the drop-down

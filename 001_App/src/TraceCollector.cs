@@ -23,18 +23,18 @@ namespace App
       this.Session = owner;
       // The indexes are static and shared by every instance, so building a new collector empties
       // the indexes filled by any earlier one.
-      UrlIndex.Clear();
-      FileIndex.Clear();
-      TypeIndex.Clear();
+      SessionNames.Clear();
+      AppNames.Clear();
+      HostNames.Clear();
       ThreadIndex.Clear();
       ProcessIndex.Clear();
     }
 
-    internal static Dictionary<string, object> UrlIndex =
+    internal static Dictionary<string, object> SessionNames =
       new Dictionary<string, object>();
-    internal static Dictionary<string, object> FileIndex =
+    internal static Dictionary<string, object> AppNames =
       new Dictionary<string, object>();
-    internal static Dictionary<string, object> TypeIndex =
+    internal static Dictionary<string, object> HostNames =
       new Dictionary<string, object>();
     internal static Dictionary<int, object> ThreadIndex =
       new Dictionary<int, object>();
@@ -49,7 +49,7 @@ namespace App
     internal void FlushPending()
     {
       // When rules are disabled, pending entries are kept but no views are opened for them.
-      if (!this.Session.dockingState.IsEnabled)
+      if (!this.Session.project.AutoViewsEnabled)
       {
         return;
       }
@@ -61,10 +61,10 @@ namespace App
 
     private void OpenRuleViews(LogEntry evt, bool reload)
     {
-      foreach (RuleSpec filter in this.Session.dockingState.Filters)
+      foreach (RuleSpec filter in this.Session.project.Filters)
       {
-        // Only rules with Negated set produce views; the others are passed over.
-        if (!filter.Negated)
+        // Only rules with Enabled set produce views; the others are passed over.
+        if (!filter.Enabled)
         {
           continue;
         }
@@ -149,7 +149,7 @@ namespace App
       {
         SessionFilter sessionFilter = (config.Filter
           .GetOrAdd(typeof(SessionFilter)) as SessionFilter);
-        sessionFilter.Negated = true;
+        sessionFilter.Enabled = true;
         sessionFilter.Patterns = new string[1] { evt.source };
       }
 
@@ -157,7 +157,7 @@ namespace App
       {
         AppNameFilter appNameFilter = (config.Filter
           .GetOrAdd(typeof(AppNameFilter)) as AppNameFilter);
-        appNameFilter.Negated = true;
+        appNameFilter.Enabled = true;
         appNameFilter.Patterns = new string[1] { evt.category };
       }
 
@@ -165,7 +165,7 @@ namespace App
       {
         HostNameFilter hostNameFilter = (config.Filter
           .GetOrAdd(typeof(HostNameFilter)) as HostNameFilter);
-        hostNameFilter.Negated = true;
+        hostNameFilter.Enabled = true;
         hostNameFilter.Patterns = new string[1] { evt.context };
       }
 
@@ -173,7 +173,7 @@ namespace App
       {
         ProcessFilter processFilter = (config.Filter
           .GetOrAdd(typeof(ProcessFilter)) as ProcessFilter);
-        processFilter.Negated = true;
+        processFilter.Enabled = true;
         processFilter.ProcessIDs = new int[1] { evt.depth };
       }
 
@@ -181,7 +181,7 @@ namespace App
       {
         ThreadFilter threadFilter = (config.Filter
           .GetOrAdd(typeof(ThreadFilter)) as ThreadFilter);
-        threadFilter.Negated = true;
+        threadFilter.Enabled = true;
         threadFilter.ThreadIDs = new int[1] { evt.sequence };
       }
 
@@ -189,7 +189,7 @@ namespace App
       {
         LevelFilter levelFilter = (config.Filter
           .GetOrAdd(typeof(LevelFilter)) as LevelFilter);
-        levelFilter.Negated = true;
+        levelFilter.Enabled = true;
         levelFilter.From = levelFilter.To = evt.level;
       }
     }
@@ -209,13 +209,13 @@ namespace App
       evt.id = this.SequenceCounter;
       this.Pending.Add(evt);
 
-      UrlIndex[evt.source] = null;
-      FileIndex[evt.category] = null;
-      TypeIndex[evt.context] = null;
+      SessionNames[evt.source] = null;
+      AppNames[evt.category] = null;
+      HostNames[evt.context] = null;
       ProcessIndex[evt.depth] = null;
       ThreadIndex[evt.sequence] = null;
 
-      if (Session.dockingState.IsEnabled)
+      if (Session.project.AutoViewsEnabled)
       {
         OpenRuleViews(evt, false);
       }
