@@ -30,7 +30,7 @@ namespace Tests
                 project.Hosts = "127.0.0.1#127.0.0.2";
                 project.LiveRefreshEnabled = false;
                 project.AutoViewsEnabled = false;
-                form.AddDocument(new LogConfig { Name = "errors", Locked = false }, false);
+                form.AddDocument(new LogConfig { Name = "errors", FilterEnabled = false }, false);
                 project.Filters.Add(new RuleSpec { Enabled = true, Flags = Attributes.Attribute2 });
                 form.MarkDirty();
                 // Save As past its file dialog (whose filter is a token Mono refuses), then Save.
@@ -46,7 +46,7 @@ namespace Tests
                 Assert.Equal(new object[] { "pipe-2", 4600, "127.0.0.1#127.0.0.2", false, false },
                     new object[] { opened.PipeName, opened.Port, opened.Hosts, opened.LiveRefreshEnabled, opened.AutoViewsEnabled });
                 Assert.Equal(new[] { project.sections[0].Name, "errors" }, opened.sections.ConvertAll(c => c.Name));
-                Assert.False(opened.sections[1].Locked);
+                Assert.False(opened.sections[1].FilterEnabled);
                 Assert.Single(opened.typeFilters);
                 Assert.Equal(Attributes.Attribute2, Assert.Single(opened.Filters).Flags);
                 Assert.Equal(2, form.loadedPages.Count);

@@ -180,13 +180,13 @@ namespace Tests
                 Assert.Equal(new[] { "one" }, Messages(form.activeTab));
 
                 Raise(Get<BarSubItem>(form, "pageMenuItem"), "Popup", EventArgs.Empty);
-                Click(form, "pageLockItem");
+                Click(form, "pageFilterItem");
                 Assert.Equal(new[] { "one", "two" }, Messages(form.activeTab));
                 System.Drawing.Color color = System.Drawing.Color.Empty;
                 Assert.True(form.activeTab.settings.TryGetColor(two, ref color));
                 Click(form, "pageHighlightItem");
                 Assert.False(form.activeTab.settings.TryGetColor(two, ref color));
-                Click(form, "pageLockItem");
+                Click(form, "pageFilterItem");
                 Assert.Equal(new[] { "one" }, Messages(form.activeTab));
             }
             finally

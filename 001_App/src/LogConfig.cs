@@ -18,27 +18,22 @@ namespace App
         internal uint ProcessedCount;
         internal bool HasChanges;
         internal bool FilterEnabled = true;
-        internal bool LoggingEnabled = true;
-        internal Options Channels = Options.Option1 | Options.Option2 | Options.Option5 | Options.Option6 | Options.Option8 | Options.Option9;
+        internal bool HighlightEnabled = true;
+        internal Options VisibleColumns = Options.Option1 | Options.Option2 | Options.Option5 | Options.Option6 | Options.Option8 | Options.Option9;
         internal LogFilter Filter = new LogFilter();
         internal List<LogRule> Rules = new List<LogRule>();
-        internal bool ReportEnabled = true;
+        internal bool Removable = true;
         internal string Summary = string.Empty;
-
-        // The names the view menu reads these settings under.
-        internal bool Locked { get { return FilterEnabled; } set { FilterEnabled = value; } }
-        internal bool Highlighted { get { return LoggingEnabled; } set { LoggingEnabled = value; } }
-        internal Options ViewOptions { get { return Channels; } }
 
         /// <summary>
         /// Rules are checked in list order and a later enabled match overwrites the colour of an
         /// earlier one, so the last matching rule wins. Returns false and leaves b untouched when
-        /// LoggingEnabled is off or no enabled rule matches.
+        /// HighlightEnabled is off or no enabled rule matches.
         /// </summary>
         internal bool TryGetColor(LogEntry a, ref Color b)
         {
             bool c = false;
-            if (this.LoggingEnabled)
+            if (this.HighlightEnabled)
             {
                 foreach (LogRule d in this.Rules)
                 {
@@ -205,15 +200,15 @@ namespace App
         }
 
         /// <summary>
-        /// Copies settings only. The entry tree, FilterEnabled and LoggingEnabled are left as they
+        /// Copies settings only. The entry tree, FilterEnabled and HighlightEnabled are left as they
         /// are, and rules are cloned so edits here do not reach the source.
         /// </summary>
         internal void CopyFrom(LogConfig a)
         {
             this.Name = a.Name;
-            this.Channels = a.Channels;
+            this.VisibleColumns = a.VisibleColumns;
             this.Filter.CopyFrom(a.Filter);
-            this.ReportEnabled = a.ReportEnabled;
+            this.Removable = a.Removable;
             this.Rules.Clear();
             foreach (LogRule b in a.Rules)
             {
@@ -222,16 +217,16 @@ namespace App
         }
 
         /// <summary>
-        /// Current field values act as defaults for absent attributes. Channels round-trips as an
+        /// Current field values act as defaults for absent attributes. VisibleColumns round-trips as an
         /// int.
         /// </summary>
         internal void LoadXml(XmlNode a)
         {
             this.Name = LogHelper.ReadAttribute(a, StringTable.ReadString(6829), this.Name);
             this.FilterEnabled = LogHelper.ReadAttribute(a, StringTable.ReadString(25226), this.FilterEnabled);
-            this.LoggingEnabled = LogHelper.ReadAttribute(a, StringTable.ReadString(25255), this.LoggingEnabled);
-            this.Channels = (Options) LogHelper.ReadAttribute(a, StringTable.ReadString(25284), (int) this.Channels);
-            this.ReportEnabled = LogHelper.ReadAttribute(a, StringTable.ReadString(25299), this.ReportEnabled);
+            this.HighlightEnabled = LogHelper.ReadAttribute(a, StringTable.ReadString(25255), this.HighlightEnabled);
+            this.VisibleColumns = (Options) LogHelper.ReadAttribute(a, StringTable.ReadString(25284), (int) this.VisibleColumns);
+            this.Removable = LogHelper.ReadAttribute(a, StringTable.ReadString(25299), this.Removable);
             XmlNode b = a.SelectSingleNode(StringTable.ReadString(25324));
             this.Filter.LoadFromXml(b);
             this.LoadRules(a);
@@ -255,9 +250,9 @@ namespace App
         {
             LogHelper.AppendAttribute(a, StringTable.ReadString(6829), this.Name);
             LogHelper.AppendAttribute(a, StringTable.ReadString(25226), this.FilterEnabled);
-            LogHelper.AppendAttribute(a, StringTable.ReadString(25255), this.LoggingEnabled);
-            LogHelper.AppendAttribute(a, StringTable.ReadString(25284), (int) this.Channels);
-            LogHelper.AppendAttribute(a, StringTable.ReadString(25299), this.ReportEnabled);
+            LogHelper.AppendAttribute(a, StringTable.ReadString(25255), this.HighlightEnabled);
+            LogHelper.AppendAttribute(a, StringTable.ReadString(25284), (int) this.VisibleColumns);
+            LogHelper.AppendAttribute(a, StringTable.ReadString(25299), this.Removable);
             XmlNode b = LogHelper.AppendElement(a, StringTable.ReadString(25324));
             this.Filter.SaveToXml(b);
             this.SaveRules(a);

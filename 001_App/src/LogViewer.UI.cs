@@ -87,15 +87,15 @@ namespace App
         {
             try
             {
-                m_colMachine.Visible    = ( settings.Channels & Options.Option1 ) != 0;
-                m_colCompany.Visible    = ( settings.Channels & Options.Option2 ) != 0;
-                m_colProduct.Visible    = ( settings.Channels & Options.Option3 ) != 0;
-                m_colAssembly.Visible   = ( settings.Channels & Options.Option4 ) != 0;
-                m_colProcess.Visible    = ( settings.Channels & Options.Option5 ) != 0;
-                m_colThreadID.Visible   = ( settings.Channels & Options.Option6 ) != 0;
-                m_colUser.Visible       = ( settings.Channels & Options.Option7 ) != 0;
-                m_colSourceFile.Visible = ( settings.Channels & Options.Option9 ) != 0;
-                m_colGroup.Visible      = ( settings.Channels & Options.Option8 ) != 0;
+                m_colMachine.Visible    = ( settings.VisibleColumns & Options.Option1 ) != 0;
+                m_colCompany.Visible    = ( settings.VisibleColumns & Options.Option2 ) != 0;
+                m_colProduct.Visible    = ( settings.VisibleColumns & Options.Option3 ) != 0;
+                m_colAssembly.Visible   = ( settings.VisibleColumns & Options.Option4 ) != 0;
+                m_colProcess.Visible    = ( settings.VisibleColumns & Options.Option5 ) != 0;
+                m_colThreadID.Visible   = ( settings.VisibleColumns & Options.Option6 ) != 0;
+                m_colUser.Visible       = ( settings.VisibleColumns & Options.Option7 ) != 0;
+                m_colSourceFile.Visible = ( settings.VisibleColumns & Options.Option9 ) != 0;
+                m_colGroup.Visible      = ( settings.VisibleColumns & Options.Option8 ) != 0;
             }
             catch {}
         }
@@ -444,16 +444,16 @@ namespace App
                     m_colSourceFile.Visible = visible;
                 }
 
-                // The flag is kept in settings.Channels, so UpdateColumnVisibility restores the
+                // The flag is kept in settings.VisibleColumns, so UpdateColumnVisibility restores the
                 // same set of columns later. An option that matches no column still changes the
                 // flags.
                 if ( visible )
                 {
-                    settings.Channels |= option;
+                    settings.VisibleColumns |= option;
                 }
                 else
                 {
-                    settings.Channels &= ~option;
+                    settings.VisibleColumns &= ~option;
                 }
             }
             catch {}

@@ -70,7 +70,7 @@ namespace App
             this.copyPageItem = new DevExpress.XtraBars.BarButtonItem();
             this.removeItem = new DevExpress.XtraBars.BarButtonItem();
             this.closeOtherPagesItem = new DevExpress.XtraBars.BarButtonItem();
-            this.pageLockItem = new DevExpress.XtraBars.BarButtonItem();
+            this.pageFilterItem = new DevExpress.XtraBars.BarButtonItem();
             this.pageHighlightItem = new DevExpress.XtraBars.BarButtonItem();
             this.editSettingsItem = new DevExpress.XtraBars.BarButtonItem();
             this.startupOptionItem = new DevExpress.XtraBars.BarCheckItem();
@@ -511,7 +511,7 @@ namespace App
             this.renamePageItem,
             this.removeItem,
             this.closeOtherPagesItem,
-            this.pageLockItem,
+            this.pageFilterItem,
             this.machineColumnItem,
             this.companyColumnItem,
             this.userColumnItem,
@@ -670,7 +670,7 @@ namespace App
             new DevExpress.XtraBars.LinkPersistInfo(this.copyPageItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.removeItem, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.closeOtherPagesItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.pageLockItem, true),
+            new DevExpress.XtraBars.LinkPersistInfo(this.pageFilterItem, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.pageHighlightItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.editSettingsItem, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.startupOptionItem),
@@ -723,16 +723,16 @@ namespace App
             this.closeOtherPagesItem.Name = StringTable.ReadString(8288);
             this.closeOtherPagesItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnCloseOtherPagesClick);
             // 
-            // pageLockItem
+            // pageFilterItem
             // 
-            this.pageLockItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
-            this.pageLockItem.Caption = StringTable.ReadString(8327);
-            this.pageLockItem.Glyph = ImageResources.Filter2HS;
-            this.pageLockItem.Id = 14;
-            this.pageLockItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
+            this.pageFilterItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.pageFilterItem.Caption = StringTable.ReadString(8327);
+            this.pageFilterItem.Glyph = ImageResources.Filter2HS;
+            this.pageFilterItem.Id = 14;
+            this.pageFilterItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
             | System.Windows.Forms.Keys.F)));
-            this.pageLockItem.Name = StringTable.ReadString(8358);
-            this.pageLockItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnPageLockItemClick);
+            this.pageFilterItem.Name = StringTable.ReadString(8358);
+            this.pageFilterItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnPageFilterItemClick);
             // 
             // pageHighlightItem
             // 
@@ -1260,7 +1260,7 @@ namespace App
             new DevExpress.XtraBars.LinkPersistInfo(this.copyPageItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.removeItem, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.closeOtherPagesItem),
-            new DevExpress.XtraBars.LinkPersistInfo(this.pageLockItem, true),
+            new DevExpress.XtraBars.LinkPersistInfo(this.pageFilterItem, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.pageHighlightItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.editSettingsItem, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.startupOptionItem),

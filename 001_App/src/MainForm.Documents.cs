@@ -469,17 +469,17 @@ namespace App
 				if (p_tab != null)
 				{
 					refreshItem.Enabled = true;
-					renamePageItem.Enabled = copyPageItem.Enabled = pageLockItem.Enabled = pageHighlightItem.Enabled = true;
-					pageLockItem.Down = p_tab.settings.FilterEnabled;
-					pageHighlightItem.Down = p_tab.settings.LoggingEnabled;
-					removeItem.Enabled = p_tab.settings.ReportEnabled;
+					renamePageItem.Enabled = copyPageItem.Enabled = pageFilterItem.Enabled = pageHighlightItem.Enabled = true;
+					pageFilterItem.Down = p_tab.settings.FilterEnabled;
+					pageHighlightItem.Down = p_tab.settings.HighlightEnabled;
+					removeItem.Enabled = p_tab.settings.Removable;
 					// Closing the other tabs is offered only while more than one section exists.
 					closeOtherPagesItem.Enabled = project.sections.Count > 1;
 					return;
 				}
 				refreshItem.Enabled = true;
 				renamePageItem.Enabled = copyPageItem.Enabled = removeItem.Enabled = closeOtherPagesItem.Enabled
-					= pageLockItem.Enabled = pageHighlightItem.Enabled = false;
+					= pageFilterItem.Enabled = pageHighlightItem.Enabled = false;
 			}
 			catch
 			{
@@ -577,9 +577,9 @@ namespace App
             try
             {
                 LogTreeView TempFileTab = p_passed_tabpage.Tag as LogTreeView;
-                // A tab is removed only when its ReportEnabled setting is on; otherwise the call
+                // A tab is removed only when its Removable setting is on; otherwise the call
                 // does nothing.
-                if (TempFileTab.settings.ReportEnabled == true)
+                if (TempFileTab.settings.Removable == true)
                 {
                     documentTabs.TabPages.Remove(p_passed_tabpage);
                     p_passed_tabpage.Dispose();

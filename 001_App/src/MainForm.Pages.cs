@@ -63,12 +63,12 @@ namespace App
             }
         }
 
-        void OnPageLockItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        void OnPageFilterItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             try
             {
                 var button = e.Item as DevExpress.XtraBars.BarButtonItem;
-                SetPageLocked(documentTabs.SelectedTabPage, button.Down);
+                SetPageFiltered(documentTabs.SelectedTabPage, button.Down);
             }
             catch (Exception ex)
             {
@@ -76,12 +76,12 @@ namespace App
             }
         }
 
-        private void SetPageLocked(XtraTabPage page, bool locked)
+        private void SetPageFiltered(XtraTabPage page, bool filtered)
         {
             try
             {
                 var theData = page.Tag as LogTreeView;
-                SetPageLocked(theData, locked);
+                SetPageFiltered(theData, filtered);
             }
             catch
             {
@@ -92,13 +92,13 @@ namespace App
         /// Nothing happens when the state is unchanged, which avoids a needless reload. Any failure
         /// is swallowed, so a page whose Tag is not a LogTreeView is silently ignored.
         /// </summary>
-        private void SetPageLocked(LogTreeView theData, bool locked)
+        private void SetPageFiltered(LogTreeView theData, bool filtered)
         {
             try
             {
-                if (theData.settings.Locked != locked)
+                if (theData.settings.FilterEnabled != filtered)
                 {
-                    theData.settings.Locked = locked;
+                    theData.settings.FilterEnabled = filtered;
                     // Reload runs before the tab details and count caption are refreshed, so both
                     // reflect the logs loaded under the new lock state.
                     theData.ReloadLogs();
@@ -130,9 +130,9 @@ namespace App
         {
             try
             {
-                if (theData.settings.Highlighted != highlighted)
+                if (theData.settings.HighlightEnabled != highlighted)
                 {
-                    theData.settings.Highlighted = highlighted;
+                    theData.settings.HighlightEnabled = highlighted;
                     theData.logTree.Refresh();
                 }
             }
@@ -177,7 +177,7 @@ namespace App
         }
 
         /// <summary>
-        /// Mirrors the active tab's ViewOptions bit flags onto the toggle buttons, including
+        /// Mirrors the active tab's VisibleColumns bit flags onto the toggle buttons, including
         /// Option3 and Option4, which no click handler shown here sets. If there is no active tab
         /// the exception is swallowed and the buttons keep their previous state.
         /// </summary>
@@ -185,15 +185,15 @@ namespace App
         {
             try
             {
-                machineColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option1) != 0;
-                companyColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option2) != 0;
-                productColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option3) != 0;
-                assemblyColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option4) != 0;
-                processColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option5) != 0;
-                userColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option7) != 0;
-                threadIdColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option6) != 0;
-                groupColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option8) != 0;
-                sourceFileColumnItem.Down = (activeTab.settings.ViewOptions & Options.Option9) != 0;
+                machineColumnItem.Down = (activeTab.settings.VisibleColumns & Options.Option1) != 0;
+                companyColumnItem.Down = (activeTab.settings.VisibleColumns & Options.Option2) != 0;
+                productColumnItem.Down = (activeTab.settings.VisibleColumns & Options.Option3) != 0;
+                assemblyColumnItem.Down = (activeTab.settings.VisibleColumns & Options.Option4) != 0;
+                processColumnItem.Down = (activeTab.settings.VisibleColumns & Options.Option5) != 0;
+                userColumnItem.Down = (activeTab.settings.VisibleColumns & Options.Option7) != 0;
+                threadIdColumnItem.Down = (activeTab.settings.VisibleColumns & Options.Option6) != 0;
+                groupColumnItem.Down = (activeTab.settings.VisibleColumns & Options.Option8) != 0;
+                sourceFileColumnItem.Down = (activeTab.settings.VisibleColumns & Options.Option9) != 0;
             }
             catch
             {

@@ -59,7 +59,7 @@ namespace App
 		private BarButtonItem copyPageItem;
 		private BarButtonItem removeItem;
 		private BarButtonItem closeOtherPagesItem;
-		private BarButtonItem pageLockItem;
+		private BarButtonItem pageFilterItem;
 		private BarButtonItem pageHighlightItem;
 		private BarButtonItem editSettingsItem;
 		private BarButtonItem closeAllTabsItem;

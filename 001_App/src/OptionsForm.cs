@@ -27,7 +27,7 @@ namespace App
 
             public string Name { get { return config.Name; } set { config.Name = value; } }
 
-            public Options Columns { get { return config.Channels; } set { config.Channels = value; } }
+            public Options Columns { get { return config.VisibleColumns; } set { config.VisibleColumns = value; } }
 
             [TypeConverter(typeof(FilterSetConverter))]
             public LogFilter Filter { get { return config.Filter; } }
