@@ -116,7 +116,7 @@ namespace Tests
             MainForm form = ViewerTests.Open();
             try
             {
-                object pipe = Get<object>(form, "eventBus");
+                object pipe = Get<object>(form, "primaryConnection");
                 Answer("ConnectionSettingsForm", dialog =>
                 {
                     ((ConnectionSettingsForm)dialog).Options.PipeName = "pipe-3";
@@ -124,7 +124,7 @@ namespace Tests
                 });
                 Click(form, "editOptionsItem");
                 Assert.Equal("pipe-3", form.project.PipeName);
-                object restarted = Get<object>(form, "eventBus");
+                object restarted = Get<object>(form, "primaryConnection");
                 Assert.NotSame(pipe, restarted);
                 Assert.Equal("pipe-3", ((ServerOptions)Get<object>(restarted, "options")).GetPipeName());
                 Assert.True(form.isDirty);

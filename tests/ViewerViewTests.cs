@@ -143,7 +143,7 @@ namespace Tests
                 Add(form, "three", "s1");
                 LogTreeView all = form.activeTab;
                 RightClick(all.logTree, 10, 20 + (all.logTree.Font.Height + 4) * 5 / 2);
-                Assert.Equal("three", form.currentPage.Record.message);
+                Assert.Equal("three", form.clickedEntry.Record.message);
                 Click(form, "addSessionCriteriaItem");
                 Assert.Equal(2, Names(form).Length);
                 LogTreeView s1 = form.loadedPages[1];

@@ -360,7 +360,7 @@ namespace App
                                 }
                             }
 
-                            context.currentPage = hitInfo.Node.GetValue( 0 ) as TreeNodeData;
+                            context.clickedEntry = hitInfo.Node.GetValue( 0 ) as TreeNodeData;
 
                             context.copySelectedTextItem.Caption = "Copy \"" + hitInfo.Column.Caption + "\"";
 

@@ -170,7 +170,7 @@ namespace App
 
 				TreeNodeData newFocusedEntry = (e.Node == null) ? null: e.Node.GetValue( 0 ) as TreeNodeData;
 
-				TreeNodeData currentFocusedEntry = context.activePage;
+				TreeNodeData currentFocusedEntry = context.focusedEntry;
                 
                 // A notification that names the page already active is skipped, which avoids
                 // rebuilding the details.
@@ -178,7 +178,7 @@ namespace App
                     return;
 
                 context.ShowTabDetails( this );
-				context.activePage = newFocusedEntry;
+				context.focusedEntry = newFocusedEntry;
 			}
 			catch {}
         }

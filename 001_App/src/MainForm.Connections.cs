@@ -24,7 +24,7 @@ namespace App
                 CreateDocument(StringTable.ReadString(12494));
             }
             logger.Register(entry);
-            isLoading = true;
+            refreshPending = true;
         }
 
         private void OnIdle(object sender, EventArgs e)
@@ -33,10 +33,10 @@ namespace App
                 // AddLogEntry only raises the flag, and the active tab is refreshed here once the
                 // message queue is empty. A burst of entries therefore costs one refresh, not one
                 // for each entry.
-                if (isLoading == true) {
+                if (refreshPending == true) {
                     // The flag is cleared before the refresh so that an entry added during the
                     // refresh raises it again and gets picked up on the next idle pass.
-                    isLoading = false;
+                    refreshPending = false;
                     RefreshActiveTab();
                 }
             } catch {
@@ -110,13 +110,13 @@ namespace App
             try {
                 // Only one primary connection exists at a time. Its server name comes from the
                 // string table and its format from the current document.
-                if (eventBus == null) {
+                if (primaryConnection == null) {
                     ServerOptions serverOptions = new ServerOptions();
                     serverOptions.SetPipeName(project.PipeName);
                     serverOptions.Server = StringTable.ReadString(12691);
-                    eventBus = new SessionWorker(this, serverOptions);
-                    connections.Add(eventBus);
-                    eventBus.Start();
+                    primaryConnection = new SessionWorker(this, serverOptions);
+                    connections.Add(primaryConnection);
+                    primaryConnection.Start();
                 }
             } catch {
             }
@@ -124,10 +124,10 @@ namespace App
         private void RemovePrimaryConnection()
         {
             try {
-                if (eventBus != null) {
-                    eventBus.Close();
-                    connections.Remove(eventBus);
-                    eventBus = null;
+                if (primaryConnection != null) {
+                    primaryConnection.Close();
+                    connections.Remove(primaryConnection);
+                    primaryConnection = null;
                 }
             } catch {
             }

@@ -153,7 +153,7 @@ namespace App {
 
         private void OnAddSessionCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
-                if ((this.currentPage == null)) 
+                if ((this.clickedEntry == null)) 
                 {
                     return;
                 }
@@ -168,8 +168,8 @@ namespace App {
                 // handlers must change together to keep their behavior the same.
                 filter.Enabled = true;
                 filter.Patterns = new string[1] {
-                        this.currentPage.Record.SessionName};
-                config.Name = (StringTable.ReadString(13677) + this.currentPage.Record.SessionName);
+                        this.clickedEntry.Record.SessionName};
+                config.Name = (StringTable.ReadString(13677) + this.clickedEntry.Record.SessionName);
                 LogTreeView view = this.AddDocument(config, true);
             }
             catch (Exception ex) {
@@ -180,14 +180,14 @@ namespace App {
 
         private void OnAddAppNameCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
-                if ((this.currentPage != null)) 
+                if ((this.clickedEntry != null)) 
                 {
                     LogConfig config = new LogConfig();
                     AppNameFilter filter = (config.Filter.AddFilter(typeof(AppNameFilter)) as AppNameFilter);
                     filter.Enabled = true;
                     filter.Patterns = new string[1] {
-                            this.currentPage.Record.AppName};
-                    config.Name = (StringTable.ReadString(13696) + this.currentPage.Record.AppName);
+                            this.clickedEntry.Record.AppName};
+                    config.Name = (StringTable.ReadString(13696) + this.clickedEntry.Record.AppName);
                     LogTreeView view = this.AddDocument(config, true);
                 }
 
@@ -200,7 +200,7 @@ namespace App {
 
         private void OnAddHostNameCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
-                if ((this.currentPage == null)) 
+                if ((this.clickedEntry == null)) 
                 {
                     return;
                 }
@@ -209,8 +209,8 @@ namespace App {
                 HostNameFilter filter = (config.Filter.AddFilter(typeof(HostNameFilter)) as HostNameFilter);
                 filter.Enabled = true;
                 filter.Patterns = new string[1] {
-                        this.currentPage.Record.HostName};
-                config.Name = (StringTable.ReadString(13717) + this.currentPage.Record.HostName);
+                        this.clickedEntry.Record.HostName};
+                config.Name = (StringTable.ReadString(13717) + this.clickedEntry.Record.HostName);
                 LogTreeView view = this.AddDocument(config, true);
             }
             catch (Exception ex) {
@@ -221,7 +221,7 @@ namespace App {
 
         private void OnAddThreadCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
-                if ((this.currentPage == null)) 
+                if ((this.clickedEntry == null)) 
                 {
                     return;
                 }
@@ -230,8 +230,8 @@ namespace App {
                 ThreadFilter filter = (config.Filter.AddFilter(typeof(ThreadFilter)) as ThreadFilter);
                 filter.Enabled = true;
                 filter.ThreadIDs = new int[1] {
-                        this.currentPage.Record.ThreadId};
-                config.Name = (StringTable.ReadString(13740) + this.currentPage.Record.ThreadId.ToString());
+                        this.clickedEntry.Record.ThreadId};
+                config.Name = (StringTable.ReadString(13740) + this.clickedEntry.Record.ThreadId.ToString());
                 LogTreeView view = this.AddDocument(config, true);
             }
             catch (Exception ex) {
@@ -242,7 +242,7 @@ namespace App {
 
         private void OnAddProcessCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
-                if ((this.currentPage == null)) 
+                if ((this.clickedEntry == null)) 
                 {
                     return;
                 }
@@ -251,8 +251,8 @@ namespace App {
                 ProcessFilter filter = (config.Filter.AddFilter(typeof(ProcessFilter)) as ProcessFilter);
                 filter.Enabled = true;
                 filter.ProcessIDs = new int[1] {
-                        this.currentPage.Record.ProcessId};
-                config.Name = (StringTable.ReadString(13763) + this.currentPage.Record.ProcessId.ToString());
+                        this.clickedEntry.Record.ProcessId};
+                config.Name = (StringTable.ReadString(13763) + this.clickedEntry.Record.ProcessId.ToString());
                 LogTreeView view = this.AddDocument(config, true);
             }
             catch (Exception ex) {
@@ -280,16 +280,16 @@ namespace App {
                 this.criteriaEditItem.EditValue = null;
                 // The criteria menu needs a selected record, because every caption shows that
                 // record's value; with none selected the whole submenu is disabled.
-                if ((this.currentPage != null)) 
+                if ((this.clickedEntry != null)) 
                 {
                     this.addCriteriaMenuItem.Enabled = true;
-                    this.addAppNameCriteriaItem.Caption = (StringTable.ReadString(13788) + this.currentPage.Record.AppName);
-                    this.addSessionCriteriaItem.Caption = (StringTable.ReadString(13811) + this.currentPage.Record.SessionName);
-                    this.addHostNameCriteriaItem.Caption = (StringTable.ReadString(13832) + this.currentPage.Record.HostName);
-                    this.addThreadCriteriaItem.Caption = (StringTable.ReadString(13857) + this.currentPage.Record.ThreadId.ToString());
-                    this.addProcessCriteriaItem.Caption = (StringTable.ReadString(13882) + this.currentPage.Record.ProcessId.ToString());
+                    this.addAppNameCriteriaItem.Caption = (StringTable.ReadString(13788) + this.clickedEntry.Record.AppName);
+                    this.addSessionCriteriaItem.Caption = (StringTable.ReadString(13811) + this.clickedEntry.Record.SessionName);
+                    this.addHostNameCriteriaItem.Caption = (StringTable.ReadString(13832) + this.clickedEntry.Record.HostName);
+                    this.addThreadCriteriaItem.Caption = (StringTable.ReadString(13857) + this.clickedEntry.Record.ThreadId.ToString());
+                    this.addProcessCriteriaItem.Caption = (StringTable.ReadString(13882) + this.clickedEntry.Record.ProcessId.ToString());
                     this.addLevelCriteriaItem.Caption = (StringTable.ReadString(13909) 
-                                + this.currentPage.Record.Level.ToString());
+                                + this.clickedEntry.Record.Level.ToString());
                 }
                 else 
                 {
@@ -309,7 +309,7 @@ namespace App {
 
         private void OnAddLevelCriteriaClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
             try {
-                if ((this.currentPage == null)) 
+                if ((this.clickedEntry == null)) 
                 {
                     return;
                 }
@@ -319,9 +319,9 @@ namespace App {
                 filter.Enabled = true;
                 // The level range is a single value: From and To are both set to the selected
                 // record's level.
-                filter.From = (filter.To = this.currentPage.Record.GetLevel());
+                filter.From = (filter.To = this.clickedEntry.Record.GetLevel());
                 config.Name = (StringTable.ReadString(13926) 
-                            + this.currentPage.Record.Level.ToString());
+                            + this.clickedEntry.Record.Level.ToString());
                 LogTreeView view = this.AddDocument(config, true);
             }
             catch (Exception ex) {
@@ -361,12 +361,12 @@ namespace App {
                     }
 
                     // After switching tabs, tries to focus the record that was selected before,
-                    // matched by its Id. currentPage is read without a null check here, so with no
+                    // matched by its Id. clickedEntry is read without a null check here, so with no
                     // selected record the exception ends in the error dialog.
                     LogFilter filter = new LogFilter();
                     IdFilter idFilter = (filter.AddFilter(typeof(IdFilter)) as IdFilter);
                     idFilter.Enabled = true;
-                    idFilter.ID = this.currentPage.Record.Id;
+                    idFilter.ID = this.clickedEntry.Record.Id;
                     bool found = view.FindNext(filter, null);
                     // If the record is not present in the target view, focus is cleared rather
                     // than left on an unrelated node.

@@ -356,7 +356,7 @@ namespace App
 
 				// Throws when typeFilters is empty; the empty catch then skips the connection
 				// steps below.
-				settings = project.typeFilters[0];
+				findFilter = project.typeFilters[0];
 				if (project.LiveRefreshEnabled == true)
 				{
 					AddPrimaryConnection();

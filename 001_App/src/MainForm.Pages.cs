@@ -318,7 +318,7 @@ namespace App
                 }
                 else
                 {
-                    activeTab.FindNext(settings);
+                    activeTab.FindNext(findFilter);
                 }
             }
             catch (Exception ex)
@@ -342,7 +342,7 @@ namespace App
                 }
                 else
                 {
-                    activeTab.FindPrevious(settings);
+                    activeTab.FindPrevious(findFilter);
                 }
             }
             catch (Exception ex)
@@ -360,13 +360,13 @@ namespace App
         {
             try
             {
-                LogFilter theFilter = settings;
+                LogFilter theFilter = findFilter;
                 if (theFilter == null)
                 {
                     return true;
                 }
 
-                foreach (LogFilter2 item in settings.Filters)
+                foreach (LogFilter2 item in findFilter.Filters)
                 {
                     if (item.Enabled)
                     {
@@ -392,7 +392,7 @@ namespace App
                 return;
             }
 
-            // Cancelling the dialog leaves settings untouched. On OK, settings is replaced before
+            // Cancelling the dialog leaves findFilter untouched. On OK, findFilter is replaced before
             // the search so FindNext and FindPrevious use the chosen page.
             using (PageEditorForm dlg = new PageEditorForm(this))
             {
@@ -402,17 +402,17 @@ namespace App
                     return;
                 }
 
-                settings = dlg.ChosenPage;
+                findFilter = dlg.ChosenFilter;
 
                 // Choice.None searches forward and Choice.First searches backward. Any other choice
                 // only stores the filter and performs no search.
                 if (dlg.Result == Choice.None)
                 {
-                    activeTab.FindNext(settings);
+                    activeTab.FindNext(findFilter);
                 }
                 else if (dlg.Result == Choice.First)
                 {
-                    activeTab.FindPrevious(settings);
+                    activeTab.FindPrevious(findFilter);
                 }
             }
         }
@@ -513,7 +513,7 @@ namespace App
             try
             {
                 autoPreviewItem.Down = hostConnections != null;
-                liveRefreshItem.Down = eventBus != null;
+                liveRefreshItem.Down = primaryConnection != null;
             }
             catch
             {

@@ -136,21 +136,21 @@ namespace App
 		private System.Windows.Forms.ImageList imageList;
 		internal LogEntryCallback entryHandler;
 		internal MainForm.ErrorReportHandler errorReportHandler;
-		private bool isLoading;
+		private bool refreshPending;
 		private LocalConnection localConnection;
-		private SessionWorker eventBus;
+		private SessionWorker primaryConnection;
 		private List<HostConnection> hostConnections;
 		internal LayoutPersister dataStore;
 		internal SettingsFile project;
 		internal TraceCollector logger;
 		private IViewHost activeView;
 		internal LogTreeView activeTab;
-		internal TreeNodeData activePage;
+		internal TreeNodeData focusedEntry;
 		internal bool isDirty;
 		internal bool suppressDirtyMarking;
-		internal LogFilter settings;
+		internal LogFilter findFilter;
 		internal string ClipboardText;
-		internal TreeNodeData currentPage;
+		internal TreeNodeData clickedEntry;
 		/// <summary>
 		/// Created at construction and kept for the form's lifetime. Nothing in this method
 		/// disposes it.

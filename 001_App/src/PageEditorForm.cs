@@ -9,14 +9,14 @@ namespace App
     /// </summary>
     internal class PageEditorForm : PropertyDialog
     {
-        internal LogFilter ChosenPage = new LogFilter();
+        internal LogFilter ChosenFilter = new LogFilter();
         internal Choice Result = Choice.None;
 
         internal PageEditorForm(MainForm form)
             : base("Find")
         {
-            ChosenPage.CopyFrom(form.settings);
-            Selected = new FindProperties(ChosenPage);
+            ChosenFilter.CopyFrom(form.findFilter);
+            Selected = new FindProperties(ChosenFilter);
             CancelButton = AddButton("Cancel", DialogResult.Cancel);
             AddButton("Find previous", DialogResult.OK).Click += delegate { Result = Choice.First; };
             AcceptButton = AddButton("Find next", DialogResult.OK);
