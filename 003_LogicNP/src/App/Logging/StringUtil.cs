@@ -26,9 +26,9 @@ namespace App.Logging {
 		/// </summary>
 		internal static string ToDisplayText (string s) {
 			if (s == null)
-				return "{Null}";
+				return NullText;
 			if (s.Length == 0)
-				return "{Empty}";
+				return EmptyText;
 
 			return s;
 		}
@@ -82,7 +82,7 @@ namespace App.Logging {
 			ChecksumHasher hasher = new ChecksumHasher ();
 			byte[] sig = new byte[16];
 			hasher.AppendData (buffer, 0, buffer.Length);
-			int count = hasher.GetHashAndReset (sig, 0);
+			hasher.GetHashAndReset (sig, 0);
 			return sig;
 		}
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Windows;
 using System.IO;
 using System.Xml;
-using System.Windows.Browser;
 using App.Logging;
 
 namespace LogicNP.CryptoLogger
@@ -206,7 +204,7 @@ namespace App.Logging
 
             int port = 0;
             // A port loaded from XML settings arrives as a string and may contain values that
-            // ResolveValue expands before int.Parse; a port set in code, including DefaultPort, is
+            // ExpandPlaceHolders expands before int.Parse; a port set in code, including DefaultPort, is
             // unboxed as an int directly.
             if (target.PortValue is string)
                 port = int.Parse(target.OwnerLogger.ExpandPlaceHolders(target.Port as string));
@@ -234,7 +232,7 @@ namespace App.Logging
             // The event is reset before ConnectAsync starts so a set left over from an earlier
             // connect or send cannot release the wait early. Each instance has its own event, so
             // two targets connecting or sending at once cannot release each other.
-            bool resetted = signal.Reset();
+            signal.Reset();
 
             if (!ActiveSocket.ConnectAsync(args))
                 OnConnectCompleted(ActiveSocket, args);
@@ -243,7 +241,7 @@ namespace App.Logging
             // read from the connected field, which that handler sets before signalling.
             // A ConnectAsync that completes synchronously raises no Completed event, so the handler
             // is then called directly.
-            bool waited = signal.WaitOne();
+            signal.WaitOne();
 
             return connected;
         }
@@ -353,17 +351,15 @@ namespace App.Logging
 
             // Same reset-then-wait pattern as Connect: each write waits until OnSendCompleted
             // signals, so writes go out one at a time and in order.
-            bool resetted = signal.Reset();
+            signal.Reset();
             sendError = null;
 
-            bool asyncOccuring
-                = ActiveSocket.SendAsync(socketArgs);
             // A send that completes synchronously raises no Completed event either, so the
             // handler is then called directly, as in Connect.
-            if (!asyncOccuring)
+            if (!ActiveSocket.SendAsync(socketArgs))
                 OnSendCompleted(ActiveSocket, socketArgs);
 
-            bool waited = signal.WaitOne();
+            signal.WaitOne();
             if (sendError != null)
                 throw sendError;
         }
