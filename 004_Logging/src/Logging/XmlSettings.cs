@@ -29,10 +29,6 @@ namespace Logging
 			return node.Attributes.Append(attr);
 		}
 
-		internal static XmlAttribute AddAttribute(XmlNode node, string name, object value) { return SetAttribute(node, name, value); }
-		internal static XmlAttribute CreateAttribute(XmlNode node, string name, object value) { return SetAttribute(node, name, value); }
-		internal static XmlAttribute Set(XmlNode node, string name, object value) { return SetAttribute(node, name, value); }
-
 		/// <summary>
 		/// Returns the default when the attribute is missing or its value does not parse; enum names
 		/// are matched without regard to case, and for T = object the text itself is returned.
@@ -55,16 +51,10 @@ namespace Logging
 			return defaultValue;
 		}
 
-		internal static T GetAttribute<T>(XmlNode node, string name, T defaultValue) { return ReadValue(node, name, defaultValue); }
-		internal static T GetAttributeValue<T>(XmlNode node, string name, T defaultValue) { return ReadValue(node, name, defaultValue); }
-		internal static T Get<T>(XmlNode node, string name, T defaultValue) { return ReadValue(node, name, defaultValue); }
-
 		internal static XmlNode AppendElement(XmlNode node, string name)
 		{
 			return node.AppendChild(node.OwnerDocument.CreateElement(name));
 		}
-
-		internal static XmlNode AddChildNode(XmlNode node, string name) { return AppendElement(node, name); }
 
 		internal static string EncodeTitle(string s) { return StringUtil.ToDisplayText(s); }
 
@@ -82,12 +72,10 @@ namespace Logging
 		}
 
 		/// <summary>
-		/// Joins with " | "; FromString and SplitNames split the same text back.
+		/// Joins with " | "; FromString splits the same text back.
 		/// </summary>
 		internal static string ToString(IEnumerable items) { return StringUtil.JoinToString(items); }
-		internal static string JoinNames(IEnumerable items) { return StringUtil.JoinToString(items); }
 		internal static string[] FromString(string s) { return StringUtil.SplitTrimmed(s, '|'); }
-		internal static string[] SplitNames(string s) { return StringUtil.SplitTrimmed(s, '|'); }
 
 		internal static string WildcardToRegex(string pattern) { return StringUtil.WildcardToRegex(pattern); }
 

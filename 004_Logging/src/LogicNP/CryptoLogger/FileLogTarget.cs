@@ -421,12 +421,12 @@ namespace LogicNP.CryptoLogger
         public override void LoadSettings(XmlNode targetNode)
         {
             base.LoadSettings (targetNode);
-            AppendMode = XmlSettings.GetAttribute(targetNode, StringPool.ReadPooledString(10684), AppendMode);
-            RotationValue = XmlSettings.GetAttribute<LogFileRotation>(targetNode, StringPool.ReadPooledString(10697), RotationValue);
-            BaseFileNameValue = XmlSettings.GetAttribute(targetNode, StringPool.ReadPooledString(10728), BaseFileNameValue);
-            MaxFileSizeValue = XmlSettings.GetAttribute(targetNode, StringPool.ReadPooledString(10753), MaxFileSizeValue);
-            PasswordValue = XmlSettings.GetAttribute(targetNode, StringPool.ReadPooledString(10776), PasswordValue);
-            FormatValue = XmlSettings.GetAttribute<OutputFormat>(targetNode, StringPool.ReadPooledString(5605), FormatValue);
+            AppendMode = XmlSettings.ReadValue(targetNode, StringPool.ReadPooledString(10684), AppendMode);
+            RotationValue = XmlSettings.ReadValue<LogFileRotation>(targetNode, StringPool.ReadPooledString(10697), RotationValue);
+            BaseFileNameValue = XmlSettings.ReadValue(targetNode, StringPool.ReadPooledString(10728), BaseFileNameValue);
+            MaxFileSizeValue = XmlSettings.ReadValue(targetNode, StringPool.ReadPooledString(10753), MaxFileSizeValue);
+            PasswordValue = XmlSettings.ReadValue(targetNode, StringPool.ReadPooledString(10776), PasswordValue);
+            FormatValue = XmlSettings.ReadValue<OutputFormat>(targetNode, StringPool.ReadPooledString(5605), FormatValue);
         }
 
         /// <summary>

@@ -129,11 +129,11 @@ namespace LogicNP.CryptoLogger
         {
             base.SaveSettings(filterNode);
 
-            XmlAttribute patType = XmlSettings.AddAttribute(filterNode, StringPool.ReadPooledString(8272),
+            XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8272),
                 _patternType);
-            XmlAttribute ignore = XmlSettings.AddAttribute(filterNode, StringPool.ReadPooledString(8295),
+            XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8295),
                 _ignoreCase);
-            XmlAttribute attrib = XmlSettings.AddAttribute(filterNode, StringPool.ReadPooledString(8316),
+            XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8316),
                 XmlSettings.ToString(_patterns));
         }
 
@@ -147,11 +147,11 @@ namespace LogicNP.CryptoLogger
 
             // Patterns are read first but assigned last, after type and case are loaded, so the
             // matchers are built once with the loaded settings.
-            string patterns = XmlSettings.GetAttribute(filterNode, StringPool.ReadPooledString(8316), String.Empty);
+            string patterns = XmlSettings.ReadValue(filterNode, StringPool.ReadPooledString(8316), String.Empty);
             // Missing attributes keep the current type and case values as defaults.
-            _patternType = XmlSettings.GetAttribute<PatternType>(filterNode, StringPool.ReadPooledString(8272),
+            _patternType = XmlSettings.ReadValue<PatternType>(filterNode, StringPool.ReadPooledString(8272),
                 _patternType);
-            _ignoreCase = XmlSettings.GetAttribute(filterNode, StringPool.ReadPooledString(8295),
+            _ignoreCase = XmlSettings.ReadValue(filterNode, StringPool.ReadPooledString(8295),
                 _ignoreCase);
             // Assigning through the property rebuilds the matchers; setting the fields alone would
             // leave stale ones.
@@ -275,14 +275,14 @@ namespace LogicNP.CryptoLogger
         {
             base.SaveSettings(filterNode);
 
-            XmlAttribute threadIDs = XmlSettings.AddAttribute(filterNode, StringPool.ReadPooledString(8370),
+            XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8370),
                 XmlSettings.ToString(_threadIds));
         }
 
         public override void LoadSettings(XmlNode filterNode)
         {
             base.LoadSettings(filterNode);
-            string ids = XmlSettings.GetAttribute(filterNode, StringPool.ReadPooledString(8370), String.Empty);
+            string ids = XmlSettings.ReadValue(filterNode, StringPool.ReadPooledString(8370), String.Empty);
             string[] parts = XmlSettings.FromString(ids);
             System.Collections.Generic.List<int> intIds = new System.Collections.Generic.List<int>();
             // Entries that fail to parse as integers are skipped, so a corrupt value drops only
@@ -366,14 +366,14 @@ namespace LogicNP.CryptoLogger
         {
             base.SaveSettings(filterNode);
 
-            XmlAttribute processIDs = XmlSettings.AddAttribute(filterNode, StringPool.ReadPooledString(8428),
+            XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8428),
                 XmlSettings.ToString(_processIds));
         }
 
         public override void LoadSettings(XmlNode filterNode)
         {
             base.LoadSettings(filterNode);
-            string ids = XmlSettings.GetAttribute(filterNode, StringPool.ReadPooledString(8428), String.Empty);
+            string ids = XmlSettings.ReadValue(filterNode, StringPool.ReadPooledString(8428), String.Empty);
             string[] parts = XmlSettings.FromString(ids);
             System.Collections.Generic.List<int> intIds = new System.Collections.Generic.List<int>();
             // Entries that fail to parse as integers are skipped, so a corrupt value drops only

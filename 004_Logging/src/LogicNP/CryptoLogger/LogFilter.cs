@@ -41,10 +41,10 @@ namespace LogicNP.CryptoLogger
 		}
 
 		/// <summary>
-		/// Reject mode inverts IsMatch, so a base filter, which never matches, rejects everything
-		/// in Accept mode and accepts everything in Reject mode.
+		/// Invert mode inverts IsMatch, so a base filter, which never matches, rejects nothing in
+		/// Normal mode and everything in Invert mode.
 		/// </summary>
-		internal bool Accepts(LogEntry le)
+		internal bool Rejects(LogEntry le)
 		{
 			bool matched = IsMatch(le);
 
@@ -79,8 +79,8 @@ namespace LogicNP.CryptoLogger
 			else
 				className = type.AssemblyQualifiedName;
 
-			XmlAttribute cAttr = XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(4292), className);
-			XmlAttribute modeAttr = XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8105), (object)m_mode);
+			XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(4292), className);
+			XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8105), m_mode);
 		}
 
 		/// <summary>
@@ -89,7 +89,7 @@ namespace LogicNP.CryptoLogger
 		/// <param name="filterNode">The setting node to load the object's state from. Can be null.</param>
 		public virtual void LoadSettings(XmlNode filterNode)
 		{
-			m_mode = XmlSettings.GetAttribute<MatchMode>(filterNode, StringPool.ReadPooledString(8105), m_mode);
+			m_mode = XmlSettings.ReadValue<MatchMode>(filterNode, StringPool.ReadPooledString(8105), m_mode);
 		}
 
 		/// <summary>
@@ -146,7 +146,7 @@ namespace LogicNP.CryptoLogger
 		{
 			base.SaveSettings(filterNode);
 
-			XmlAttribute typesAttr = XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8124), XmlSettings.JoinNames(m_types.Keys));
+			XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8124), XmlSettings.ToString(m_types.Keys));
 		}
 
 		/// <summary>
@@ -157,8 +157,8 @@ namespace LogicNP.CryptoLogger
 		{
 			base.LoadSettings(filterNode);
 
-			string types = XmlSettings.GetAttribute(filterNode, StringPool.ReadPooledString(8124), string.Empty);
-			string[] names = XmlSettings.SplitNames(types);
+			string types = XmlSettings.ReadValue(filterNode, StringPool.ReadPooledString(8124), string.Empty);
+			string[] names = XmlSettings.FromString(types);
 
 			// The set is cleared before parsing, so a missing or empty attribute leaves a filter
 			// that matches no type, and unknown names are skipped silently.
@@ -281,8 +281,8 @@ namespace LogicNP.CryptoLogger
 		{
 			base.SaveSettings(filterNode);
 
-			XmlAttribute minLevelAttr = XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8162), (object)m_lowerLevel);
-			XmlAttribute maxLevelAttr = XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8171), (object)m_upperLevel);
+			XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8162), m_lowerLevel);
+			XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8171), m_upperLevel);
 		}
 
 		/// <summary>
@@ -293,8 +293,8 @@ namespace LogicNP.CryptoLogger
 		{
 			base.LoadSettings(filterNode);
 
-			m_lowerLevel = XmlSettings.GetAttribute<LogEntryLevel>(filterNode, StringPool.ReadPooledString(8162), m_lowerLevel);
-			m_upperLevel = XmlSettings.GetAttribute<LogEntryLevel>(filterNode, StringPool.ReadPooledString(8171), m_upperLevel);
+			m_lowerLevel = XmlSettings.ReadValue<LogEntryLevel>(filterNode, StringPool.ReadPooledString(8162), m_lowerLevel);
+			m_upperLevel = XmlSettings.ReadValue<LogEntryLevel>(filterNode, StringPool.ReadPooledString(8171), m_upperLevel);
 		}
 
 		/// <summary>
@@ -327,16 +327,16 @@ namespace LogicNP.CryptoLogger
         /// These defaults bound the range from 2000-01-01 to 2050-01-01; entries outside it do not
         /// match a new filter.
         /// </summary>
-        static private DateTime Now1 = new DateTime(2000, 01, 01);
-		static private DateTime Now2 = new DateTime(2050, 01, 01);
+        static private DateTime DefaultFrom = new DateTime(2000, 01, 01);
+		static private DateTime DefaultTo = new DateTime(2050, 01, 01);
 
 		/// <summary>
 		/// Creates a log entry timestamp filter.
 		/// </summary>
 		public TimeStampFilter()
 		{
-			m_lowerTimeStamp = Now1;
-			m_upperTimeStamp = Now2;
+			m_lowerTimeStamp = DefaultFrom;
+			m_upperTimeStamp = DefaultTo;
 		}
 
 		/// <summary>
@@ -392,8 +392,8 @@ namespace LogicNP.CryptoLogger
 
 			// Timestamps are stored as raw tick counts, and the attribute names are the same ones
 			// LevelFilter uses for its bounds.
-			XmlAttribute minLevelAttr = XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8162), m_lowerTimeStamp.Ticks.ToString());
-			XmlAttribute maxLevelAttr = XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8171), m_upperTimeStamp.Ticks.ToString());
+			XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8162), m_lowerTimeStamp.Ticks.ToString());
+			XmlSettings.SetAttribute(filterNode, StringPool.ReadPooledString(8171), m_upperTimeStamp.Ticks.ToString());
 		}
 
 		/// <summary>
@@ -405,8 +405,8 @@ namespace LogicNP.CryptoLogger
 			base.LoadSettings(filterNode);
 			// A missing attribute falls back to the default bound, not to the value held before
 			// loading.
-			m_lowerTimeStamp = new DateTime(XmlSettings.GetAttribute(filterNode, StringPool.ReadPooledString(8162), Now1.Ticks));
-			m_upperTimeStamp = new DateTime(XmlSettings.GetAttribute(filterNode, StringPool.ReadPooledString(8171), Now2.Ticks));
+			m_lowerTimeStamp = new DateTime(XmlSettings.ReadValue(filterNode, StringPool.ReadPooledString(8162), DefaultFrom.Ticks));
+			m_upperTimeStamp = new DateTime(XmlSettings.ReadValue(filterNode, StringPool.ReadPooledString(8171), DefaultTo.Ticks));
 		}
 
 		/// <summary>
@@ -500,11 +500,11 @@ namespace LogicNP.CryptoLogger
 
 			// Each subfilter is written into its own child node; an unset one leaves its node empty,
 			// which loads back as unset.
-			XmlNode filterNode1 = XmlSettings.AddChildNode(filterNode, StringPool.ReadPooledString(8242));
+			XmlNode filterNode1 = XmlSettings.AppendElement(filterNode, StringPool.ReadPooledString(8242));
 			if(m_filter1 != null)
 				m_filter1.SaveSettings(filterNode1);
 
-			XmlNode filterNode2 = XmlSettings.AddChildNode(filterNode, StringPool.ReadPooledString(8257));
+			XmlNode filterNode2 = XmlSettings.AppendElement(filterNode, StringPool.ReadPooledString(8257));
 			if(m_filter2 != null)
 				m_filter2.SaveSettings(filterNode2);
 		}
@@ -608,11 +608,11 @@ namespace LogicNP.CryptoLogger
 		{
 			base.SaveSettings(filterNode);
 
-			XmlNode filterNode1 = XmlSettings.AddChildNode(filterNode, StringPool.ReadPooledString(8242));
+			XmlNode filterNode1 = XmlSettings.AppendElement(filterNode, StringPool.ReadPooledString(8242));
 			if(m_filter1 != null)
 				m_filter1.SaveSettings(filterNode1);
 
-			XmlNode filterNode2 = XmlSettings.AddChildNode(filterNode, StringPool.ReadPooledString(8257));
+			XmlNode filterNode2 = XmlSettings.AppendElement(filterNode, StringPool.ReadPooledString(8257));
 			if(m_filter2 != null)
 				m_filter2.SaveSettings(filterNode2);
 		}

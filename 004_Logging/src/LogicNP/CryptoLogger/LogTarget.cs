@@ -294,7 +294,7 @@ namespace LogicNP.CryptoLogger
 				{
 					// The event is reset before draining, so an entry queued during the drain sets
 					// it again and the next WaitOne returns at once instead of missing it.
-					bool reset = EntryReady.Reset();
+					EntryReady.Reset();
 
 					// Dequeue happens under the lock, but ProcessEntry runs outside it so
 					// producers can keep enqueuing while an entry is written.
@@ -367,7 +367,7 @@ namespace LogicNP.CryptoLogger
 			{
 				// Start async write
 				StopRequested = false;
-				bool reset = EntryReady.Reset();
+				EntryReady.Reset();
 
 				asyncThread = new Thread( new ThreadStart( RunAsyncWriter ) );
 				asyncThread.Name = this.GetType().Name + "::" + Thread.CurrentThread.Name;
@@ -601,7 +601,7 @@ namespace LogicNP.CryptoLogger
 			// The interval is in milliseconds and AddTicks takes 100 ns ticks, so it is multiplied
 			// by 10000; the default 5000 ms becomes 50,000,000 ticks. LastOpenAttempt starts at
 			// DateTime.MinValue, so the first attempt is always due.
-			return ( DateTime.Now > LastOpenAttempt.AddTicks( CurrentReconnectInterval * 10000 ) );
+			return ( DateTime.Now > LastOpenAttempt.AddTicks( CurrentReconnectInterval * TimeSpan.TicksPerMillisecond ) );
 		}
 
 		/// <summary>
@@ -632,78 +632,78 @@ namespace LogicNP.CryptoLogger
 		{
 			// Attribute names here must match those read in LoadSettings; LogTargetType stores the
 			// assembly qualified type name.
-			XmlAttribute ltType = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"LogTargetType",
 				this.GetType().AssemblyQualifiedName
 				);
-			XmlAttribute async = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"Async",
-				(object)AsyncEnabled
+				AsyncEnabled
 				);
-			XmlAttribute asyncMaxBufferSize = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"AsyncMaxBufferSize",
-				(object)AsyncMaxBufferSize
+				AsyncMaxBufferSize
 				);
-			XmlAttribute asyncFlushOnClose = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"AsyncFlushOnClose",
-				(object)FlushOnCloseEnabled
+				FlushOnCloseEnabled
 				);
-			XmlAttribute asyncThrottle = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"AsyncThrottle",
-				(object)ThrottleEnabled
+				ThrottleEnabled
 				);
-			XmlAttribute bufferFlushLevel = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"BufferFlushLevel",
-				(object)BufferFlushThreshold
+				BufferFlushThreshold
 				);
-			XmlAttribute bufferFlushMode = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"BufferFlushMode",
-				(object)FlushMode
+				FlushMode
 				);
-			XmlAttribute maxBufferSize = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"MaxBufferSize",
-				(object)MaxBufferSize
+				MaxBufferSize
 				);
-			XmlAttribute keepOpenAfterBufferFlush = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"KeepOpenAfterBufferFlush",
-				(object)KeepOpenAfterFlush
+				KeepOpenAfterFlush
 				);
 
-			XmlAttribute level = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"LogLevel",
-				(object)MinLevel
+				MinLevel
 				);
-			XmlAttribute reconnect = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"Reconnect",
-				(object)ReconnectEnabled
+				ReconnectEnabled
 				);
-			XmlAttribute reconnectInterval = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"ReconnectInterval",
-				(object)ReconnectIntervalValue
+				ReconnectIntervalValue
 				);
-			XmlAttribute useBuffer = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"UseBuffer",
-				(object)UseBufferEnabled
+				UseBufferEnabled
 				);
-			XmlAttribute textEncoding = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"TextEncoding",
-				(object)entryEncoding
+				entryEncoding
 				);
-			XmlAttribute textPattern = XmlSettings.SetAttribute(
+			XmlSettings.SetAttribute(
 				targetNode,
 				"TextPattern",
 				entryPattern
@@ -815,7 +815,7 @@ namespace LogicNP.CryptoLogger
 
 		public void WriteLogEntryAsBinary( LogEntry le, Stream s )
 		{
-			MemoryStream ms = FormatLogEntryAsBinary( le );
+			FormatLogEntryAsBinary( le );
 			// GetBuffer returns the whole backing array, so only the bytes up to Position, which
 			// is what this entry wrote, are copied out.
 			s.Write( formatStream.GetBuffer(), 0, (int)formatStream.Position );

@@ -52,10 +52,9 @@ namespace LogicNP.CryptoLogger
 				{
 					// Order: FilterLogEntry event, then each filter, then every target, then the
 					// WriteLogEntry event. The entry is dropped when the event returns true or any
-					// filter's Accepts returns true.
+					// filter's Rejects returns true.
 					if(!ShouldFilter(log))
 					{
-						bool filtered;
 						if(this.filters.Count > 0)
 						{
 							foreach(LogFilter filter in this.filters)
@@ -63,8 +62,7 @@ namespace LogicNP.CryptoLogger
 								// A filter that throws is skipped and does not drop the entry.
 								try
 								{
-									filtered = filter.Accepts(log);
-									if(filtered)
+									if(filter.Rejects(log))
 										return;
 								}
 								catch

@@ -193,12 +193,12 @@ namespace LogicNP.CryptoLogger
             XmlNode node = doc.CreateElement("Logger");
             doc.AppendChild(node);
 
-            XmlSettings.CreateAttribute(node, "AppName", this.appName);
-            XmlSettings.CreateAttribute(node, "SessionDefaultLevel", this.defaultSessionDefaultLevel);
-            XmlSettings.CreateAttribute(node, "SessionDefaultEnabled", this.defaultSessionEnabled);
-            XmlSettings.CreateAttribute(node, "DefaultSessionLevel", this.defaultSessionLevel);
-            XmlSettings.CreateAttribute(node, "LoggerLevel", this.level);
-            XmlSettings.CreateAttribute(node, "LoggerEnabled", this.isEnabled);
+            XmlSettings.SetAttribute(node, "AppName", this.appName);
+            XmlSettings.SetAttribute(node, "SessionDefaultLevel", this.defaultSessionDefaultLevel);
+            XmlSettings.SetAttribute(node, "SessionDefaultEnabled", this.defaultSessionEnabled);
+            XmlSettings.SetAttribute(node, "DefaultSessionLevel", this.defaultSessionLevel);
+            XmlSettings.SetAttribute(node, "LoggerLevel", this.level);
+            XmlSettings.SetAttribute(node, "LoggerEnabled", this.isEnabled);
 
             XmlNode targetNode = XmlSettings.AppendElement(node, "Targets");
             WriteTargetSettings(targetNode);

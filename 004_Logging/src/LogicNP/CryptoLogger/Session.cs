@@ -254,9 +254,9 @@ namespace LogicNP.CryptoLogger
                 // internal error instead.
                 ListData list = (e == null) ? ListData.Instance : new ListData();
                 if (e != null)
-                    foreach (object O in e)
+                    foreach (object item in e)
                     {
-                        list.AddItem(O == null ? null : O.ToString());
+                        list.AddItem(item == null ? null : item.ToString());
                     }
 
                 LogEntry le = new LogEntry(title, level, LogEntryType.List, list);
@@ -1234,7 +1234,7 @@ namespace LogicNP.CryptoLogger
             {
                 // Only null versus non-null is recorded; the object itself is never converted to a
                 // string.
-                LogEntry le = new LogEntry(instanceName, level, LogEntryType.Assigned, new BoolEntryData(instance == null ? false : true));
+                LogEntry le = new LogEntry(instanceName, level, LogEntryType.Assigned, new BoolEntryData(instance != null));
                 this.WriteEntry(le);
             }
             catch (Exception x)
@@ -1267,7 +1267,7 @@ namespace LogicNP.CryptoLogger
             try
             {
                 string instanceName = String.Format(instanceNameFormat, args);
-                LogEntry le = new LogEntry(instanceName, level, LogEntryType.Assigned, new BoolEntryData(instance == null ? false : true));
+                LogEntry le = new LogEntry(instanceName, level, LogEntryType.Assigned, new BoolEntryData(instance != null));
                 this.WriteEntry(le);
             }
             catch (Exception x)
@@ -1601,8 +1601,7 @@ namespace LogicNP.CryptoLogger
             if (!this.IsLoggingEnabled(LogEntryLevel.Error)) return;
             try
             {
-                string str = (ex == null) ? "Exception: NULL" : ex.ToString();
-                StringEntryData sd = new StringEntryData(str);
+                StringEntryData sd = new StringEntryData((ex == null) ? "Exception: NULL" : ex.ToString());
                 LogEntry le = new LogEntry(title, LogEntryLevel.Error, LogEntryType.Exception, sd);
                 this.WriteEntry(le);
             }
@@ -1968,11 +1967,11 @@ namespace LogicNP.CryptoLogger
             this.LogEnumerable(level, name, list);
         }
 
-        internal void WriteEntry(string title, LogEntryLevel level, LogEntryType type, LogEntryData LogEntryData)
+        internal void WriteEntry(string title, LogEntryLevel level, LogEntryType type, LogEntryData data)
         {
             try
             {
-                LogEntry le = new LogEntry(title, level, type, LogEntryData);
+                LogEntry le = new LogEntry(title, level, type, data);
                 this.WriteEntry(le);
             }
             catch (Exception x)
@@ -2597,10 +2596,10 @@ namespace LogicNP.CryptoLogger
         {
             // The returned attributes are not used; the calls are made only for their effect on
             // root.
-            XmlAttribute name = XmlSettings.SetAttribute(root, "Name", this.sessionName);
-            XmlAttribute enabled = XmlSettings.SetAttribute(root, "Enabled", this.isEnabled);
-            XmlAttribute level = XmlSettings.SetAttribute(root, "Level", this.levelValue);
-            XmlAttribute defaultLevel = XmlSettings.SetAttribute(root, "DefaultLevel", this.defaultLevelValue);
+            XmlSettings.SetAttribute(root, "Name", this.sessionName);
+            XmlSettings.SetAttribute(root, "Enabled", this.isEnabled);
+            XmlSettings.SetAttribute(root, "Level", this.levelValue);
+            XmlSettings.SetAttribute(root, "DefaultLevel", this.defaultLevelValue);
         }
 
         /// <summary>
@@ -2609,9 +2608,9 @@ namespace LogicNP.CryptoLogger
         /// </summary>
         internal void LoadSettings(XmlNode n)
         {
-            this.isEnabled = XmlSettings.GetAttributeValue(n, "Enabled", this.isEnabled);
-            this.levelValue = XmlSettings.GetAttributeValue<LogEntryLevel>(n, "Level", this.levelValue);
-            this.defaultLevelValue = XmlSettings.GetAttributeValue<LogEntryLevel>(n, "DefaultLevel", this.defaultLevelValue);
+            this.isEnabled = XmlSettings.ReadValue(n, "Enabled", this.isEnabled);
+            this.levelValue = XmlSettings.ReadValue<LogEntryLevel>(n, "Level", this.levelValue);
+            this.defaultLevelValue = XmlSettings.ReadValue<LogEntryLevel>(n, "DefaultLevel", this.defaultLevelValue);
         }
     }
 }

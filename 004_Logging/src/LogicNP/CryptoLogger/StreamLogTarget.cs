@@ -81,12 +81,12 @@ namespace LogicNP.CryptoLogger {
         public override void LoadSettings(XmlNode targetNode) {
             base.LoadSettings(targetNode);
             // OutputFormat
-            outputFormat = XmlSettings.Get(targetNode, "OutputFormat", outputFormat);
+            outputFormat = XmlSettings.ReadValue(targetNode, "OutputFormat", outputFormat);
         }
 
         public override void SaveSettings(XmlNode targetNode) {
             base.SaveSettings(targetNode);
-            XmlAttribute attrib = XmlSettings.Set(targetNode, "OutputFormat", (object)outputFormat);
+            XmlSettings.SetAttribute(targetNode, "OutputFormat", outputFormat);
         }
 
     }

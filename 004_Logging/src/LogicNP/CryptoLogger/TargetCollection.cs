@@ -175,7 +175,7 @@ namespace LogicNP.CryptoLogger
 			// Only fetching the enumerator is locked; the walk itself runs unlocked, so an Add or
 			// Remove during a foreach makes the list enumerator throw.
 			lock(m_owner.syncRoot)
-				ie = (IEnumerator)m_targets.GetEnumerator();
+				ie = m_targets.GetEnumerator();
 
 			return ie;
 		}
