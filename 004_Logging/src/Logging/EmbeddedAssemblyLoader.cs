@@ -22,10 +22,10 @@ namespace Logging
             foreach(var resourceName in assembly.GetManifestResourceNames()) {
                 if (assemblyName == resourceName) {
                     Stream stream = assembly.GetManifestResourceStream(assemblyName);
-                    byte[] ass = App.Logging.ComplementDecoder.Decode(stream);
+                    byte[] assemblyBytes = App.Logging.ComplementDecoder.Decode(stream);
                     // If no resource name matches, the field stays null and OnResourceResolve
                     // declines every request.
-                    embeddedAssembly = Assembly.Load(ass);
+                    embeddedAssembly = Assembly.Load(assemblyBytes);
                     break;
                 }
             }
@@ -45,8 +45,7 @@ namespace Logging
     	{
     		if (embeddedAssembly == null)
     			return null;
-    	    string[] m_names = embeddedAssembly.GetManifestResourceNames();
-            foreach(string n in m_names) {
+            foreach(string n in embeddedAssembly.GetManifestResourceNames()) {
     			if (n == args.Name)
     				 return embeddedAssembly;
     		}

@@ -10,7 +10,7 @@ namespace Logging
 	delegate string PlaceholderResolver(string placeholder);
 
 	[Flags]
-	enum PipeOptions: byte {
+	enum LogEntryFlags: byte {
 		None = 0,
 		Primary = 1,
 		Secondary = 2,
@@ -54,38 +54,38 @@ namespace Logging
 		internal static readonly IntPtr InvalidHandleValue = new IntPtr(-1);
 
 		[DllImport("kernel32.dll", SetLastError=true)]
-		internal static extern IntPtr CreateNamedPipe(string p0, uint p1, uint p2, uint p3, uint p4, uint p5, uint p6, IntPtr p7);
+		internal static extern IntPtr CreateNamedPipe(string pipeName, uint openMode, uint pipeMode, uint maxInstances, uint outBufferSize, uint inBufferSize, uint defaultTimeout, IntPtr securityAttributes);
 
 		[DllImport("kernel32.dll", SetLastError=true)]
-		internal static extern int ConnectNamedPipe(IntPtr p0, NativeOverlapped* p1);
+		internal static extern int ConnectNamedPipe(IntPtr pipe, NativeOverlapped* overlapped);
 
 		[DllImport("kernel32.dll", SetLastError=true)]
-		internal static extern bool DisconnectNamedPipe(IntPtr p0);
+		internal static extern bool DisconnectNamedPipe(IntPtr pipe);
 
 		[DllImport("kernel32.dll", SetLastError = true)]
-		internal static extern bool CloseHandle(IntPtr p0);
+		internal static extern bool CloseHandle(IntPtr handle);
 
 		[DllImport("kernel32.dll", SetLastError = true)]
-		internal static extern IntPtr CreateFile(string p0, uint p1, uint p2, IntPtr p3, uint p4, uint p5, IntPtr p6);
+		internal static extern IntPtr CreateFile(string fileName, uint desiredAccess, uint shareMode, IntPtr securityAttributes, uint creationDisposition, uint flagsAndAttributes, IntPtr templateFile);
 
 		/// <summary>
 		/// No SetLastError, so Marshal.GetLastWin32Error after this call does not reflect its
 		/// failure.
 		/// </summary>
 		[DllImport("kernel32.dll")]
-		internal static extern bool SetNamedPipeHandleState(IntPtr p0, ref int p1, IntPtr p2, IntPtr p3);
+		internal static extern bool SetNamedPipeHandleState(IntPtr pipe, ref int mode, IntPtr maxCollectionCount, IntPtr collectDataTimeout);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-		internal static extern int GetOverlappedResult(IntPtr p0, NativeOverlapped* p1, ref int p2, bool p3);
+		internal static extern int GetOverlappedResult(IntPtr handle, NativeOverlapped* overlapped, ref int bytesTransferred, bool wait);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Auto)]
-		internal static extern int FormatMessage(int p0, IntPtr p1, int p2, int p3, StringBuilder p4, int p5, IntPtr p6);
+		internal static extern int FormatMessage(int flags, IntPtr source, int messageId, int languageId, StringBuilder buffer, int size, IntPtr arguments);
 
 		[DllImport("kernel32.dll", SetLastError = true)]
-		internal static extern int WriteFile(IntPtr p0, byte *p1, int p2, out int p3, IntPtr p4);
+		internal static extern int WriteFile(IntPtr handle, byte *buffer, int count, out int written, IntPtr overlapped);
 
 		[DllImport("kernel32.dll", SetLastError = true)]
-		internal static extern int ReadFile(IntPtr p0, byte* p1, int p2, out int p3, NativeOverlapped* p4);
+		internal static extern int ReadFile(IntPtr handle, byte* buffer, int count, out int read, NativeOverlapped* overlapped);
 
 		/// <summary>
 		/// Returns an empty string when the system has no text for the code.

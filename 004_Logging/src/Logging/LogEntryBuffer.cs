@@ -65,8 +65,7 @@ namespace Logging
             if (head == null)
                 return null;
 
-            LogEntry le;
-            le = head.Entry;
+            LogEntry le = head.Entry;
             head = head.Next;
             if (head == null)
                 tail = null;

@@ -33,76 +33,76 @@ namespace Logging
 			this.formatter.SetVariable(StringPool.ReadPooledString(137), new PlaceholderResolver(ResolveData));
 		}
 
-		private string ResolveData(string a)
+		private string ResolveData(string format)
 		{
-			return this.currentEntry.data.FormatWithPattern(this.currentEntry, a);
+			return this.currentEntry.data.FormatWithPattern(this.currentEntry, format);
 		}
 		
-		private string ResolveAppName(string a)
+		private string ResolveAppName(string argument)
 		{
 			return this.currentEntry.appName;
 		}
 		
-		private string ResolveHostName(string a)
+		private string ResolveHostName(string argument)
 		{
 			return this.currentEntry.hostName;
 		}
 		
-		private string ResolveTimeStamp(string a)
+		private string ResolveTimeStamp(string format)
 		{
 			// With no argument the default ToString() is used; an invalid format string throws,
 			// which FormatEntry turns into an empty result.
-			if (string.IsNullOrEmpty(a))
+			if (string.IsNullOrEmpty(format))
 			{
 				return this.currentEntry.timeStamp.ToString();
 			}
 			
-			return this.currentEntry.timeStamp.ToString(a);
+			return this.currentEntry.timeStamp.ToString(format);
 		}
 
-		private string ResolveTitle(string a)
+		private string ResolveTitle(string argument)
 		{
 			return this.currentEntry.title;
 		}
 		
-		private string ResolveLevel(string a)
+		private string ResolveLevel(string argument)
 		{
 			return this.currentEntry.level.ToString();
 		}
 	
-		private string ResolveLevelUpper(string a)
+		private string ResolveLevelUpper(string argument)
 		{
 			// ToUpper uses the current culture, so the result can differ between locales.
 			return this.currentEntry.level.ToString().ToUpper();
 		}
 		
-		private string ResolveSessionName(string a)
+		private string ResolveSessionName(string argument)
 		{
 			return this.currentEntry.sessionName;
 		}
 		
-		private string ResolveThreadId(string a)
+		private string ResolveThreadId(string argument)
 		{
 			return this.currentEntry.threadId.ToString();
 		}
 		
-		private string ResolveProcessId(string a)
+		private string ResolveProcessId(string argument)
 		{
 			return this.currentEntry.processId.ToString();
 		}
 		
-		private string ResolveEntryType(string a)
+		private string ResolveEntryType(string argument)
 		{
 			return this.currentEntry.entryType.ToString();
 		}
 
-		internal string FormatEntry(LogicNP.CryptoLogger.LogEntry a)
+		internal string FormatEntry(LogicNP.CryptoLogger.LogEntry entry)
 		{
 			try
 			{
 				// Set before Expand because every resolver reads currentEntry during expansion; it
 				// stays set after the call returns.
-				this.currentEntry = a;
+				this.currentEntry = entry;
 				return this.formatter.Expand(this.template);
 			}
 			catch

@@ -53,12 +53,12 @@ namespace LogicNP.CryptoLogger
 
             value = Logging.XmlSettings.EncodeValue(value);
 
-            int bc = Encoding.UTF8.GetByteCount(value);
+            int byteCount = Encoding.UTF8.GetByteCount(value);
             // Example: 300 bytes of text against a 200-byte buffer grows it to max(300, 400) =
             // 400.
-            if (bc > scratchBuffer.Length)
+            if (byteCount > scratchBuffer.Length)
             {
-                scratchBuffer = new byte[Math.Max(bc, scratchBuffer.Length * 2)];
+                scratchBuffer = new byte[Math.Max(byteCount, scratchBuffer.Length * 2)];
             }
 
             int len = Encoding.UTF8.GetBytes(value, 0, value.Length, scratchBuffer, 0);

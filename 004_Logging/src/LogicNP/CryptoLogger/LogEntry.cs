@@ -4,7 +4,7 @@ namespace LogicNP.CryptoLogger {
     // Summary:
     //     A single entry written to the log.
     public sealed class LogEntry {
-        internal PipeOptions flags;
+        internal LogEntryFlags flags;
         internal LogEntryData data;
 
         internal LogEntryType entryType;
@@ -93,8 +93,8 @@ namespace LogicNP.CryptoLogger {
 
             // Flag bits are only ORed in, never cleared, so bits from an earlier write or read
             // stay set.
-            if (bytes != null) flags |= PipeOptions.HasData;
-            if (title != null) flags |= PipeOptions.HasTitle;
+            if (bytes != null) flags |= LogEntryFlags.HasData;
+            if (title != null) flags |= LogEntryFlags.HasTitle;
 
             bw.Write((byte)flags);
             bw.Write((byte)level);
@@ -122,13 +122,13 @@ namespace LogicNP.CryptoLogger {
         internal void ReadBinary(System.IO.BinaryReader br) {
             // Fields are read in the same order they are written, so changing either side breaks
             // logs already stored.
-            flags = (PipeOptions)br.ReadByte();
+            flags = (LogEntryFlags)br.ReadByte();
             level = (LogEntryLevel)br.ReadByte();
             entryType = (LogEntryType)br.ReadByte();
             this.threadId = br.ReadInt32();
             this.processId = br.ReadInt32();
 
-            if ((flags & PipeOptions.HasTitle) != 0)
+            if ((flags & LogEntryFlags.HasTitle) != 0)
                 this.title = br.ReadString();
             else
                 this.title = null;
@@ -139,7 +139,7 @@ namespace LogicNP.CryptoLogger {
             this.timeStamp = new System.DateTime(br.ReadInt64());
 
             byte[] bytes = null;
-            if ((flags & PipeOptions.HasData) != 0) {
+            if ((flags & LogEntryFlags.HasData) != 0) {
                 int len = br.ReadInt32();
                 // A length of zero or less maps to the shared empty array. Without the HasData
                 // bit, bytes stays null.

@@ -174,9 +174,9 @@ namespace Logging
         {
         }
 
-        internal Int32EntryData(int signal)
+        internal Int32EntryData(int value)
         {
-            _value = signal;
+            _value = value;
         }
 
         internal override byte[] ToBytes()

@@ -16,7 +16,7 @@ namespace LogicNP.CryptoLogger
         /// Key of the main session. RemoveSession refuses this name, and InitializeAppSession looks
         /// it up again after settings are reloaded.
         /// </summary>
-        private const string AppNamePlaceHolder = "Main";
+        private const string MainSessionName = "Main";
 
         internal string expandedAppName;
         internal string appName;
@@ -46,8 +46,7 @@ namespace LogicNP.CryptoLogger
             this.InitializeAppSession();
             // Every new logger starts with one pipe target. Loading settings clears the target
             // list, so this target disappears unless the file lists it.
-            PipeLogTarget pipeTarget = new PipeLogTarget();
-            this.targets.Add(pipeTarget);
+            this.targets.Add(new PipeLogTarget());
         }
 
         /// <summary>
@@ -133,7 +132,7 @@ namespace LogicNP.CryptoLogger
 
         private void InitializeAppSession()
         {
-            this.mainSession = GetSession(AppNamePlaceHolder);
+            this.mainSession = GetSession(MainSessionName);
         }
 
         private void InitializePlaceHolders()
@@ -291,7 +290,7 @@ namespace LogicNP.CryptoLogger
 					sessionName = string.Empty;
 				// The exception is not thrown to the caller; like any failure here, it is passed
 				// to the Error event.
-				if(sessionName == AppNamePlaceHolder)
+				if(sessionName == MainSessionName)
 					throw new InvalidOperationException("The main session cannot be removed");
                 lock(this.syncRoot)
                 {
