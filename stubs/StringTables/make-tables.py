@@ -44,7 +44,7 @@ def make(dirs, out, flag, same={}):
         f.write(bytes([flag]) + table)
     print('%s: %d indices, %d GUIDs %s' % (out, len(reads), len(guids), sorted(guids)))
 
-make(['004_Logging/src'], '004_Logging/src/Logging/StringTable.bin', 0)  # no bit 4: not inverted
+make(['Logging/src'], 'Logging/src/Logging/StringTable.bin', 0)  # no bit 4: not inverted
 # The viewer's log-file header markers (29534 plain, 29607 encrypted) check the markers the library's
 # FileLogTarget writes (10793, 10866): one value read by two programs, so both tables hold one GUID.
 make(['App/src'], 'App/src/StringTable.bin', 3, {29534: 10793, 29607: 10866})  # bit 1: no DES, bit 2: no inflate
